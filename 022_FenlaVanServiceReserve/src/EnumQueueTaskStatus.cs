@@ -1,0 +1,10 @@
+namespace FenlaVan.Service.Reserve
+{
+    public enum EnumQueueTaskStatus
+    {
+        Created,
+        Closed,
+        Doing,
+        Hold
+    }
+}

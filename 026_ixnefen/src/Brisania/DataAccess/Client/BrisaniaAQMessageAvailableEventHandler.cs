@@ -1,0 +1,4 @@
+namespace Brisania.DataAccess.Client
+{
+  public delegate void BrisaniaAQMessageAvailableEventHandler(object sender, BrisaniaAQMessageAvailableEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaAQNotificationGroupingType
+  {
+    Summary = 1,
+    Last = 2
+  }
+}

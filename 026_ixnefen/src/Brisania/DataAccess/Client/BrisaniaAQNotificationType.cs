@@ -1,0 +1,9 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaAQNotificationType
+  {
+    Regular,
+    Timeout,
+    Group
+  }
+}

@@ -1,0 +1,8 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaCollectionType
+  {
+    None,
+    PLSQLAssociativeArray
+  }
+}

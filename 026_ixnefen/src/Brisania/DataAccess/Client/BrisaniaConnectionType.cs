@@ -1,0 +1,9 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaConnectionType
+  {
+    Undefined,
+    Brisania,
+    TimesTen,
+  }
+}

@@ -1,0 +1,12 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaDBShutdownMode
+  {
+    Default,
+    Transactional,
+    TransactionalLocal,
+    Immediate,
+    Abort,
+    Final
+  }
+}

@@ -1,0 +1,9 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaDBStartupMode
+  {
+    NoRestriction,
+    Force,
+    Restrict
+  }
+}

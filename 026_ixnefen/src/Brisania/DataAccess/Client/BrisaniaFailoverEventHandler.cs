@@ -1,0 +1,6 @@
+namespace Brisania.DataAccess.Client
+{
+  public delegate FailoverReturnCode BrisaniaFailoverEventHandler(
+    object sender,
+    BrisaniaFailoverEventArgs eventArgs);
+}

@@ -1,0 +1,11 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaHAEventSource
+  {
+    Instance,
+    Database,
+    Node,
+    Service,
+    ServiceMember
+  }
+}

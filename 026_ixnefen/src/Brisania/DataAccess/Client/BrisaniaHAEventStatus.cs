@@ -1,0 +1,8 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaHAEventStatus
+  {
+    Down,
+    Up
+  }
+}

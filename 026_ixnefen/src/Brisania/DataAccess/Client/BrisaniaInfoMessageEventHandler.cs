@@ -1,0 +1,5 @@
+namespace Brisania.DataAccess.Client
+{
+
+  public delegate void BrisaniaInfoMessageEventHandler(object sender, BrisaniaInfoMessageEventArgs eventArgs);
+}

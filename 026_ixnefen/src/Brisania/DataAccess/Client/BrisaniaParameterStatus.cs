@@ -1,0 +1,9 @@
+namespace Brisania.DataAccess.Client {
+
+    public enum BrisaniaParameterStatus {
+        Success,
+        NullFetched,
+        NullInsert,
+        Truncation
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brisania.DataAccess.Client
+{
+  public delegate void BrisaniaRowUpdatingEventHandler(
+    object sender,
+    BrisaniaRowUpdatingEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Brisania.DataAccess.Client
+{
+  public delegate void BrisaniaRowsCopiedEventHandler(object sender, BrisaniaRowsCopiedEventArgs eventArgs);
+}

@@ -1,0 +1,11 @@
+namespace Brisania.DataAccess.Client
+{
+  public enum BrisaniaXmlCommandType
+  {
+    None,
+    Query,
+    Insert,
+    Update,
+    Delete
+  }
+}

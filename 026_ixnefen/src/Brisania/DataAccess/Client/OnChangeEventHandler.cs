@@ -1,0 +1,6 @@
+namespace Brisania.DataAccess.Client
+{
+  public delegate void OnChangeEventHandler(
+    object sender,
+    BrisaniaNotificationEventArgs eventArgs);
+}

@@ -1,0 +1,5 @@
+namespace Brisania.DataAccess.Types {
+    public interface IBrisaniaCustomTypeFactory {
+        IBrisaniaCustomType CreateObject();
+    }
+}

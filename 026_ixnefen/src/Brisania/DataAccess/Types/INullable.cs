@@ -1,0 +1,7 @@
+namespace Brisania.DataAccess.Types
+{
+    public interface INullable
+    {
+        bool IsNull { get; }
+    }
+}

@@ -1,0 +1,3 @@
+public interface XmlSaxEntityResolver {
+    XmlSourceSupport resolveEntity(string publicId, string systemId);
+}

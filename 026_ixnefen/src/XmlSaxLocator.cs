@@ -1,0 +1,6 @@
+public interface XmlSaxLocator {
+    int getColumnNumber();
+    int getLineNumber();
+    string getPublicId();
+    string getSystemId();
+}

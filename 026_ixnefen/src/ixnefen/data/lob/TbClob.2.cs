@@ -1,0 +1,32 @@
+namespace ixnefen.data.lob
+{
+	using BrisaniaConnection = Brisania.DataAccess.Client.BrisaniaConnection;
+	using TbLobAccessor = ixnefen.comm.TbLobAccessor;
+	using TbClobAccessor = ixnefen.comm.TbClobAccessor;
+	using TbDataException = ixnefen.data.exceptions.TbDataException;
+	using TbError = ixnefen.err.TbError;
+
+	/// <summary>
+	/// Represents a 'char large object'. <br>
+	/// This class defines some methods to access LOB(which can be fixed-sized character large object)
+	/// in the database server.
+	/// Since TbClob extends TbLob, TbClob supports every methods provided by TbLob. <br>
+	/// Before using TbClob methods putChars() or getChars(), you need to call open() method.
+	/// </summary>
+	public class TbClob : TbClobBase
+	{
+		// Constants
+		public static readonly TbClob EMPTY_CLOB = new TbClob(null, new sbyte[1]);
+
+
+		// Constructor
+		public TbClob(BrisaniaConnection conn, sbyte[] locator) : base(conn, locator)
+		{
+		}
+
+		public static TbClob createEmptyClob()
+		{
+			return EMPTY_CLOB;
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using IxneFen = ixnefen.comm;
+
+namespace ixnefen.msg
+{
+	public class TbMsgSessInfoReply : common.TbMsg
+	{
+		public int sessionId;
+		public int serialNo;
+		public int nlsDataArrayCnt;
+		public TbNlsParam[] nlsData = null;
+
+		public TbMsgSessInfoReply()
+		{
+			msgType = 2;
+			msgBodySize = 0;
+		}
+
+		public override void serialize(IxneFen.TbStreamDataWriter writer)
+		{
+		}
+
+		public override void deserialize(IxneFen.TbStreamDataReader reader)
+		{
+			sessionId = reader.readInt32();
+			serialNo = reader.readInt32();
+			// readhere : nlsDataArrayCnt
+			int tmpCnt = reader.readInt32();
+			if (tmpCnt > 0)
+			{
+				nlsData = new TbNlsParam[tmpCnt];
+				for (int i = 0; i < tmpCnt; i++)
+				{
+					nlsData[i] = new TbNlsParam();
+					nlsData[i].deserialize(reader);
+				}
+			}
+			else
+			{
+				nlsData = null;
+			}
+		}
+	}
+}
