@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using FenlaVan.Core.Config;
 using FenlaVan.Common.Cache;
 
 namespace FenlaVan.Common

@@ -6,7 +6,6 @@ using FenlaVan.Core.Document;
 using FenlaVan.Core.DB;
 using FenlaVan.Common.Cache;
 using FenlaVan.Common.Manager;
-using FenlaVan.Common.DBMap;
 using FenlaVan.Data;
 
 public class Big2DBIOJob : Big2DBIO

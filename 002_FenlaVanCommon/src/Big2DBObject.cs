@@ -13,7 +13,6 @@ namespace FenlaVan.Common
 	using FenlaVan.Common.Cache;
 	using FenlaVan.Common.Conf;
 	using FenlaVan.Common.Manager;
-	using FenlaVan.Common.DBMap;
 	using FenlaVan.Data;
 
 	public class Big2DBObject : IBig2DBObject

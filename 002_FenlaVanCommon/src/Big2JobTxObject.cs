@@ -6,10 +6,8 @@ using System.Data.Common;
 using FenlaVan.Core;
 using FenlaVan.Core.Document;
 using Manager = FenlaVan.Common.Manager;
-using FenlaVan.Core.Job.Sub;
 using FenlaVan.Core.Job.Format;
 using FenlaVan.Data;
-using FenlaVan.Utils;
 using Newtonsoft.Json;
 
 namespace FenlaVan.Common

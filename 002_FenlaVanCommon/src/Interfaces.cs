@@ -1,6 +1,4 @@
 using FenlaVan.Core.Document;
-using FenlaVan.Core.Result;
-using FenlaVan.Core.Document.Expression;
 
 namespace FenlaVan.Common
 {

@@ -125,9 +125,9 @@ namespace FenlaVan.Data
 					return DBDataProviders[dataProviderName];
 				}
 				string dllName = string.Format("FenlaVan.Data.Provider.{0}.dll", dataProviderName);
-				string dllRoot = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase).Substring(6);
+				string dllRoot = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
 
-				string dllFullPath = dllRoot + "\\" + dllName;
+				string dllFullPath = dllRoot + "/" + dllName;
 				Assembly assembly = Assembly.LoadFrom(dllFullPath);
 
 				string dpClassName = string.Format("FenlaVan.Data.Provider.{0}.Big2DataProvider{0}", dataProviderName);

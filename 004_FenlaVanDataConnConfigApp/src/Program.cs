@@ -26,7 +26,7 @@ namespace FenlaVan.Data.Conn.Config.App
         static void Main(string[] args)
         {
             SetDBConnInfoExtName(args);
-            var dbconnConfig = new Big2DBConnConfig("CONFIG_ENCRYPTION_KEY_PLACEHOLDER");
+            var dbconnConfig = new Big2DBConnConfig("YOUR_DBCONNCONFIG_ENCRYPTION_KEY");
             if (File.Exists($"FenlaVan.DBConnConfig.Info" + DBConnInfoExtName))
             {
                 try

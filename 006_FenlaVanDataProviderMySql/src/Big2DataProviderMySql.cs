@@ -641,7 +641,7 @@ ORDER BY  COL.TABLE_NAME	, COL.ORDINAL_POSITION  ",
                 }
                 else if ((eMySql == MySqlDbType.Blob) || (eMySql == MySqlDbType.TinyBlob) || (eMySql == MySqlDbType.MediumBlob) || (eMySql == MySqlDbType.LongBlob))
                 {
-                    return System.Text.Encoding.Default.GetBytes("");
+                    return (value is String && ((String)value).Length < 1) ? System.Text.Encoding.Default.GetBytes("") : value;
                 }
             }
 

@@ -1,5 +1,3 @@
-using FenlaVan.Data.Provider.DB;
-using FenlaVan.Data.Provider.Xml;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -322,7 +322,7 @@ namespace FenlaVan.Data.Provider.SqlServer
             da.InsertCommand = new SqlCommand(insertCommand, (SqlConnection)commandObject.Conn, (SqlTransaction)commandObject.DbTransaction);
             da.UpdateCommand = new SqlCommand(updateCommand, (SqlConnection)commandObject.Conn, (SqlTransaction)commandObject.DbTransaction);
             da.DeleteCommand = new SqlCommand(deleteCommand, (SqlConnection)commandObject.Conn, (SqlTransaction)commandObject.DbTransaction);
-            List<KeyValuePair<string, bool>> columnTypes;
+            Dictionary<string, bool> columnTypes;
             columnTypes = GetParameterNameAndIsNumberType(insertCommand, listNumberTypeColName);
             foreach (var kv in columnTypes)
             {
@@ -386,7 +386,7 @@ namespace FenlaVan.Data.Provider.SqlServer
             SqlDataAdapter da = new SqlDataAdapter();
             da.InsertCommand = new SqlCommand(sqlCommand, (SqlConnection)commandObject.Conn, (SqlTransaction)commandObject.DbTransaction);
             da.InsertCommand.CommandTimeout = commandObject.CommandTimeOut;
-            List<KeyValuePair<string, bool>> columnTypes;
+            Dictionary<string, bool> columnTypes;
             columnTypes = GetParameterNameAndIsNumberType(sqlCommand, listNumberTypeColName);
             foreach (var kv in columnTypes)
             {

@@ -1,6 +1,5 @@
 using System;
 using FenlaVan.Common.Manager;
-using FenlaVan.Core.Manager;
 
 namespace FenlaVan.Server.Large
 {

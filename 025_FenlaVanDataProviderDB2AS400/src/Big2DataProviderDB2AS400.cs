@@ -1,5 +1,5 @@
 using FenlaVan.Data;
-using IBM.Data.DB2.Core;
+using IBM.Data.Db2;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using FenlaVan.Common;
 using FenlaVan.Data;
 using FenlaVan.Core;
 using FenlaVan.Core.Document;
-using FenlaVan.Core.Document.Expression;
 
 namespace FenlaVan.Common.Cache
 {

@@ -1,6 +1,5 @@
 using System.Reflection;
 using FenlaVan.Core;
-using FenlaVan.Core.Base;
 
 namespace FenlaVan.Common.Manager
 {

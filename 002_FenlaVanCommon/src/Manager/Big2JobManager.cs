@@ -1,14 +1,6 @@
 using FenlaVan.Core;
-using FenlaVan.Core.Attribute;
-using FenlaVan.Core.Attribute.Common;
-using FenlaVan.Core.Base;
-using FenlaVan.Core.Cache.Common;
 using FenlaVan.Core.Document;
-using FenlaVan.Core.Document.Common;
-using FenlaVan.Core.Format;
 using FenlaVan.Core.Job.Format;
-using FenlaVan.Data.Xml;
-using FenlaVan.Data.Xsd.Common;
 
 namespace FenlaVan.Common.Manager
 {

@@ -1,6 +1,5 @@
 using System.Reflection;
 using FenlaVan.Core;
-using FenlaVan.Core.Base;
 using FenlaVan.Core.Document;
 
 namespace FenlaVan.Common.Manager

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Common.Utilities;
-using Big2MiddleModule;
 using FenlaVan.Core.Document;
 using FenlaVan.Common.Role;
 

@@ -1,5 +1,4 @@
 using FenlaVan.Core;
-using FenlaVan.Core.Cmp;
 using FenlaVan.Core.Document;
 using FenlaVan.Data;
 using System;

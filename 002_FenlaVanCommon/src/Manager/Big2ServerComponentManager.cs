@@ -6,8 +6,6 @@ using System.Data;
 
 using FenlaVan.Core;
 using FenlaVan.Core.Document;
-using FenlaVan.Core.Data;
-using FenlaVan.Core.Function;
 using FenlaVan.Common;
 
 namespace FenlaVan.Common.Manager
