@@ -25,8 +25,7 @@ namespace FenlaVan.Tests
 		[InlineData("SqlServer", "System.Data.SqlClient.SqlConnection")]
 		[InlineData("Sybase", "AdoNetCore.AseClient.AseConnection")]
 		[InlineData("Brisania", "System.Data.Odbc.OdbcConnection")]
-		// 025 writes "Data Source=", which IBM.Data.Db2 refuses ("Invalid argument"): its connection is not built here
-		[InlineData("DB2AS400", null)]
+		[InlineData("DB2AS400", "IBM.Data.Db2.DB2Connection")]
 		public void Provider_LoadsByNameFromTheFolderOfFenlaVanData_AndBuildsItsConnection(string name, string connectionType)
 		{
 			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProvider(name);
@@ -40,9 +39,7 @@ namespace FenlaVan.Tests
 			string connectionString = provider.MakeConnectionString("fenla", "s3cret", "127.0.0.1", null, null);
 			Assert.Contains("User ID=fenla", connectionString);
 			Assert.Contains("Password=s3cret", connectionString);
-			Assert.Contains("Data Source=127.0.0.1", connectionString);
-			if (connectionType == null)
-				return;
+			Assert.Contains(name == "DB2AS400" ? "Server=127.0.0.1" : "Data Source=127.0.0.1", connectionString);
 			using (IDbConnection connection = provider.DbioConnection(connectionString))
 			{
 				Assert.Equal(connectionType, connection.GetType().FullName);
