@@ -36,7 +36,8 @@ namespace FenlaVan.Tests
 			Assert.Same(provider, Big2DBDataProvider.GetDBDataProvider(name));
 
 			// as 002 Big2DBIOManager builds it
-			string connectionString = provider.MakeConnectionString("fenla", "s3cret", "127.0.0.1", null, null);
+			string connectionString = name == "DB2AS400" ? provider.MakeConnectionString("fenla", "s3cret", "127.0.0.1:1", null, "Database=FENLAVAN")
+				: provider.MakeConnectionString("fenla", "s3cret", "127.0.0.1", null, null);
 			Assert.Contains("User ID=fenla", connectionString);
 			Assert.Contains("Password=s3cret", connectionString);
 			Assert.Contains(name == "DB2AS400" ? "Server=127.0.0.1" : "Data Source=127.0.0.1", connectionString);
