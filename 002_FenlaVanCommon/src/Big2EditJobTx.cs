@@ -371,7 +371,7 @@ namespace FenlaVan.Common
             if (this.DetailSeqno > 0)
             {
                 //SYSOPEREDITHIS
-                var tableBIG2SYSCOEDITHIS = this.DBIO.GetEmptyTable("SYSOPEREDITHIS");
+                var tableBIG2SYSCOEDITHIS = this.DBIO.SysDBIO.GetEmptyTable("SYSOPEREDITHIS");
                 var BIG2SYSCOEDITHISRow = tableBIG2SYSCOEDITHIS.NewRow();
 
                 BIG2SYSCOEDITHISRow["COID"] = this.CoId;

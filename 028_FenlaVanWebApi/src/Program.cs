@@ -60,6 +60,19 @@ namespace FenlaVan.WebApi
                 o.Write(buff, 0, buff.Length);
             }));
 
+            // 단말기 : TerminalTypeId, TerminalId 쿼리
+            app.MapGet("/FenlaVan/Terminal/Key", ctx => Answer(ctx, null, (i, o) => Big2Terminal.GetAsymmetricAlgorithm(o)));
+            app.MapPost("/FenlaVan/Terminal/Handshake", ctx => Answer(ctx, null, (i, o) => Big2Terminal.SetKeyHandshake(ctx.Request.Query["TerminalTypeId"], ctx.Request.Query["TerminalId"], i, o)));
+            app.MapGet("/FenlaVan/Terminal/Download", ctx => Answer(ctx, null, (i, o) => Big2Terminal.Download(ctx.Request.Query["TerminalTypeId"], ctx.Request.Query["TerminalId"], ctx.Request.Query["DownloadStyle"], KeyValues(ctx), o)));
+            app.MapPost("/FenlaVan/Terminal/Upload", ctx => Answer(ctx, null, (i, o) => Big2Terminal.Upload(ctx.Request.Query["TerminalTypeId"], ctx.Request.Query["TerminalId"], ctx.Request.Query["UploadStyle"], KeyValues(ctx), i)));
+            app.MapPost("/FenlaVan/Terminal/Request", ctx => Answer(ctx, null, (i, o) =>
+            {
+                Dictionary<string, string> clientInfo = new Dictionary<string, string>();
+                clientInfo["TerminalIpAddress"] = ClientIp(ctx);
+                clientInfo["TerminalUserAgent"] = ctx.Request.Headers.UserAgent.ToString();
+                Big2Terminal.RequestTerminal(ctx.Request.Query["TerminalTypeId"], ctx.Request.Query["TerminalId"], i, o, clientInfo);
+            }));
+
             app.Run();
         }
 
@@ -87,12 +100,18 @@ namespace FenlaVan.WebApi
                 Sessions[id] = items;
                 ctx.Response.Cookies.Append(SessionCookie, id);
             }
-            IPAddress address = ctx.Connection.RemoteIpAddress;
-            if (address != null && address.IsIPv4MappedToIPv6) address = address.MapToIPv4();
-            items["IpAddress"] = address == null || IPAddress.IsLoopback(address) ? "127.0.0.1" : address.ToString();
+            items["IpAddress"] = ClientIp(ctx);
             items["UserAgent"] = ctx.Request.Headers.UserAgent.ToString();
             ctx.Items["Session"] = items;
             return items;
+        }
+
+        // IPv4 문자열 (루프백은 127.0.0.1)
+        private static string ClientIp(HttpContext ctx)
+        {
+            IPAddress address = ctx.Connection.RemoteIpAddress;
+            if (address != null && address.IsIPv4MappedToIPv6) address = address.MapToIPv4();
+            return address == null || IPAddress.IsLoopback(address) ? "127.0.0.1" : address.ToString();
         }
 
         // 채널은 스트림을 동기로 읽고 쓰고 닫는다 : 메모리 스트림으로 주고받는다

@@ -56,6 +56,7 @@ namespace FenlaVan.Common.Manager
         private static Dictionary<string, string> _LicenseItems = null;
         public static string GetLicenseItem(string itemId)
         {
+            CheckInitilize();
             if (_LicenseItems.ContainsKey(itemId))
             {
                 return _LicenseItems[itemId];
@@ -318,11 +319,13 @@ namespace FenlaVan.Common.Manager
 
         internal static Big2DBConnInfo GetDBConnInfo(string dbid)
         {
+            CheckInitilize();
             return DefDBConnInfo;
         }
         
         internal static Big2DBConnInfo GetDBConnInfo(string jobId, string tableId, Big2DBObject obj)
         {
+            CheckInitilize();
             return DefDBConnInfo;
         }
 
