@@ -4,7 +4,7 @@ namespace FenlaVan.Msnger
 {
     public class Big2MsngerConstant
     {
-        public const string MSG_PREFIX = "NORRIVAN:";       // 명령 헤더 Prefix
+        public const string MSG_PREFIX = "BIG2:";       // 명령 헤더 Prefix
         public const int MSG_HEADER_SIZE = 250;         // 명령 헤더 총 사이즈
         public const int MSG_LENGTH_SIZE = 7;           // 명령 헤더 중 Message Length( Header 제외 ) Byte 문자열
         public const string HEADER_TARGET_SVR = "SVR";  // Header TargetType : 서버 (Server)

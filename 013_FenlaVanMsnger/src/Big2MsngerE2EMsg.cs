@@ -9,7 +9,7 @@ namespace FenlaVan.Msnger
     /// </summary>
     public class Big2MsngerE2EMsgConstant
     {
-        public const string MSG_PREFIX = "NORRIVAN:";       // 명령 헤더 Prefix
+        public const string MSG_PREFIX = "BIG2:";       // 명령 헤더 Prefix
         public const int MSG_HEADER_SIZE = 80;          // 명령 헤더 총 사이즈
     }
     /// <summary>

@@ -335,6 +335,7 @@ namespace FenlaVan.Msnger
                 }
                 else
                 {
+                    node.BodyBuff = null;
                     RecvFinished(node);
                 }
             }
@@ -534,6 +535,7 @@ namespace FenlaVan.Msnger
                     }
                 }
                 MsngerHeader = new Big2MsngerHeader(HeaderBuff, HeaderOffset);
+                BodyBuff = null;
                 if (MsngerHeader.BodyLength > 0)
                 {
                     retryCnt = 0;
@@ -885,7 +887,7 @@ namespace FenlaVan.Msnger
             {
                 byte[] headerBuff = SendQueue.Dequeue();
                 byte[] bodyBuff = SendQueue.Dequeue();
-                node.HeaderBuff.CopyTo(headerBuff, 0);
+                headerBuff.CopyTo(SendHeaderBuff, 0);
                 SendBodyBuff = bodyBuff;
                 SendHeaderOffset = 0;
                 SendBodyOffset = 0;

@@ -74,7 +74,8 @@ namespace FenlaVan.Msnger
             Array.Copy(BitConverter.GetBytes(interval), 0, keepInAlive, size, size);
             Array.Copy(BitConverter.GetBytes(retry), 0, keepInAlive, size * 2, size);
             msngerRemoteEP.Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
-            msngerRemoteEP.Socket.IOControl(IOControlCode.KeepAliveValues, keepInAlive, null);
+            msngerRemoteEP.Socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveTime, (int)(interval / 1000));
+            msngerRemoteEP.Socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.TcpKeepAliveInterval, (int)(retry / 1000));
             return msngerRemoteEP;
         }
         #endregion GetTargetSocket

@@ -59,7 +59,7 @@ namespace FenlaVan.Service.Msnger
             DateTime t1 = DateTime.Now;
             this.ServerThread = Thread.CurrentThread;
 
-            Big2MsngerServiceListener listener = new Big2MsngerServiceListener(this, this.MsngerService.MsngerInfo.ServerIPEndPoint, EnumEndPointType.Server);
+            Big2MsngerServiceListener listener = new Big2MsngerServiceListener(this, this.MsngerService.MsngerInfo.ServerIPEndPoint, EnumEndPointType.SVR);
             listener.ListenStart();
         }
         /// <summary>
@@ -69,7 +69,7 @@ namespace FenlaVan.Service.Msnger
         {
             DateTime t1 = DateTime.Now;
             this.UserThread = Thread.CurrentThread;
-            Big2MsngerServiceListener listener = new Big2MsngerServiceListener(this, this.MsngerService.MsngerInfo.UserIPEndPoint, EnumEndPointType.User);
+            Big2MsngerServiceListener listener = new Big2MsngerServiceListener(this, this.MsngerService.MsngerInfo.UserIPEndPoint, EnumEndPointType.USR);
             listener.ListenStart();
         }
         /// <summary>
@@ -79,7 +79,7 @@ namespace FenlaVan.Service.Msnger
         {
             DateTime t1 = DateTime.Now;
             this.WebThread = Thread.CurrentThread;
-            Big2MsngerServiceListener listener = new Big2MsngerServiceListener(this, this.MsngerService.MsngerInfo.WebIPEndPoint, EnumEndPointType.Web);
+            Big2MsngerServiceListener listener = new Big2MsngerServiceListener(this, this.MsngerService.MsngerInfo.WebIPEndPoint, EnumEndPointType.WEB);
             listener.ListenStart();
         }
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using FenlaVan.Msnger;
-using FenlaVan.Common.Data;
 using System.Runtime;
 using System.Threading;
 

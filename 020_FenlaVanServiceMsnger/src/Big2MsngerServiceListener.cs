@@ -1,6 +1,5 @@
 using FenlaVan.Msnger;
 using System.Net;
-using FenlaVan.Common.Data;
 
 namespace FenlaVan.Service.Msnger
 {
