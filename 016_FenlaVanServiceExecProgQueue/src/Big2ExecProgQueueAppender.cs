@@ -274,7 +274,7 @@ namespace FenlaVan.Service.ExecProgQueue
                                     }
                                     else
                                     {
-                                        if (row["STATUS"].ToString() == "RDY")
+                                        if (row["OPERSTATUSCD"].ToString() == "RDY")
                                         {
                                             var omitItem = new Big2ExecProgQueueSeqnoLinkedItem(row["TXDATE"].ToString(), Convert.ToDecimal(row["SEQNO"]));
                                             LinkedListSeqno.AddLast(omitItem);

@@ -85,7 +85,7 @@ namespace FenlaVan.Service.JobDailyTx
                                 param.Add("COID", rowQueueInfo["COID"].ToString());
                                 param.Add("JOBID", rowQueueInfo["JOBID"].ToString());
                                 param.Add("DAILYTXID", rowQueueInfo["DAILYTXID"].ToString());
-                                
+                                param.Add("TXDATE", txDate);
 
                                 table = db.ExecuteQueryNonTx("SYSOPERJOBDAILYTX", "SelectForProc", param);
                                 param2 = null;

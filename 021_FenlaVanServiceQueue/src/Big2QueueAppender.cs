@@ -226,7 +226,7 @@ namespace FenlaVan.Service.Queue
                                     }
                                     else
                                     {
-                                        if (row["STATUS"].ToString() == "RDY")
+                                        if (row["OPERSTATUSCD"].ToString() == "RDY")
                                         {
                                             Big2QueueSeqnoLinkedItem skip = new Big2QueueSeqnoLinkedItem(row["TXDATE"].ToString(), System.Convert.ToDecimal(row["SEQNO"]));
                                             LinkedListSeqno.AddLast(skip);

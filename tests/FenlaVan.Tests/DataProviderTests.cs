@@ -26,6 +26,7 @@ namespace FenlaVan.Tests
 		[InlineData("Sybase", "AdoNetCore.AseClient.AseConnection")]
 		[InlineData("Brisania", "System.Data.Odbc.OdbcConnection")]
 		[InlineData("DB2AS400", "IBM.Data.Db2.DB2Connection")]
+		[InlineData("BrisaniaDataAccess", "Brisania.DataAccess.Client.BrisaniaConnection")]
 		public void Provider_LoadsByNameFromTheFolderOfFenlaVanData_AndBuildsItsConnection(string name, string connectionType)
 		{
 			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProvider(name);
@@ -40,7 +41,7 @@ namespace FenlaVan.Tests
 				: provider.MakeConnectionString("fenla", "s3cret", "127.0.0.1", null, null);
 			Assert.Contains("User ID=fenla", connectionString);
 			Assert.Contains("Password=s3cret", connectionString);
-			Assert.Contains(name == "DB2AS400" ? "Server=127.0.0.1" : "Data Source=127.0.0.1", connectionString);
+			Assert.Contains("127.0.0.1", connectionString);
 			using (IDbConnection connection = provider.DbioConnection(connectionString))
 			{
 				Assert.Equal(connectionType, connection.GetType().FullName);

@@ -208,7 +208,12 @@ namespace ixnefen
 			print(CAT_MSG, msg + "\n");
 		}
 
-		public static void logMethod(string methodName, object[] args)
+		public static void logMethod(string type, string method, params object[] args)
+		{
+			logMethod(type + "." + method, args);
+		}
+
+		public static void logMethod(string methodName, params object[] args)
 		{
 			lock (LOCK)
 			{

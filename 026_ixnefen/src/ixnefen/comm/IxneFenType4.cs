@@ -10,7 +10,6 @@ using ixnefen.data;
 using ixnefen.data.charset;
 using ixnefen.data.lob;
 using ixnefen.data.binder;
-using ixnefen.data.map;
 using ixnefen.util;
 using ixnefen.rset;
 using ixnefen.tx;
@@ -86,7 +85,7 @@ namespace ixnefen.comm
         public IxneFenType4()
         {
             if (Debug.TRACE)
-                Debug.logMethod("IxneFenType4", null);
+                Debug.logMethod("IxneFenType4", (object[])null);
         }
 
         /// <summary>
@@ -352,7 +351,7 @@ namespace ixnefen.comm
                 Debug.logMethod(GetType().Name, new object[] { 
                     System.Reflection.MethodBase.GetCurrentMethod().Name, conn, msg });
 
-            TbConnInfo connInfo = conn.Info;
+            ConnectionInfo connInfo = conn.Info;
 
             TbOdpException e = getErrorMessage(TbError.SVR_AUTHENTICATION_FAIL, msg);
             throw e;
@@ -1307,7 +1306,7 @@ namespace ixnefen.comm
 
         TbResultSet rs = typeConverter.toResultSet(
             reply.colCnt, reply.hiddenColCnt, reply.csrId, reply.colMeta, stmt);
-        fetch(stmt, rs);
+        fetch(stmt, (TbResultSetBase)rs);
 
         BrisaniaDataReader dataReader = new BrisaniaDataReader(stmt, rs);
         stmt.DataReader = dataReader;
@@ -1353,7 +1352,7 @@ namespace ixnefen.comm
         return DmiConstants.UNINIT_UPDATECNT;
     }
 
-    public TbResultSet describeCSR(BrisaniaCommand pstmt, int csrId)
+    public override TbResultSet describeCSR(BrisaniaCommand pstmt, int csrId)
     {
         if (Debug.TRACE)
             Debug.logMethod("IxneFen.getColumnDescribes", new object[] { 
@@ -3137,7 +3136,7 @@ namespace ixnefen.comm
         }
     }
 
-    public void dirPathPrepare(TbDirPathStream dplStream)
+    public override void dirPathPrepare(TbDirPathStream dplStream)
     {
         if (Debug.TRACE)
             Debug.logMethod("IxneFen.prepareDirPathLoad", new object[] { conn, dplStream });
@@ -3188,7 +3187,7 @@ namespace ixnefen.comm
         }
     }
 
-    public void dirPathPrepareParallel(TbDirPathStream dplStream)
+    public override void dirPathPrepareParallel(TbDirPathStream dplStream)
     {
         if (Debug.TRACE)
             Debug.logMethod("IxneFen.dirPathPrepareParallel", new object[] { conn, dplStream });

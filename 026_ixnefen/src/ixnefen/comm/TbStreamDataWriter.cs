@@ -8,6 +8,9 @@ namespace ixnefen.comm
     public class TbStreamDataWriter
     {
         private const int DPL_EXTRA_SIZE = 65536;
+
+        /* what a binder returns when it wrote a NULL (nothing to pad) */
+        public const int BINDED_NULL = -1;
         public void clearDPLBuffer()
         {
             buf.CurDataSize = TbDirPathStream.DPL_PARAM_INFO_OFFSET;

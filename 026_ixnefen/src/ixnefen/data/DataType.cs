@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using ixnefen.ex;
 using ixnefen.err;
-using ixnefen.utl;
 using Brisania.DataAccess.Client;
 using System.Security.Cryptography;
 using Brisania.DataAccess.Types;

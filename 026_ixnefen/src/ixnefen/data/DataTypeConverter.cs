@@ -46,6 +46,13 @@ namespace ixnefen.data
         public const sbyte RPCOL_NULLOBJ_W_DEPTH = unchecked((sbyte)0xfc);
         public const sbyte RPCOL_NULLOBJ = unchecked((sbyte)0xfd);
         public const int COLLECTION_META_LENGTH = 40;
+
+        /* rpcol length byte: up to 250 the length itself, 254 announces a 2 byte length */
+        public const int RPCOL_INFO_TINYLEN = 250;
+        public const sbyte RPCOL_DATASIZE_INFO_CODE_UB2 = unchecked((sbyte)254);
+
+        /* bytes asked for by one LONG_READ */
+        public const int LONG_BUFFER_SIZE = 32 * 1024;
 		public const int STRUCT_META_LENGTH = 40;
 
 		public const string _DESC_OID_PREFIX = "/O";

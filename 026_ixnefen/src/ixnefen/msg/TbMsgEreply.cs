@@ -1,6 +1,5 @@
 using ixnefen.msg.common;
 using ixnefen.comm;
-using ixnefen.nls;
 
 namespace ixnefen.msg
 {

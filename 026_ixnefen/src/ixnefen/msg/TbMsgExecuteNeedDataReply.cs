@@ -1,6 +1,5 @@
 using ixnefen.comm;
 using ixnefen.msg.common;
-using ixnefen.nls;
 
 
 namespace ixnefen.msg

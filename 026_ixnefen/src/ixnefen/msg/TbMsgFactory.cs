@@ -39,6 +39,14 @@ namespace ixnefen.msg
 					return new TbMsgLobWriteReply();
 				case TbMsgType.TbMsgLobCreateTemp_reply:
 					return new TbMsgLobCreateTempReply();
+				case TbMsgType.TbMsgLobOpen_reply:
+					return new TbMsgLobOpenReply();
+				case TbMsgType.TbMsgLobClose_reply:
+					return new TbMsgLobCloseReply();
+				case TbMsgType.TbMsgLobInstr_reply:
+					return new TbMsgLobInstrReply();
+				case TbMsgType.TbMsgLobInlob_reply:
+					return new TbMsgLobInlobReply();
 				case TbMsgType.TbMsgLongRead_reply:
 					return new TbMsgLongReadReply();
 				case TbMsgType.TbMsgDplPrepare_reply:

@@ -1,5 +1,4 @@
 using ixnefen.comm;
-using ixnefen.nls;
 using ixnefen.msg.common;
 
 namespace ixnefen.msg

@@ -4,6 +4,10 @@ namespace ixnefen.msg
 {
 	public class TbMsgSessInfoReply : common.TbMsg
 	{
+		/* positions in nlsData: the server lists the NLS parameters in the order of their ids */
+		public const int NLS_DATE_FMT = TbNlsParam.NLS_DATE_FMT;
+		public const int NLS_TIMESTAMP_FMT = TbNlsParam.NLS_TIMESTAMP_FMT;
+
 		public int sessionId;
 		public int serialNo;
 		public int nlsDataArrayCnt;

@@ -4,6 +4,16 @@ namespace ixnefen.msg
 {
 	public class TbNlsParam
 	{
+		/* ids of the NLS parameters */
+		public const int NLS_DATE_FMT = 0;
+		public const int NLS_TIMESTAMP_FMT = 1;
+		public const int NLS_TIMESTAMP_TZ_FMT = 2;
+		public const int NLS_TERRITORY = 3;
+		public const int NLS_LAGUAGE = 4;
+		public const int NLS_SORT = 5;
+		public const int NLS_COMP = 6;
+		public const int NLS_TIME_ZONE = 7;
+
 		public int nlsParamId;
 		public string nlsParamVal;
 

@@ -15,8 +15,6 @@ using ixnefen.tx;
 using ixnefen.connpool;
 using ixnefen.dpl;
 using ixnefen.util;
-using ixnefen.dbobj;
-using ixnefen.exception;
 using ixnefen.comm;
 using ixnefen.rset;
 using ixnefen.err;

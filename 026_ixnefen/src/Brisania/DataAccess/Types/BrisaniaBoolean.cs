@@ -6,7 +6,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 
 
-using ixnefen = Brisania.DataAccess.BrisaniaClient.ixnefen;
 
 	/// <summary>
 	/// Represents a boolean value that can also be null.
@@ -437,6 +436,24 @@ using ixnefen = Brisania.DataAccess.BrisaniaClient.ixnefen;
 		{
 			if(ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(GetType().Name, MethodBase.GetCurrentMethod().Name);
 			return value.ToString();
+		}
+
+		// This method is reserved and should not be used.
+		public XmlSchema GetSchema()
+		{
+			return null;
+		}
+
+		// Read XML
+		public void ReadXml(XmlReader reader)
+		{
+			this = new BrisaniaBoolean(XmlConvert.ToBoolean(reader.ReadElementContentAsString()));
+		}
+
+		// Write XML
+		public void WriteXml(XmlWriter writer)
+		{
+			writer.WriteString(XmlConvert.ToString(value));
 		}
 
 		#endregion Methods

@@ -1282,6 +1282,24 @@ namespace Brisania.DataAccess.Types
         	}
 			return new BrisaniaTimeStampTZ(this.value.ToUniversalTime());
 		}
+
+		// This method is reserved and should not be used.
+		public XmlSchema GetSchema()
+		{
+			return null;
+		}
+
+		// Read XML
+		public void ReadXml(XmlReader reader)
+		{
+			this = new BrisaniaTimeStampLTZ(XmlConvert.ToDateTime(reader.ReadElementContentAsString(), XmlDateTimeSerializationMode.Local));
+		}
+
+		// Write XML
+		public void WriteXml(XmlWriter writer)
+		{
+			writer.WriteString(XmlConvert.ToString(this.value, XmlDateTimeSerializationMode.Local));
+		}
 		#endregion
 	}
 }

@@ -30,5 +30,14 @@ namespace ixnefen.data.binder
 			writer.writeInt(versionNo, 4);
 			writer.writePadding(COLLECTION_META_LENGTH+j);
 		}
+
+		public override void bind(BrisaniaConnection conn, BrisaniaCommand pstmt, TbStreamDataWriter writer, int rowIndex, int paramIndex, bool pad)
+		{
+			bind(conn, pstmt, writer, rowIndex, paramIndex);
+		}
+
+		public override void bindDFR(BrisaniaConnection conn, BrisaniaCommand pstmt, TbStreamDataWriter writer, int rowIndex, int paramIndex)
+		{
+		}
 	}
 }

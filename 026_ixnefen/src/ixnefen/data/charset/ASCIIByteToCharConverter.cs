@@ -1,6 +1,5 @@
 namespace ixnefen.data.charset
 {
-	using Utility = ixnefen.util.Utility;
 
 	public class ASCIIByteToCharConverter
 	{

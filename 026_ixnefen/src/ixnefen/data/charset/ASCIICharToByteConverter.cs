@@ -1,8 +1,7 @@
 namespace ixnefen.data.charset
 {
 	using TbError = ixnefen.err.TbError;
-	using Utility = ixnefen.util.Utility;
-    using DriverConstants = ixnefen.util.DriverConstants;
+    using DriverConstants = ixnefen.DriverConstants;
 
     public class ASCIICharToByteConverter
 	{

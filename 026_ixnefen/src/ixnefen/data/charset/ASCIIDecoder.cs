@@ -1,7 +1,6 @@
 namespace ixnefen.data.charset
 {
 	using TbError = ixnefen.err.TbError;
-	using Utility = ixnefen.util.Utility;
 
 	/// <summary>
 	/// US-ASCII 

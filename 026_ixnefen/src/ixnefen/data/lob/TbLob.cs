@@ -4,12 +4,16 @@ namespace ixnefen.data.lob
 	using BrisaniaConnection = Brisania.DataAccess.Client.BrisaniaConnection;
 	using TbLobAccessor = ixnefen.comm.TbLobAccessor;
 	using TbError = ixnefen.err.TbError;
-    using DriverConstants = ixnefen.util.DriverConstants;
-    using Utility = ixnefen.util.Utility;
+    using DriverConstants = ixnefen.DriverConstants;
 
     public abstract class TbLob
 	{
         #region Constant Declaration
+
+		/* the kind of a temporary LOB to create: its data type */
+		public const int TYPE_BLOB = DataType.BLOB;
+		public const int TYPE_CLOB = DataType.CLOB;
+		public const int TYPE_NCLOB = DataType.NCLOB;
 
 		public const int MODE_READONLY = 0;
 		public const int MODE_READWRITE = 1;

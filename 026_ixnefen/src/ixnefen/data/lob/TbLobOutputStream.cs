@@ -3,7 +3,6 @@ namespace ixnefen.data.lob
 	using System;
 
 	using TbError = ixnefen.err.TbError;
-	using Utility = ixnefen.util.Utility;
 
 	public class TbLobOutputStream : System.IO.Stream
 	{

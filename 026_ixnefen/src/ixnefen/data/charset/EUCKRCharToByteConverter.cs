@@ -1,0 +1,9 @@
+namespace ixnefen.data.charset
+{
+	public class EUCKRCharToByteConverter : CharToByteDoubleByte
+	{
+		public EUCKRCharToByteConverter() : base(51949)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace ixnefen.data.charset
+{
+	public class GBKCharToByteConverter : CharToByteDoubleByte
+	{
+		public GBKCharToByteConverter() : base(936)
+		{
+		}
+	}
+}
