@@ -556,7 +556,7 @@ namespace FenlaVan.Common
 
             set
             {
-                ParseChildCnt = value;
+                _ParseChildCnt = value;
             }
         }
 

@@ -48,7 +48,7 @@ namespace FenlaVan.Common.Manager
             List<MethodInfo> methodCandidates = new List<MethodInfo>();
             foreach (MethodInfo mi in objType.GetMethods())
             {
-                if (mi.Name == methodName && mi.GetParameters().Length == args.Length) methodCandidates.Add(mi);
+                if (mi.Name == methodName && mi.GetParameters().Length == (args == null ? 0 : args.Length)) methodCandidates.Add(mi);
             }
             if (methodCandidates.Count == 0) throw new Big2Exception("Sys-JobModule", "Not Found Job[" + jobId + "] Module[" + moduleName + "] Method[" + methodName + "]");
             if (methodCandidates.Count == 1) method = methodCandidates[0];

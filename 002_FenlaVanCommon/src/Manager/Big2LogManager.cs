@@ -57,6 +57,7 @@ namespace FenlaVan.Common.Manager
                     drOp["JOBID"] = tx.Control.JobId;
                     drOp["TXID"] = tx.Control.TxId;
                 }
+                drOp["SEQNO"] = Big2OperLastSeqnoManager.GetLastSeqno("LOG", sysDbo);
 
                 drOp["OPERSTATUSCD"] = "FIN";
                 drOp["USERID"] = big2Doc.Header.UserId;
