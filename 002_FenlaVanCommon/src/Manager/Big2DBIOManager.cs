@@ -14,6 +14,7 @@ namespace FenlaVan.Common.Manager
     {
         private static object _Sync = new object();
         private static bool _IsjInitilized = false;
+        private static bool _IsInitializing = false;
         private static Big2DBConnConfig _DBConnConfig = null;
         private static Big2DBConnInfo DefDBConnInfo = null;
 
@@ -135,7 +136,15 @@ namespace FenlaVan.Common.Manager
                 {
                     if (_IsjInitilized == false)
                     {
-                        Initialize();
+                        _IsInitializing = true;
+                        try
+                        {
+                            Initialize();
+                        }
+                        finally
+                        {
+                            _IsInitializing = false;
+                        }
                         _IsjInitilized = true;
                     }
                 }
@@ -504,7 +513,8 @@ namespace FenlaVan.Common.Manager
                             break;
                     }
                 }
-                string dbDriver = Big2DBIOManager.GetSetupOption("OdbcDriverFor" + odbcDataProvider);
+                // Initialize 중(시스템 Repository 를 여는 중)에는 Option 을 아직 읽지 않았다 : Driver 는 연결 문자열의 Driver= 로
+                string dbDriver = _IsInitializing ? "" : Big2DBIOManager.GetSetupOption("OdbcDriverFor" + odbcDataProvider);
                 ret = Big2DBDataProvider.GetDBDataProviderForOdbc(odbcDataProvider, parameterPrefix, dbDriver);
             }
             else

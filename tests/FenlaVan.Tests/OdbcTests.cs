@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using FenlaVan.Data;
+using Xunit;
+
+namespace FenlaVan.Tests
+{
+	/// <summary>
+	/// MariaDB through unixODBC and Debian's MariaDB ODBC driver (odbc-mariadb, driver name FENLAVAN_ODBC_DRIVER,
+	/// "MariaDB Unicode"): a database of its own, &lt;FENLAVAN_DB_NAME&gt;_odbc on the tests' server (FENLAVAN_DB_PORT),
+	/// made with the mariadb client from 002_FenlaVanCommon/db as .ci/mariadb.sh makes it, so that a service started
+	/// on it runs on nothing the other tests use.
+	/// </summary>
+	public sealed class OdbcFixture : IDisposable
+	{
+		public static readonly string Port = Environment.GetEnvironmentVariable("FENLAVAN_DB_PORT") ?? "3307";
+		public static readonly string Name = (Environment.GetEnvironmentVariable("FENLAVAN_DB_NAME") ?? "fenlavan") + "_odbc";
+		public static readonly string Driver = Environment.GetEnvironmentVariable("FENLAVAN_ODBC_DRIVER") ?? "MariaDB Unicode";
+		// the site value of SitePortNo the service has to read (nothing listens there)
+		public const string SitePortNo = "5197";
+
+		public OdbcFixture()
+		{
+			string root = AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "FenlaVan.slnx"))) root = Path.GetDirectoryName(root);
+			Client("DROP DATABASE IF EXISTS `" + Name + "`; CREATE DATABASE `" + Name + "` CHARACTER SET utf8mb4;", null);
+			StringBuilder sql = new StringBuilder();
+			foreach (string file in Directory.GetFiles(Path.Combine(root, "002_FenlaVanCommon", "db"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
+				sql.AppendLine(File.ReadAllText(file));
+			sql.AppendLine("INSERT INTO SYSCFGOPTIONVALUE (JOBID, JOBOPTIONID, ID, OPTIONVALUE) VALUES ('Sys', 'SitePortNo', UUID(), '" + SitePortNo + "'), " +
+				"('Sys', 'OdbcDriverForMySql', UUID(), '" + Driver + "');");
+			Client(sql.ToString(), Name);
+		}
+
+		// the mariadb client on 127.0.0.1 as the user fenlavan
+		private static void Client(string sql, string database)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("mariadb") { RedirectStandardInput = true, RedirectStandardError = true };
+			foreach (string arg in new[] { "-h", "127.0.0.1", "-P", Port, "-u", "fenlavan", "-pfenlavan" }) start.ArgumentList.Add(arg);
+			if (database != null) start.ArgumentList.Add(database);
+			using (Process client = Process.Start(start))
+			{
+				client.StandardInput.Write(sql);
+				client.StandardInput.Close();
+				string error = client.StandardError.ReadToEnd();
+				client.WaitForExit();
+				if (client.ExitCode != 0) throw new InvalidOperationException("mariadb on 127.0.0.1:" + Port + " (start it with `bash .ci/mariadb.sh start`): " + error);
+			}
+		}
+
+		public void Dispose()
+		{
+			Client("DROP DATABASE IF EXISTS `" + Name + "`;", null);
+		}
+	}
+
+	/// <summary>
+	/// The ODBC provider (033) for a DataProvider Odbc.For&lt;X&gt;: made as 003 makes it (GetDBDataProviderForOdbc), and a
+	/// service started on MariaDB through it, as a user configures one, reading its options.
+	/// </summary>
+	public class OdbcTests : IClassFixture<OdbcFixture>
+	{
+		private static Big2DBDataProvider Provider()
+		{
+			// as 002 Big2DBIOManager.GetDBDataProvider("Odbc.ForMySql") asks for it: the MySql provider's parameter mark
+			return Big2DBDataProvider.GetDBDataProviderForOdbc("MySql", "@", OdbcFixture.Driver);
+		}
+
+		[Fact]
+		public void Provider_BindsNamedParametersAsOdbcs_WithTheTablesColumnTypes()
+		{
+			Big2DBDataProvider provider = Provider();
+			Assert.Equal("Odbc.ForMySql", provider.DataProviderName);
+			Assert.Equal("MySql", provider.DbmsTypeCd);
+			Assert.Equal("FenlaVan.Data.Provider.Odbc", provider.GetType().Assembly.GetName().Name);
+
+			using (IDbConnection conn = provider.DbioConnection(provider.MakeConnectionString("fenlavan", "fenlavan", "127.0.0.1:" + OdbcFixture.Port, null, "Initial Catalog=" + OdbcFixture.Name)))
+			{
+				Assert.Equal("System.Data.Odbc.OdbcConnection", conn.GetType().FullName);
+				conn.Open();
+				Big2DBCommandObject cmd = new Big2DBCommandObject(provider, conn, new Big2DBColInfoJob("Sys").GetColInfoTable("SYSJOBOPTION"));
+				Assert.Matches("^[0-9]+\\.[0-9]+", provider.Version(cmd));
+
+				// @JOBID twice, an '@' in a literal that is no parameter
+				DataTable dt = provider.DbioExecuteQuery("SELECT JOBOPTIONID, JOBOPTIONBASICVALUE, 'a@b' AS AT FROM SYSJOBOPTION WHERE JOBID = @JOBID AND SORTINDEX = @SORTINDEX AND JOBID = @JOBID",
+					new Dictionary<string, object> { { "JOBID", "Sys" }, { "SORTINDEX", 2m } }, cmd);
+				Assert.Equal("SitePortNo", ((DataRow)Assert.Single(dt.Rows))["JOBOPTIONID"]);
+				Assert.Equal("5080", dt.Rows[0]["JOBOPTIONBASICVALUE"]);
+				Assert.Equal("a@b", dt.Rows[0]["AT"]);
+			}
+		}
+
+		[Fact]
+		public void Provider_WithoutADriver_SaysWhereToNameIt()
+		{
+			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProviderForOdbc("Postgres", "@", "");
+			Exception error = Assert.ThrowsAny<Exception>(() => provider.DbioConnection("User ID=fenlavan;Password=fenlavan;Data Source=127.0.0.1"));
+			Assert.Contains("OdbcDriverForPostgres", error.Message);
+		}
+
+		[Fact]
+		public void QueueService_OnMariaDBThroughOdbc_StartsAndReadsItsOptions()
+		{
+			using (ProgramFolder folder = new ProgramFolder("odbc"))
+			{
+				// the config a user writes for the repository through ODBC: the first connection names its driver
+				// (the options, OdbcDriverForMySql among them, are read through it)
+				Big2DBConnConfig config = new Big2DBConnConfig(DbFixture.ConfigKey);
+				foreach (string name in new[] { "FENLAVAN_2ND", "FENLAVAN_2ND_OPER", "FENLAVAN_2ND_SYSJOB" })
+				{
+					config.AddItem(new Big2DBConnConfigItem(config, name)
+					{
+						DataProvider = "Odbc.ForMySql",
+						DataSource = "127.0.0.1:" + OdbcFixture.Port,
+						ConnectionString = "Driver={" + OdbcFixture.Driver + "};Initial Catalog=" + OdbcFixture.Name,
+						UserID = "fenlavan",
+						Password = "fenlavan"
+					});
+				}
+				config.SaveToJsonFileWithEncrypt(Path.Combine(folder.FolderPath, "FenlaVan.DBConnConfig.Info"));
+
+				StringBuilder output = new StringBuilder();
+				folder.Start("FenlaVan.Service.Queue.dll", output);
+				// Big2QueueInfo: SiteName:SitePortNo SiteUrl, the site value of the port over the default 5080
+				Assert.True(ProgramFolder.WaitFor(() => { lock (output) return output.ToString().Contains("Host > 127.0.0.1:" + OdbcFixture.SitePortNo + "/"); }, 60), output.ToString());
+				lock (output) Assert.DoesNotContain("Exception", output.ToString());
+			}
+		}
+	}
+}
