@@ -231,7 +231,7 @@ namespace FenlaVan.Channel
                 CheckTerminal(rowTerminal);
                 if (this.TerminalUserMngTypeCd == "TRMLOGIN")
                 {
-                    if (this.Big2Doc.Header.DocType != EnumBig2DocType.None && this.Big2Doc.Header.DocType != EnumBig2DocType.SessionClear)
+                    if (this.Big2Doc.Header.DocType != EnumBig2DocType.None && this.Big2Doc.Header.DocType != EnumBig2DocType.SessionClear && this.Big2Doc.Header.DocType != EnumBig2DocType.Logon)
                     {
                         if (!this.SessionItems.ContainsKey("SessionId") || this.SessionItems["SessionId"].ToString() != this.Big2Doc.Header.TerminalSessionId)
                             throw new Big2Exception("Sys-Terminal", "Not Login  Error");
@@ -317,7 +317,7 @@ namespace FenlaVan.Channel
                 if (this.Big2Doc.Header.MediaType != "Channel") throw new Big2Exception("Sys-Terminal", "MediaType Type is not channel");
             }
             if (this.Big2Doc.Header.ReqType != EnumBig2ReqType.Request) throw new Big2Exception("Sys-Terminal", "Request Type is  no  Request");
-            if (this.Big2Doc.Header.DocType != EnumBig2DocType.None && this.Big2Doc.Header.DocType != EnumBig2DocType.SessionClear && this.Big2Doc.Header.DocType != EnumBig2DocType.Simple) throw new Big2Exception("Sys-Terminal", "PreExec.Pre Process Type is not Simple Document Type");
+            if (this.Big2Doc.Header.DocType != EnumBig2DocType.None && this.Big2Doc.Header.DocType != EnumBig2DocType.SessionClear && this.Big2Doc.Header.DocType != EnumBig2DocType.Simple && this.Big2Doc.Header.DocType != EnumBig2DocType.Logon && this.Big2Doc.Header.DocType != EnumBig2DocType.Logoff) throw new Big2Exception("Sys-Terminal", "PreExec.Pre Process Type is not Simple Document Type");
             this.TerminalUserMngTypeCd = rowSYSCONFTERMINALTYPE["TERMINALUSERMNGTYPECD"].ToString();
 
             switch (this.TerminalUserMngTypeCd)
