@@ -29,6 +29,11 @@ namespace BrisaniaServerStandIn
 
         private const int CHUNK_BYTES = 64 * 1024;
 
+        /* the dictionary view USER_TAB_COLUMNS (012 reads the column types from it) over MariaDB's, with the Brisania type names */
+        private const string UserTabColumns = "(SELECT TABLE_NAME, COLUMN_NAME, CASE WHEN DATA_TYPE IN ('decimal', 'int', 'bigint', 'smallint', 'tinyint', 'double', 'float') THEN 'NUMBER'"
+            + " WHEN DATA_TYPE IN ('varchar', 'text', 'mediumtext') THEN 'VARCHAR2' WHEN DATA_TYPE IN ('datetime', 'date', 'timestamp') THEN 'DATE' WHEN DATA_TYPE = 'longtext' THEN 'CLOB'"
+            + " WHEN DATA_TYPE LIKE '%blob' THEN 'BLOB' ELSE UPPER(DATA_TYPE) END DATA_TYPE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()) user_tab_columns";
+
         private sealed class Cursor
         {
             public TbColumnDescLite[] Columns;
@@ -188,7 +193,7 @@ namespace BrisaniaServerStandIn
 
         private void Execute(string sql, int commitMode, int prefetch, List<object> values)
         {
-            using (MySqlCommand cmd = new MySqlCommand(RewritePlaceholders(sql), db))
+            using (MySqlCommand cmd = new MySqlCommand(RewritePlaceholders(System.Text.RegularExpressions.Regex.Replace(sql, @"\buser_tab_columns\b", UserTabColumns, System.Text.RegularExpressions.RegexOptions.IgnoreCase)), db))
             {
                 for (int i = 0; i < values.Count; i++)
                     cmd.Parameters.AddWithValue("@p" + (i + 1), values[i]);

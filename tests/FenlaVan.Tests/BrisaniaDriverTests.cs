@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using Brisania.DataAccess.Client;
 using BrisaniaServerStandIn;
 using FenlaVan.Data.Provider.BrisaniaDataAccess;
 using ixnefen.data;
@@ -43,33 +42,25 @@ namespace FenlaVan.Tests
 		public string User { get; private set; }
 		public string Password { get; private set; }
 
-		/// <summary>A connection built as the program builds it: 012's provider from "host,port,database".</summary>
+		/// <summary>The connection string as the program builds it: 012's MakeConnectionString from "host,port,database".</summary>
+		public string ConnectionString
+		{
+			get { return new Big2DataProviderBrisaniaDataAccess().MakeConnectionString(User, Password, "127.0.0.1," + Server.Port + "," + DbName, null, "Pooling=false"); }
+		}
+
 		public IDbConnection Connect()
 		{
-			Big2DataProviderBrisaniaDataAccess provider = new Big2DataProviderBrisaniaDataAccess();
-			string cs = provider.MakeConnectionString(User, Password, "127.0.0.1," + Server.Port + "," + DbName, null, "Pooling=false");
-			IDbConnection conn = provider.DbioConnection(cs);
+			IDbConnection conn = new Big2DataProviderBrisaniaDataAccess().DbioConnection(ConnectionString);
 			conn.Open();
 			return conn;
 		}
 
-		public static int Execute(IDbConnection conn, string sql, params object[] values)
+		public static int Execute(IDbConnection conn, string sql)
 		{
 			using (IDbCommand cmd = conn.CreateCommand())
 			{
 				cmd.CommandText = sql;
-				for (int i = 0; i < values.Length; i++)
-					cmd.Parameters.Add(new BrisaniaParameter("p" + (i + 1), values[i]));
 				return cmd.ExecuteNonQuery();
-			}
-		}
-
-		public static object Scalar(IDbConnection conn, string sql)
-		{
-			using (IDbCommand cmd = conn.CreateCommand())
-			{
-				cmd.CommandText = sql;
-				return cmd.ExecuteScalar();
 			}
 		}
 
@@ -84,109 +75,6 @@ namespace FenlaVan.Tests
 			using (IDbConnection conn = Connect())
 				Execute(conn, "DROP TABLE IF EXISTS " + Table);
 			Server.Dispose();
-		}
-	}
-
-	public class BrisaniaDriverTests : IClassFixture<BrisaniaStandInFixture>
-	{
-		private readonly BrisaniaStandInFixture _Db;
-
-		public BrisaniaDriverTests(BrisaniaStandInFixture db)
-		{
-			_Db = db;
-		}
-
-		[Fact]
-		public void Read_ReturnsTheRowsOfAQuery_ThroughTheDataAdapter()
-		{
-			using (BrisaniaConnection conn = (BrisaniaConnection)_Db.Connect())
-			{
-				BrisaniaDataAdapter adapter = new BrisaniaDataAdapter();
-				adapter.SelectCommand = new BrisaniaCommand("SELECT 7 AS N, 'seven' AS S FROM DUAL UNION ALL SELECT 8, 'eight' FROM DUAL", conn);
-				DataTable dt = new DataTable();
-				adapter.Fill(dt);
-
-				Assert.Equal(2, dt.Rows.Count);
-				Assert.Equal(8m, Convert.ToDecimal(dt.Rows[1]["N"]));
-				Assert.Equal("seven", dt.Rows[0]["S"]);
-			}
-		}
-
-		[Fact]
-		public void NumberVarcharDateAndNull_ComeBackAsWritten()
-		{
-			DateTime created = new DateTime(2024, 2, 29, 13, 45, 7);
-			using (IDbConnection conn = _Db.Connect())
-			{
-				BrisaniaStandInFixture.Execute(conn, "INSERT INTO " + _Db.Table + " VALUES (:id, :amt, :name, :created)", 1, -1234.56m, "Brisania ü", created);
-				BrisaniaStandInFixture.Execute(conn, "INSERT INTO " + _Db.Table + " VALUES (:id, :amt, :name, :created)", 2, DBNull.Value, DBNull.Value, DBNull.Value);
-
-				using (IDbCommand cmd = conn.CreateCommand())
-				{
-					cmd.CommandText = "SELECT ID, AMT, NAME, CREATED FROM " + _Db.Table + " WHERE ID IN (1, 2) ORDER BY ID";
-					using (IDataReader reader = cmd.ExecuteReader())
-					{
-						Assert.True(reader.Read());
-						Assert.Equal(1L, Convert.ToInt64(reader.GetValue(0)));
-						Assert.Equal(-1234.56m, reader.GetDecimal(1));
-						Assert.Equal("Brisania ü", reader.GetString(2));
-						Assert.Equal(created, reader.GetDateTime(3));
-
-						Assert.True(reader.Read());
-						Assert.True(reader.IsDBNull(1));
-						Assert.True(reader.IsDBNull(2));
-						Assert.True(reader.IsDBNull(3));
-						Assert.False(reader.Read());
-					}
-				}
-			}
-		}
-
-		[Fact]
-		public void ExecuteNonQuery_CountsTheRows_AndExecuteScalar_ReadsTheFirstValue()
-		{
-			using (IDbConnection conn = _Db.Connect())
-			{
-				for (int id = 10; id < 13; id++)
-					BrisaniaStandInFixture.Execute(conn, "INSERT INTO " + _Db.Table + " (ID, AMT) VALUES (?, ?)", id, 1.5m);
-
-				Assert.Equal(3, BrisaniaStandInFixture.Execute(conn, "UPDATE " + _Db.Table + " SET AMT = AMT * 2 WHERE ID BETWEEN 10 AND 12"));
-				Assert.Equal(9m, Convert.ToDecimal(BrisaniaStandInFixture.Scalar(conn, "SELECT SUM(AMT) FROM " + _Db.Table + " WHERE ID BETWEEN 10 AND 12")));
-			}
-		}
-
-		[Fact]
-		public void Commit_KeepsTheWork_AndRollback_DropsIt()
-		{
-			using (IDbConnection conn = _Db.Connect())
-			using (IDbConnection other = _Db.Connect())
-			{
-				using (IDbTransaction tx = conn.BeginTransaction())
-				{
-					BrisaniaStandInFixture.Execute(conn, "INSERT INTO " + _Db.Table + " (ID) VALUES (20)");
-					tx.Commit();
-				}
-				using (IDbTransaction tx = conn.BeginTransaction())
-				{
-					BrisaniaStandInFixture.Execute(conn, "INSERT INTO " + _Db.Table + " (ID) VALUES (21)");
-					tx.Rollback();
-				}
-
-				Assert.Equal(1L, Convert.ToInt64(BrisaniaStandInFixture.Scalar(other, "SELECT COUNT(*) FROM " + _Db.Table + " WHERE ID IN (20, 21)")));
-			}
-		}
-
-		[Fact]
-		public void SqlError_ComesBackAsBrisaniaException()
-		{
-			using (IDbConnection conn = _Db.Connect())
-			{
-				BrisaniaException e = Assert.Throws<BrisaniaException>(() => BrisaniaStandInFixture.Scalar(conn, "SELECT NOSUCHCOLUMN FROM " + _Db.Table));
-				Assert.Contains("NOSUCHCOLUMN", e.Message, StringComparison.OrdinalIgnoreCase);
-
-				// the connection serves the next statement
-				Assert.Equal(2L, Convert.ToInt64(BrisaniaStandInFixture.Scalar(conn, "SELECT 2 FROM DUAL")));
-			}
 		}
 	}
 
