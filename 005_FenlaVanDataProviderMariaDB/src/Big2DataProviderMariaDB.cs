@@ -680,10 +680,12 @@ FROM  information_schema.tables   TBLOBJ
 
 INNER JOIN information_schema.columns  COL
   ON  COL.TABLE_NAME = TBLOBJ.TABLE_NAME 
+ AND  COL.TABLE_SCHEMA = TBLOBJ.TABLE_SCHEMA
 
 WHERE 
 
 	TBLOBJ.TABLE_NAME 		= @TableId  
+ AND TBLOBJ.TABLE_SCHEMA = DATABASE()
   
 ORDER BY  TBLOBJ.TABLE_NAME	, COL.ORDINAL_POSITION  ", (MySqlConnection)commandObject.Conn, (MySqlTransaction)commandObject.DbTransaction);
             wAdapter.SelectCommand.Parameters.AddWithValue("@TableId", commandObject.TableId);
