@@ -21,12 +21,6 @@ namespace FenlaVan.Tests
 		private readonly BrisaniaStandInFixture _Bris;
 		private string T { get { return _Bris.Table; } }
 
-		private class DBObjectHolder : IBig2Object
-		{
-			public Big2DBObject DBObject;
-			public void SetBig2DBObject(Big2DBObject dbObject) { DBObject = dbObject; }
-		}
-
 		public BrisaniaDBIOTests(DbFixture sys, BrisaniaStandInFixture bris)
 		{
 			_Bris = bris;
@@ -65,9 +59,7 @@ namespace FenlaVan.Tests
 			Assert.IsType<Big2DataProviderBrisaniaDataAccess>(Big2DBIOManager.GetDBDataProvider("BrisaniaDataAccess"));
 
 			DateTime created = new DateTime(2024, 2, 29, 13, 45, 7);
-			DBObjectHolder holder = new DBObjectHolder();
-			Big2CommonUtility.CreateBig2DBObject("CO", holder);
-			Big2DBObject dbObject = holder.DBObject;
+			Big2DBObject dbObject = DBObjectHolder.Create(null);
 			try
 			{
 				Big2DBIO dbio = new Big2DBIO(Job, dbObject);

@@ -25,12 +25,7 @@ namespace FenlaVan.Tests
 			BaseUrl = "http://127.0.0.1:" + Big2DBIOManager.GetSetupOption("SitePortNo") + "/";
 			_Process = Process.Start(new ProcessStartInfo("dotnet", "FenlaVanWebApi.dll") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
 			_Process.BeginOutputReadLine();
-			for (int i = 0; i < 100; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", new Uri(BaseUrl).Port)) return; }
-				catch (SocketException) { Thread.Sleep(200); }
-			}
-			throw new InvalidOperationException("FenlaVanWebApi did not start");
+			if (!ProgramFolder.Listens(_Process, new Uri(BaseUrl).Port, 20)) throw new InvalidOperationException("FenlaVanWebApi did not start");
 		}
 
 		public string BaseUrl { get; private set; }

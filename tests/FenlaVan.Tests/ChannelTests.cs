@@ -108,31 +108,24 @@ namespace FenlaVan.Tests
 			Assert.Equal("Sys-InnerProcCheckValue", client.InnerProc("Queue", "CoId=CO;TxDate=20260101;Seqno=1", "0000"));
 		}
 
-		private class DBObjectHolder : IBig2Object
-		{
-			public Big2DBObject DBObject;
-			public void SetBig2DBObject(Big2DBObject dbObject) { DBObject = dbObject; }
-		}
-
 		// Pre then Exec of one document in the DB object's transaction, as 001 Big2Channel.PerformPreExec runs it past the licence check
 		private static Big2Document PreExec(Big2Document doc)
 		{
-			DBObjectHolder holder = new DBObjectHolder();
-			Big2CommonUtility.CreateBig2DBObject(doc, holder);
+			Big2DBObject dbObject = DBObjectHolder.Create(doc);
 			try
 			{
-				holder.DBObject.BeginTransaction();
-				Big2TransactionManager.Prepare(doc, holder.DBObject);
+				dbObject.BeginTransaction();
+				Big2TransactionManager.Prepare(doc, dbObject);
 				if (!Big2Utility.IsOK(doc)) return doc;
 				doc.Header.Result = null;
 				doc.Header.ProcType = EnumBig2ProcType.Exec;
-				Big2TransactionManager.Execute(doc, holder.DBObject);
-				if (Big2Utility.IsOK(doc)) holder.DBObject.Commit();
+				Big2TransactionManager.Execute(doc, dbObject);
+				if (Big2Utility.IsOK(doc)) dbObject.Commit();
 				return doc;
 			}
 			finally
 			{
-				holder.DBObject.Close();
+				dbObject.Close();
 			}
 		}
 

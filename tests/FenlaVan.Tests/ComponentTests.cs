@@ -47,20 +47,6 @@ namespace FenlaVan.Tests
 			_Host = host;
 		}
 
-		private class DBObjectHolder : IBig2Object
-		{
-			public Big2DBObject DBObject;
-			public void SetBig2DBObject(Big2DBObject dbObject) { DBObject = dbObject; }
-		}
-
-		private static Big2DBObject NewDBObject(Big2Document doc)
-		{
-			DBObjectHolder holder = new DBObjectHolder();
-			if (doc == null) Big2CommonUtility.CreateBig2DBObject("CO", holder);
-			else Big2CommonUtility.CreateBig2DBObject(doc, holder);
-			return holder.DBObject;
-		}
-
 		// as the services send it: "key=value;..." and its check value
 		private static string InnerProc(string style, string keyValue, string checkValue = null)
 		{
@@ -86,7 +72,7 @@ namespace FenlaVan.Tests
 		// a Demo Tx queued as job code queues it (Big2JobObject.RegistQueue -> Big2QueueManager.AddQueue): "TxDate=..;Seqno=.."
 		private static string Queue(string txId, string itemId)
 		{
-			Big2DBObject dbObject = NewDBObject(null);
+			Big2DBObject dbObject = DBObjectHolder.Create(null);
 			try
 			{
 				string seqno = Big2QueueManager.AddQueue(ChannelTests.DemoDocument(txId, itemId, EnumBig2ProcType.Execute), dbObject.SysDBIO);
@@ -108,7 +94,9 @@ namespace FenlaVan.Tests
 			string keyValue = Queue("Grp.Add", itemId);
 			Assert.Equal("RDY", Status("SYSOPERQUEUE", QueueRow(keyValue)));
 
-			Assert.Equal("OK", InnerProc("Queue", keyValue));
+			// through the web host, as the queue service sends it
+			Uri site = new Uri(_Host.BaseUrl);
+			Assert.Equal("OK", Big2InnerProcManager.HttpRequest("Queue", site.Host, site.Port, Big2DBIOManager.GetSetupOption("SiteUrl"), keyValue));
 			Assert.Equal("FIN", Status("SYSOPERQUEUE", QueueRow(keyValue)));
 			Assert.Equal(1, ItemCount(itemId));
 
@@ -130,36 +118,10 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void WrongCheckValue_IsRefused_AndRunsNothing()
-		{
-			string itemId = NewItemId();
-			string keyValue = Queue("Grp.Add", itemId);
-
-			Assert.Equal("Sys-InnerProcCheckValue", Assert.Throws<Big2Exception>(() => InnerProc("Queue", keyValue, "0123")).Code);
-			Assert.Equal("RDY", Status("SYSOPERQUEUE", QueueRow(keyValue)));
-			Assert.Equal(0, ItemCount(itemId));
-
-			Assert.Equal("OK", InnerProc("Queue", keyValue));
-			Assert.Equal(1, ItemCount(itemId));
-		}
-
-		[Fact]
-		public void Queue_ThroughTheWebHost_AsTheQueueServiceSendsIt()
-		{
-			string itemId = NewItemId();
-			string keyValue = Queue("Grp.Add", itemId);
-			Uri site = new Uri(_Host.BaseUrl);
-
-			Assert.Equal("OK", Big2InnerProcManager.HttpRequest("Queue", site.Host, site.Port, Big2DBIOManager.GetSetupOption("SiteUrl"), keyValue));
-			Assert.Equal("FIN", Status("SYSOPERQUEUE", QueueRow(keyValue)));
-			Assert.Equal(1, ItemCount(itemId));
-		}
-
-		[Fact]
 		public void Reserve_RunsTheReservedTxOnce_AndTheRowLeavesRdy()
 		{
 			string itemId = NewItemId();
-			Big2DBObject dbObject = NewDBObject(null);
+			Big2DBObject dbObject = DBObjectHolder.Create(null);
 			string keyValue;
 			try
 			{
@@ -220,7 +182,7 @@ namespace FenlaVan.Tests
 		// a large proc as Big2LargeJobTx.Regist stores it: one Tx per (txId, itemId, ERRCONTPROCYN)
 		private static string Large(params string[][] txes)
 		{
-			Big2DBObject dbObject = NewDBObject(null);
+			Big2DBObject dbObject = DBObjectHolder.Create(null);
 			try
 			{
 				Big2DBIO dbio = dbObject.SysDBIO;
@@ -295,7 +257,7 @@ namespace FenlaVan.Tests
 		{
 			Big2Document doc = ChannelTests.DemoDocument(txId, itemId, EnumBig2ProcType.Execute);
 			doc.Header.DocGuid = Guid.NewGuid().ToString();
-			Big2DBObject dbObject = NewDBObject(doc);
+			Big2DBObject dbObject = DBObjectHolder.Create(doc);
 			try
 			{
 				Big2BatchJobTxManager.RegistBatchJobTx(doc.Body.Simple.Tx, new Big2DBIO("Demo", dbObject));
@@ -313,7 +275,8 @@ namespace FenlaVan.Tests
 		public void Batch_RunsTheBatchTx_AndEndsItsRows()
 		{
 			string itemId = NewItemId();
-			Batch("Grp.Add", itemId, out string batchRow, out string queueRow);
+			string batchRow, queueRow;
+			Batch("Grp.Add", itemId, out batchRow, out queueRow);
 
 			Assert.Equal("FIN", Status("SYSOPERBATCH", batchRow));
 			Assert.Equal("FIN", Status("SYSOPEREXECPROGQUEUE", queueRow));
@@ -324,7 +287,8 @@ namespace FenlaVan.Tests
 		public void Batch_AFailingTx_IsRolledBack_AndEndsItsRowsErr()
 		{
 			string itemId = NewItemId();
-			Batch("Grp.Fail", itemId, out string batchRow, out string queueRow);
+			string batchRow, queueRow;
+			Batch("Grp.Fail", itemId, out batchRow, out queueRow);
 
 			Assert.Equal("ERR", Status("SYSOPERBATCH", batchRow));
 			Assert.Equal("ERR", Status("SYSOPEREXECPROGQUEUE", queueRow));

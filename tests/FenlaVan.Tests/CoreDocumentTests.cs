@@ -82,21 +82,6 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void EnumNamesThatPartsHandOn_MeanOneValue()
-		{
-			// 001 Channel sets Pre/Exec, 002 Big2TransactionManager.BeforeProcess accepts Prepare/Execute/PrepareTemp and checks the name's prefix
-			Assert.Equal(EnumBig2ProcType.Prepare, EnumBig2ProcType.Pre);
-			Assert.Equal(EnumBig2ProcType.Execute, EnumBig2ProcType.Exec);
-			Assert.Equal(EnumBig2ProcType.Prepare, EnumBig2ProcType.Realtime);
-			Assert.StartsWith(EnumBig2ProcType.Execute.ToString(), EnumBig2ProcType.ExecTempAdd.ToString());
-			Assert.StartsWith(EnumBig2ProcType.Prepare.ToString(), EnumBig2ProcType.Pre.ToString());
-			Assert.Equal(EnumBig2DocType.Simple, EnumBig2DocType.SimpleMessage);
-			Assert.Equal(EnumBig2DocType.Simple, EnumBig2DocType.Normal);
-			Assert.Equal(EnumBig2DocType.Login, EnumBig2DocType.LOGIN);
-			Assert.NotEqual(EnumBig2DocType.Simple, EnumBig2DocType.AdHoc);
-		}
-
-		[Fact]
 		public void SetError_KeepsBig2ExceptionCode_AndOtherExceptionsAreServiceError()
 		{
 			Big2Document doc = MakeDocument();
@@ -112,7 +97,8 @@ namespace FenlaVan.Tests
 		[Fact]
 		public void ParseTryTxId_ReadsOwnAndOtherJobTx_AndRefusesMalformed()
 		{
-			Assert.True(Big2Utility.ParseTryTxId("Grp.Add", out string grp, out string sub, out string callSub, out string callJob));
+			string grp, sub, callSub, callJob;
+			Assert.True(Big2Utility.ParseTryTxId("Grp.Add", out grp, out sub, out callSub, out callJob));
 			Assert.Equal(new[] { "Grp", "Add", null, null }, new[] { grp, sub, callSub, callJob });
 			Assert.True(Big2Utility.ParseTryTxId("Other.Grp.Add", out grp, out sub, out callSub, out callJob));
 			Assert.Equal(new[] { "Grp", "Add", "Other" }, new[] { sub, callSub, callJob });

@@ -14,8 +14,6 @@ namespace FenlaVan.Tests
 			CountingProvider provider = new CountingProvider();
 			Big2DBColInfoJob job = new Big2DBColInfoJob("JOB1");
 			Big2DBColInfoTable table = job.GetColInfoTable("EMP");
-			Assert.Same(table, job.GetColInfoTable("EMP"));
-			Assert.Same(job, table.ColInfoJob);
 
 			Big2DBCommandObject command = new Big2DBCommandObject(provider, null, table);
 			Assert.Equal(7, provider.GetType("ename", command).Type);

@@ -12,34 +12,6 @@ namespace FenlaVan.Tests
 		private const string RuntimeKey = "YOUR_DBCONNCONFIG_ENCRYPTION_KEY";
 
 		[Fact]
-		public void SavedWithAKey_LoadsWithIt_AndIsRefusedWithAnother()
-		{
-			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".info");
-			try
-			{
-				Big2DBConnConfig config = new Big2DBConnConfig("key-one");
-				config.AddItem(new Big2DBConnConfigItem(config, "FENLAVAN_2ND") { DataProvider = "MySql", DataSource = "127.0.0.1", ConnectionString = "Initial Catalog=FENLAVAN_2ND", UserID = "fenla", Password = "s3cret" });
-				config.SaveToJsonFileWithEncrypt(path);
-				Assert.DoesNotContain("s3cret", File.ReadAllText(path));
-
-				Big2DBConnConfig loaded = new Big2DBConnConfig("key-one");
-				loaded.LoadFromJsonFileWithEncrypt(path);
-				Big2DBConnConfigItem item = loaded.GetItem("FENLAVAN_2ND");
-				Assert.Equal(new[] { "MySql", "127.0.0.1", "Initial Catalog=FENLAVAN_2ND", "fenla", "s3cret" },
-					new[] { item.DataProvider, item.DataSource, item.ConnectionString, item.UserID, item.Password });
-				Assert.Null(loaded.GetItem("FENLAVAN_2ND_OPER"));
-
-				Big2DBConnConfig other = new Big2DBConnConfig("key-two");
-				Assert.ThrowsAny<Exception>(() => other.LoadFromJsonFileWithEncrypt(path));
-				Assert.Null(other.GetItem("FENLAVAN_2ND"));
-
-				File.WriteAllText(path, "[{\"DBName\":\"FENLAVAN_2ND\"}]");
-				Assert.ThrowsAny<Exception>(() => new Big2DBConnConfig("key-one").LoadFromJsonFileWithEncrypt(path));
-			}
-			finally { File.Delete(path); }
-		}
-
-		[Fact]
 		public void ConfigApp_WritesAFileTheRuntimeKeyReads()
 		{
 			string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;

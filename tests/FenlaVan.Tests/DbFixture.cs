@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using FenlaVan.Common;
 using FenlaVan.Common.Manager;
+using FenlaVan.Core.Document;
 using FenlaVan.Data;
 using Xunit;
 
@@ -21,26 +23,13 @@ namespace FenlaVan.Tests
 			string port = Environment.GetEnvironmentVariable("FENLAVAN_DB_PORT") ?? "3307";
 			string dbName = Environment.GetEnvironmentVariable("FENLAVAN_DB_NAME") ?? "fenlavan";
 
-			// as 004 writes it: the answers MySql, 127.0.0.1, "Initial Catalog=<db>;Port=<port>", user, password,
-			// copied to the _OPER and _SYSJOB items
-			Big2DBConnConfig config = new Big2DBConnConfig(ConfigKey);
-			foreach (string name in new[] { "FENLAVAN_2ND", "FENLAVAN_2ND_OPER", "FENLAVAN_2ND_SYSJOB" })
-			{
-				config.AddItem(new Big2DBConnConfigItem(config, name)
-				{
-					DataProvider = "MySql",
-					DataSource = "127.0.0.1",
-					ConnectionString = "Initial Catalog=" + dbName + ";Port=" + port,
-					UserID = "fenlavan",
-					Password = "fenlavan"
-				});
-			}
-			config.SaveToJsonFileWithEncrypt(Path.Combine(Path.GetDirectoryName(typeof(Big2DBIOManager).Assembly.Location), "FenlaVan.DBConnConfig.Info"));
+			// as 004 writes it: the answers MySql, 127.0.0.1, "Initial Catalog=<db>;Port=<port>", user, password
+			SaveConfig(Path.GetDirectoryName(typeof(Big2DBIOManager).Assembly.Location), "MySql", "127.0.0.1", "Initial Catalog=" + dbName + ";Port=" + port);
 
 			// the first call the channel makes (001 Big2Channel): it opens the repository
 			try
 			{
-				LicenseType = Big2DBIOManager.GetLicenseItem("LICENSETYPECD");
+				Big2DBIOManager.GetLicenseItem("LICENSETYPECD");
 			}
 			catch (Exception ex)
 			{
@@ -49,7 +38,39 @@ namespace FenlaVan.Tests
 			}
 		}
 
-		public string LicenseType { get; private set; }
+		// FenlaVan.DBConnConfig.Info in the folder, as 004 writes it: one item copied to the _OPER and _SYSJOB items
+		public static void SaveConfig(string folder, string dataProvider, string dataSource, string connectionString)
+		{
+			Big2DBConnConfig config = new Big2DBConnConfig(ConfigKey);
+			foreach (string name in new[] { "FENLAVAN_2ND", "FENLAVAN_2ND_OPER", "FENLAVAN_2ND_SYSJOB" })
+			{
+				config.AddItem(new Big2DBConnConfigItem(config, name)
+				{
+					DataProvider = dataProvider,
+					DataSource = dataSource,
+					ConnectionString = connectionString,
+					UserID = "fenlavan",
+					Password = "fenlavan"
+				});
+			}
+			config.SaveToJsonFileWithEncrypt(Path.Combine(folder, "FenlaVan.DBConnConfig.Info"));
+		}
+	}
+
+	/// <summary>Takes the Big2DBObject that Big2CommonUtility.CreateBig2DBObject hands on, as job code's objects take it.</summary>
+	public class DBObjectHolder : IBig2Object
+	{
+		public Big2DBObject DBObject;
+		public void SetBig2DBObject(Big2DBObject dbObject) { DBObject = dbObject; }
+
+		// of the company CO, or of the document's company and user
+		public static Big2DBObject Create(Big2Document doc)
+		{
+			DBObjectHolder holder = new DBObjectHolder();
+			if (doc == null) Big2CommonUtility.CreateBig2DBObject("CO", holder);
+			else Big2CommonUtility.CreateBig2DBObject(doc, holder);
+			return holder.DBObject;
+		}
 	}
 
 	[CollectionDefinition("Db")]

@@ -22,12 +22,6 @@ namespace FenlaVan.Tests
 			DemoJob.Install();
 		}
 
-		private class DBObjectHolder : IBig2Object
-		{
-			public Big2DBObject DBObject;
-			public void SetBig2DBObject(Big2DBObject dbObject) { DBObject = dbObject; }
-		}
-
 		private static string NewId(string prefix)
 		{
 			return prefix + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -56,22 +50,21 @@ namespace FenlaVan.Tests
 			tx.Data = ds;
 			doc.Body.DocTypeNode = new Big2Simple(doc) { Tx = tx };
 
-			DBObjectHolder holder = new DBObjectHolder();
-			Big2CommonUtility.CreateBig2DBObject(doc, holder);
+			Big2DBObject dbObject = DBObjectHolder.Create(doc);
 			try
 			{
-				holder.DBObject.BeginTransaction();
-				Big2TransactionManager.Prepare(doc, holder.DBObject);
+				dbObject.BeginTransaction();
+				Big2TransactionManager.Prepare(doc, dbObject);
 				if (!Big2Utility.IsOK(doc)) return doc;
 				doc.Header.Result = null;
 				doc.Header.ProcType = EnumBig2ProcType.Exec;
-				Big2TransactionManager.Execute(doc, holder.DBObject);
+				Big2TransactionManager.Execute(doc, dbObject);
 				if (!Big2Utility.IsOK(doc)) return doc;
-				holder.DBObject.Commit();
+				dbObject.Commit();
 			}
 			finally
 			{
-				holder.DBObject.Close();
+				dbObject.Close();
 			}
 			Big2LogManager.AddLog(doc, startTime);
 			return doc;

@@ -12,12 +12,6 @@ namespace FenlaVan.Tests
 	[Collection("Db")]
 	public class MariaDBProviderTests
 	{
-		private class DBObjectHolder : IBig2Object
-		{
-			public Big2DBObject DBObject;
-			public void SetBig2DBObject(Big2DBObject dbObject) { DBObject = dbObject; }
-		}
-
 		public MariaDBProviderTests(DbFixture db)
 		{
 			DemoJob.Install();
@@ -28,40 +22,39 @@ namespace FenlaVan.Tests
 		{
 			Assert.IsType<Big2DataProviderMariaDB>(Big2DBIOManager.GetDBDataProvider("MariaDB"));
 			string itemId = "MDB-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-			DBObjectHolder holder = new DBObjectHolder();
-			Big2CommonUtility.CreateBig2DBObject("CO", holder);
+			Big2DBObject dbObject = DBObjectHolder.Create(null);
 			try
 			{
-				Big2DBIO dbio = new Big2DBIO("Demo", holder.DBObject);
+				Big2DBIO dbio = new Big2DBIO("Demo", dbObject);
 				string port = Environment.GetEnvironmentVariable("FENLAVAN_DB_PORT") ?? "3307";
 				string db = Environment.GetEnvironmentVariable("FENLAVAN_DB_NAME") ?? "fenlavan";
 				dbio.SetDBCustom(new Big2DBCustom { ID = "MariaDB", DataProviderPhysicalName = "MariaDB",
 					ConnectionString = Big2DBIOManager.GetDBDataProvider("MariaDB").MakeConnectionString("fenlavan", "fenlavan", "127.0.0.1", null, "Port=" + port + ";Initial Catalog=" + db) });
 
-				holder.DBObject.BeginTransaction();
+				dbObject.BeginTransaction();
 				DataTable t = dbio.GetEmptyTable("DEMOITEM");
 				t.Rows.Add(itemId, "maria", 3.25m);
 				dbio.UpdateTable("DEMOITEM", t);
-				holder.DBObject.Commit();
+				dbObject.Commit();
 
 				Dictionary<string, object> key = new Dictionary<string, object> { { "ITEMID", itemId } };
-				holder.DBObject.BeginTransaction();
+				dbObject.BeginTransaction();
 				t = dbio.ExecuteQuery("DEMOITEM", "SelectKey1", key);
 				Assert.Equal(new object[] { "maria", 3.25m }, new object[] { t.Rows[0]["ITEMNAME"], Convert.ToDecimal(t.Rows[0]["AMT"]) });
 				t.Rows[0]["AMT"] = 4m;
 				dbio.UpdateTable("DEMOITEM", t);
-				holder.DBObject.Commit();
+				dbObject.Commit();
 				Assert.Equal(4m, Convert.ToDecimal(DemoJob.Scalar("SELECT AMT FROM DEMOITEM WHERE ITEMID = '" + itemId + "'")));
 
-				holder.DBObject.BeginTransaction();
+				dbObject.BeginTransaction();
 				t.Rows[0].Delete();
 				dbio.UpdateTable("DEMOITEM", t);
-				holder.DBObject.Commit();
+				dbObject.Commit();
 				Assert.Equal(0L, Convert.ToInt64(DemoJob.Scalar("SELECT COUNT(*) FROM DEMOITEM WHERE ITEMID = '" + itemId + "'")));
 			}
 			finally
 			{
-				holder.DBObject.Close();
+				dbObject.Close();
 			}
 		}
 	}

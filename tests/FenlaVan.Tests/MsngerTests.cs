@@ -28,16 +28,15 @@ namespace FenlaVan.Tests
 			_Service = Process.Start(psi);
 			_Service.OutputDataReceived += (s, e) => { lock (Output) Output.AppendLine(e.Data); };
 			_Service.BeginOutputReadLine();
-			for (DateTime until = DateTime.Now.AddSeconds(30); ; Thread.Sleep(200))
+			if (!ProgramFolder.Listens(_Service, ServerPortNo, 30))
 			{
-				Assert.False(_Service.HasExited, "the messenger service exited: " + Output);
-				try { using (TcpClient probe = new TcpClient("127.0.0.1", ServerPortNo)) { break; } }
-				catch (SocketException) { if (DateTime.Now > until) { Dispose(); Assert.Fail("the messenger service does not listen on " + ServerPortNo + ": " + Output); } }
+				Dispose();
+				Assert.Fail("the messenger service does not listen on " + ServerPortNo + ": " + Output);
 			}
 		}
 
 		public int ServerPortNo { get; private set; }
-		public StringBuilder Output { get; } = new StringBuilder();
+		public readonly StringBuilder Output = new StringBuilder();
 
 		public void Dispose()
 		{

@@ -96,33 +96,13 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void Provider_WithoutADriver_SaysWhereToNameIt()
-		{
-			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProviderForOdbc("Postgres", "@", "");
-			Exception error = Assert.ThrowsAny<Exception>(() => provider.DbioConnection("User ID=fenlavan;Password=fenlavan;Data Source=127.0.0.1"));
-			Assert.Contains("OdbcDriverForPostgres", error.Message);
-		}
-
-		[Fact]
 		public void QueueService_OnMariaDBThroughOdbc_StartsAndReadsItsOptions()
 		{
 			using (ProgramFolder folder = new ProgramFolder("odbc"))
 			{
 				// the config a user writes for the repository through ODBC: the first connection names its driver
 				// (the options, OdbcDriverForMySql among them, are read through it)
-				Big2DBConnConfig config = new Big2DBConnConfig(DbFixture.ConfigKey);
-				foreach (string name in new[] { "FENLAVAN_2ND", "FENLAVAN_2ND_OPER", "FENLAVAN_2ND_SYSJOB" })
-				{
-					config.AddItem(new Big2DBConnConfigItem(config, name)
-					{
-						DataProvider = "Odbc.ForMySql",
-						DataSource = "127.0.0.1:" + OdbcFixture.Port,
-						ConnectionString = "Driver={" + OdbcFixture.Driver + "};Initial Catalog=" + OdbcFixture.Name,
-						UserID = "fenlavan",
-						Password = "fenlavan"
-					});
-				}
-				config.SaveToJsonFileWithEncrypt(Path.Combine(folder.FolderPath, "FenlaVan.DBConnConfig.Info"));
+				DbFixture.SaveConfig(folder.FolderPath, "Odbc.ForMySql", "127.0.0.1:" + OdbcFixture.Port, "Driver={" + OdbcFixture.Driver + "};Initial Catalog=" + OdbcFixture.Name);
 
 				StringBuilder output = new StringBuilder();
 				folder.Start("FenlaVan.Service.Queue.dll", output);

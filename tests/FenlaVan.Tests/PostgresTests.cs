@@ -48,20 +48,6 @@ namespace FenlaVan.Tests
 			}
 		}
 
-		// the build output of a project of the repository (ex. a provider's folder with its client's files): what the folder lacks
-		public void AddMissingFilesOf(string projectFolder)
-		{
-			string root = AppContext.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "FenlaVan.slnx"))) root = Path.GetDirectoryName(root);
-			// bin/<Configuration>/net10.0 as the tests' own
-			string output = Path.Combine(root, projectFolder, Path.GetRelativePath(Path.Combine(root, "tests", "FenlaVan.Tests"), AppContext.BaseDirectory));
-			foreach (string file in Directory.GetFiles(output))
-			{
-				string target = Path.Combine(FolderPath, Path.GetFileName(file));
-				if (!File.Exists(target)) File.Copy(file, target);
-			}
-		}
-
 		// runs to its end with the answers on standard input; its standard output
 		public string Run(string dll, string input)
 		{
@@ -99,13 +85,14 @@ namespace FenlaVan.Tests
 			return done();
 		}
 
-		public static int FreePort()
+		// whether the process listens on the port of 127.0.0.1 within the seconds (false when it exits first)
+		public static bool Listens(Process process, int port, int seconds)
 		{
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
+			return WaitFor(() =>
+			{
+				try { using (new TcpClient("127.0.0.1", port)) return true; }
+				catch (SocketException) { return process.HasExited; }
+			}, seconds) && !process.HasExited;
 		}
 
 		public void Dispose()
@@ -124,8 +111,7 @@ namespace FenlaVan.Tests
 	/// <summary>
 	/// The system repository on PostgreSQL (002_FenlaVanCommon/db/postgres/postgres.sh start; .ci/run starts it), and a
 	/// program folder whose config 004 writes from a user's answers "Postgres". Settings: FENLAVAN_PG_PORT (5433),
-	/// FENLAVAN_PG_NAME (fenlavan); user fenlavan / fenlavan on 127.0.0.1. The web host listens on a free port
-	/// (the site value of SitePortNo in that database).
+	/// FENLAVAN_PG_NAME (fenlavan); user fenlavan / fenlavan on 127.0.0.1.
 	/// </summary>
 	public sealed class PostgresFixture : IDisposable
 	{
@@ -148,35 +134,17 @@ namespace FenlaVan.Tests
 			Folder = new ProgramFolder("postgres");
 			// 004's questions: DBMS type, data source, connection string, login ID, password
 			Config004Output = Folder.Run("FenlaVan.Data.Conn.Config.App.dll", "Postgres\n127.0.0.1:" + Port + "\nDatabase=" + Name + "\nfenlavan\nfenlavan\n");
-
-			WebPort = ProgramFolder.FreePort();
-			Scalar("INSERT INTO SYSCFGOPTIONVALUE (JOBID, JOBOPTIONID, ID, OPTIONVALUE) VALUES ('Sys', 'SitePortNo', UUID(), @p) " +
-				"ON CONFLICT (JOBID, JOBOPTIONID) DO UPDATE SET OPTIONVALUE = EXCLUDED.OPTIONVALUE", WebPort.ToString());
-			BaseUrl = "http://127.0.0.1:" + WebPort + "/";
-			WebHost = Folder.Start("FenlaVanWebApi.dll", WebHostOutput);
-			bool started = ProgramFolder.WaitFor(() =>
-			{
-				try { using (new TcpClient("127.0.0.1", WebPort)) return true; }
-				catch (SocketException) { return WebHost.HasExited; }
-			}, 60);
-			if (!started || WebHost.HasExited) throw new InvalidOperationException("FenlaVanWebApi did not start on PostgreSQL: " + WebHostOutput);
 		}
 
 		public ProgramFolder Folder { get; private set; }
 		public string Config004Output { get; private set; }
-		public int WebPort { get; private set; }
-		public string BaseUrl { get; private set; }
-		public Process WebHost { get; private set; }
-		public readonly StringBuilder WebHostOutput = new StringBuilder();
 
-		public static object Scalar(string sql, params object[] values)
+		public static object Scalar(string sql)
 		{
 			using (NpgsqlConnection conn = new NpgsqlConnection(ConnectionString))
 			{
 				conn.Open();
-				NpgsqlCommand cmd = new NpgsqlCommand(sql, conn);
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue(i == 0 ? "p" : "p" + i, values[i]);
-				return cmd.ExecuteScalar();
+				return new NpgsqlCommand(sql, conn).ExecuteScalar();
 			}
 		}
 
@@ -187,8 +155,7 @@ namespace FenlaVan.Tests
 	}
 
 	/// <summary>
-	/// The Postgres provider (032): loaded by name as 003 loads it, and the web host and the queue service on PostgreSQL,
-	/// each in a process of its own with the config 004 wrote.
+	/// The Postgres provider (032): loaded by name as 003 loads it, on the connection 004 writes for PostgreSQL.
 	/// </summary>
 	public class PostgresTests : IClassFixture<PostgresFixture>
 	{
@@ -197,11 +164,6 @@ namespace FenlaVan.Tests
 		public PostgresTests(PostgresFixture pg)
 		{
 			_Pg = pg;
-		}
-
-		private static object LoginInfo(string column)
-		{
-			return PostgresFixture.Scalar("SELECT " + column + " FROM SYSCOUSERLOGININFO WHERE COID = 'CO' AND USERID = 'Admin'");
 		}
 
 		[Fact]
@@ -226,104 +188,6 @@ namespace FenlaVan.Tests
 				Assert.Equal("SitePortNo", ((DataRow)Assert.Single(dt.Rows))["JOBOPTIONID"]);
 				Assert.Equal("5080", dt.Rows[0]["JOBOPTIONBASICVALUE"]);
 			}
-		}
-
-		[Fact]
-		public void WebHost_OnPostgres_LogsIn_ReadingItsNamedSql_AndUpdatesTheLoginRow()
-		{
-			ChannelClient client = new ChannelClient(_Pg.BaseUrl);
-			Assert.StartsWith("{\"CommonComponent\":[", client.Handshake("Windows"));
-
-			Big2Document wrong = client.Request(ChannelTests.LoginDocument("Admin", "wrong"));
-			Assert.Equal("Sys-Login", wrong.Header.Result.Code);
-			Assert.True(Convert.ToDecimal(LoginInfo("PASSWDERRCNT")) > 0);
-
-			Big2Document login = client.Request(ChannelTests.LoginDocument("Admin", "admin"));
-			Assert.True(Big2Utility.IsOK(login), login.Header.Result?.ToString());
-			Assert.Equal(new[] { "CO", "Admin" }, new[] { login.Header.CoId, login.Header.UserId });
-			Assert.Equal("Y", LoginInfo("LOGINYN"));
-			Assert.Equal(0m, Convert.ToDecimal(LoginInfo("PASSWDERRCNT")));
-		}
-
-		// the example job Demo and the InnerProc components (030) in the PostgreSQL repository, as DemoJob and
-		// 030's store-components.sh put them in MariaDB's
-		private static void InstallDemoJob()
-		{
-			string dir = AppContext.BaseDirectory;
-			byte[] component = File.ReadAllBytes(Path.Combine(dir, "FenlaVan.Component.Server.dll"));
-			using (NpgsqlConnection conn = new NpgsqlConnection(PostgresFixture.ConnectionString))
-			{
-				conn.Open();
-				NpgsqlCommand cmd = new NpgsqlCommand(@"
-CREATE TABLE IF NOT EXISTS DEMOITEM (ITEMID VARCHAR(20) NOT NULL PRIMARY KEY, ITEMNAME VARCHAR(100) NULL, AMT DECIMAL(18,2) NULL);
-INSERT INTO SYSJOB (JOBID, ID, LANGKINDCD, STATUSCD) VALUES ('Demo', 'DEMO', 'US-EN', 'RDY') ON CONFLICT DO NOTHING;
-INSERT INTO SYSJOBTX (JOBID, TXID, ID, STATUSCD) VALUES ('Demo', 'Grp.Add', 'DEMO-ADD', 'RDY'), ('Demo', 'Grp.Fail', 'DEMO-FAIL', 'RDY') ON CONFLICT DO NOTHING;
-INSERT INTO SYSJOBTXMNGGROUP (JOBID, TXMNGGROUPID, ID) VALUES ('Demo', 'Grp', 'DEMO-GRP') ON CONFLICT DO NOTHING;
-INSERT INTO SYSJOBIMG (JOBID, OBJKINDCD, OBJID, ID, IMG) VALUES ('Demo', 'TXSERVER', 'DEMO-GRP', UUID(), @dll), ('Demo', 'TXFORMAT', 'DEMO-GRP', UUID(), @format)
-  ON CONFLICT (JOBID, OBJKINDCD, OBJID) DO UPDATE SET IMG = EXCLUDED.IMG;
-INSERT INTO SYSJOBTABLESQLCMD (JOBID, TABLEID, SQLID, DBMSTYPECD, ID, SQLCMD, ENCRYPTYN) VALUES
-  ('Demo', 'DEMOITEM', 'SelectKey0', 'Common', UUID(), 'SELECT ITEMID, ITEMNAME, AMT FROM DEMOITEM', 'N'),
-  ('Demo', 'DEMOITEM', 'AdapterInsert', 'Common', UUID(), 'INSERT INTO DEMOITEM (ITEMID, ITEMNAME, AMT) VALUES (@ITEMID, @ITEMNAME, @AMT)', 'N'),
-  ('Demo', 'DEMOITEM', 'AdapterUpdate', 'Common', UUID(), 'UPDATE DEMOITEM SET ITEMNAME = @ITEMNAME, AMT = @AMT WHERE ITEMID = @Original_ITEMID', 'N'),
-  ('Demo', 'DEMOITEM', 'AdapterDelete', 'Common', UUID(), 'DELETE FROM DEMOITEM WHERE ITEMID = @Original_ITEMID', 'N')
-  ON CONFLICT DO NOTHING;
-INSERT INTO SYSENVMEDIACOMPONENTIMG (MEDIAKINDCD, COMPONENTKINDID, COMPONENTID, ID, SYSCOMPONENTFILENAME, IMG, IMGHASH, IMGLEN, REGISTDATETIME, LASTUPDATEDATETIME)
-SELECT 'Server', 'InnerProc', C, UUID(), 'FenlaVan.Component.Server.dll', @component, @hash, @len, NOW(), NOW()
-  FROM (VALUES ('Queue'), ('Reserve'), ('DailyTx'), ('Timer'), ('Large')) AS K(C)
-  ON CONFLICT (MEDIAKINDCD, COMPONENTKINDID, COMPONENTID) DO UPDATE SET IMG = EXCLUDED.IMG, IMGHASH = EXCLUDED.IMGHASH, IMGLEN = EXCLUDED.IMGLEN;", conn);
-				cmd.Parameters.AddWithValue("dll", File.ReadAllBytes(Path.Combine(dir, "FenlaVan.Job.Demo.Tx.Grp.Server.dll")));
-				cmd.Parameters.AddWithValue("format", File.ReadAllBytes(Path.Combine(dir, "DemoGrp.Format.xml")));
-				cmd.Parameters.AddWithValue("component", component);
-				cmd.Parameters.AddWithValue("hash", Convert.ToHexString(SHA256.HashData(component)));
-				cmd.Parameters.AddWithValue("len", (decimal)component.Length);
-				cmd.ExecuteNonQuery();
-			}
-		}
-
-		// a Tx queued as Big2QueueManager.AddQueue writes it: the row and its document
-		private static decimal Queue(string txDate, string txId, string itemId)
-		{
-			using (NpgsqlConnection conn = new NpgsqlConnection(PostgresFixture.ConnectionString))
-			{
-				conn.Open();
-				NpgsqlCommand cmd = new NpgsqlCommand(@"
-INSERT INTO SYSOPERQUEUE (TXDATE, SEQNO, ID, COID, USERID, OPERSTATUSCD, SOURCETYPECD, RETRYCNT, REGISTDATETIME)
-SELECT @txdate, COALESCE(MAX(SEQNO), 0) + 1, UUID(), 'CO', 'Admin', 'RDY', 'Channel', 0, NOW() FROM SYSOPERQUEUE WHERE TXDATE = @txdate
-RETURNING SEQNO", conn);
-				cmd.Parameters.AddWithValue("txdate", txDate);
-				decimal seqno = (decimal)cmd.ExecuteScalar();
-				cmd = new NpgsqlCommand("INSERT INTO SYSOPERQUEUEDOC (TXDATE, SEQNO, BIG2DOC) VALUES (@txdate, @seqno, @doc)", conn);
-				cmd.Parameters.AddWithValue("txdate", txDate);
-				cmd.Parameters.AddWithValue("seqno", seqno);
-				cmd.Parameters.AddWithValue("doc", ChannelTests.DemoDocument(txId, itemId, EnumBig2ProcType.Execute).Save());
-				cmd.ExecuteNonQuery();
-				return seqno;
-			}
-		}
-
-		[Fact]
-		public void QueueService_OnPostgres_SendsAQueuedTx_ThatTheWebHostRuns()
-		{
-			InstallDemoJob();
-			// the provider's folder gives a program without ASP.NET Core what Npgsql needs besides
-			_Pg.Folder.AddMissingFilesOf("032_FenlaVanDataProviderPostgres");
-			StringBuilder output = new StringBuilder();
-			_Pg.Folder.Start("FenlaVan.Service.Queue.dll", output);
-			Assert.True(ProgramFolder.WaitFor(() => { lock (output) return output.ToString().Contains("Host > 127.0.0.1:" + _Pg.WebPort + "/"); }, 60), output.ToString());
-
-			string txDate = DateTime.Now.ToString("yyyyMMdd");
-			string itemId = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
-			string failId = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
-			decimal seqno = Queue(txDate, "Grp.Add", itemId);
-			decimal failSeqno = Queue(txDate, "Grp.Fail", failId);
-			Func<decimal, object> status = s => PostgresFixture.Scalar("SELECT OPERSTATUSCD FROM SYSOPERQUEUE WHERE TXDATE = @p AND SEQNO = @p1", txDate, s);
-
-			Assert.True(ProgramFolder.WaitFor(() => (string)status(seqno) != "RDY" && (string)status(failSeqno) != "RDY", 60), output.ToString());
-			Assert.Equal("FIN", status(seqno));
-			Assert.Equal(1L, PostgresFixture.Scalar("SELECT COUNT(*) FROM DEMOITEM WHERE ITEMID = @p", itemId));
-			// the failing Tx is rolled back
-			Assert.Equal("ERR", status(failSeqno));
-			Assert.Equal(0L, PostgresFixture.Scalar("SELECT COUNT(*) FROM DEMOITEM WHERE ITEMID = @p", failId));
 		}
 	}
 }

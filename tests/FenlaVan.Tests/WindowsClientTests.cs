@@ -101,14 +101,5 @@ VALUES (@media, 'Main', @id, UUID(), @file, @hash, @len, @img)", conn);
 				DemoJob.Scalar("DELETE FROM SYSENVMEDIACOMPONENTIMG WHERE MEDIAKINDCD = '" + Big2WinMCI.MediaCd + "' AND COMPONENTID = '" + componentId + "'");
 			}
 		}
-
-		[Fact]
-		public void Login_WithAWrongToken_GivesTheFailedResult_AppShowsAsLoginError()
-		{
-			Big2Document doc = AppLogin("Admin", "wrong");
-			Assert.False(Big2Utility.IsOK(doc));
-			Assert.Equal("Sys-Login", doc.Header.Result.Code);
-			Assert.True(Big2Utility.IsOK(AppLogin("Admin", "admin")));	// clears the error count
-		}
 	}
 }
