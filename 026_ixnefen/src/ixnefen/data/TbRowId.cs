@@ -10,8 +10,6 @@ namespace ixnefen.data
 	/// </summary>
 	public class TbRowId
 	{
-		public const int ROWID_SIZE = 12;
-
 		private const string DIGITS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/";
 
 		public static string getString(int serverEndian, sbyte[] bytes, int offset)

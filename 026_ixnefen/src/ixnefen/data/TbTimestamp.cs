@@ -1,5 +1,3 @@
-using System;
-
 namespace ixnefen.data
 {
 	/// <summary>
@@ -7,29 +5,5 @@ namespace ixnefen.data
 	/// </summary>
 	public class TbTimestamp
 	{
-		private DateTime dateTime;
-		private int nanos;
-
-		public TbTimestamp(DateTime dateTime, int nanos)
-		{
-			this.dateTime = dateTime;
-			this.nanos = nanos;
-		}
-
-		public virtual DateTime DateTime
-		{
-			get
-			{
-				return dateTime;
-			}
-		}
-
-		public virtual int Nanos
-		{
-			get
-			{
-				return nanos;
-			}
-		}
 	}
 }

@@ -19,7 +19,6 @@ namespace ixnefen.data
 
 		public string getSchemaName() { return schemaName; }
 		public string getUdtName() { return udtName; }
-		public string getPackageName() { return packageName; }
 		public string getOid() { return oid; }
 		public int getTypeNo() { return typeNo; }
 		public int getTobjID() { return tobjID; }

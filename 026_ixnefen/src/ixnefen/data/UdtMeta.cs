@@ -20,7 +20,6 @@ namespace ixnefen.data
 		public TbArray getAttrMetaArr() { return attrMetaArr; }
 		public TbArray getHierarchyInfoArr() { return hierarchyInfoArr; }
 		public int getHierarchyCnt() { return hierarchyCnt; }
-		public int getFlags() { return flags; }
 
 		public void ToCustomObject(BrisaniaConnection con, nint pUdt)
 		{

@@ -22,9 +22,8 @@ namespace ixnefen.util
 
 		/// <summary>
 		/// Parses "key=value;key=value;...". Keys are matched without regard to case and blanks:
-		/// Data Source (a data source, see parseDataSource), User Id (or User, UID), Password (or PWD),
-		/// Database (or Initial Catalog), and the pooling and transaction keys of ConnectionInfo (by their display names).
-		/// Any other key is an error.
+		/// Data Source (a description, see parseDataSource), User Id, Password, Database, and the pooling and
+		/// transaction keys of ConnectionInfo (by their display names). Any other key is an error.
 		/// </summary>
 		public virtual ConnectionInfo parseConnectionString(string connStr)
 		{
@@ -35,7 +34,7 @@ namespace ixnefen.util
 			if (connStr == null)
 				return info;
 
-			foreach (string item in splitOutside(connStr, ';'))
+			foreach (string item in connStr.Split(';'))
 			{
 				if (item.Trim().Length == 0)
 					continue;
@@ -45,7 +44,7 @@ namespace ixnefen.util
 					throw new ArgumentException("Format of the initialization string does not conform to specification: " + item);
 
 				string key = normalizeKey(item.Substring(0, eq));
-				string value = unquote(item.Substring(eq + 1).Trim());
+				string value = item.Substring(eq + 1).Trim();
 
 				switch (key)
 				{
@@ -54,18 +53,13 @@ namespace ixnefen.util
 						parseDataSource(value, info);
 						break;
 					case "USERID":
-					case "USER":
-					case "UID":
 						info.UserId = value;
 						info.setUser(value);
 						break;
 					case "PASSWORD":
-					case "PWD":
 						info.Password = value;
 						break;
 					case "DATABASE":
-					case "DBNAME":
-					case "INITIALCATALOG":
 						info.DbName = value;
 						info.DatabaseName = value;
 						break;
@@ -80,48 +74,23 @@ namespace ixnefen.util
 		}
 
 		/// <summary>
-		/// A data source is either a description "(INSTANCE=(HOST=h)(PORT=p)(DB_NAME=d))"
-		/// (SERVICE_NAME may stand for DB_NAME) or "host[:port][/dbname]".
+		/// A data source is a description "(INSTANCE=(HOST=h)(PORT=p)(DB_NAME=d))", as 012 writes it.
 		/// </summary>
 		public static void parseDataSource(string dataSource, ConnectionInfo info)
 		{
-			string ds = dataSource.Trim();
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			collectDescription(dataSource.Trim(), values);
 
-			if (ds.StartsWith("("))
+			string v;
+			if (values.TryGetValue("HOST", out v))
+				info.Host = v;
+			if (values.TryGetValue("PORT", out v))
+				info.Port = v;
+			if (values.TryGetValue("DB_NAME", out v))
 			{
-				Dictionary<string, string> values = new Dictionary<string, string>();
-				collectDescription(ds, values);
-
-				string v;
-				if (values.TryGetValue("HOST", out v))
-					info.Host = v;
-				if (values.TryGetValue("PORT", out v))
-					info.Port = checkPort(v);
-				if (values.TryGetValue("DB_NAME", out v))
-				{
-					info.DbName = v;
-					info.DatabaseName = v;
-				}
-				if (values.TryGetValue("SERVICE_NAME", out v))
-					info.ServiceName = v;
-				return;
+				info.DbName = v;
+				info.DatabaseName = v;
 			}
-
-			int slash = ds.IndexOf('/');
-			if (slash >= 0)
-			{
-				info.DbName = ds.Substring(slash + 1);
-				info.DatabaseName = info.DbName;
-				ds = ds.Substring(0, slash);
-			}
-			int colon = ds.LastIndexOf(':');
-			if (colon >= 0)
-			{
-				info.Port = checkPort(ds.Substring(colon + 1));
-				ds = ds.Substring(0, colon);
-			}
-			if (ds.Length > 0)
-				info.Host = ds;
 		}
 
 		/* (KEY=VALUE) pairs at any depth: (INSTANCE=(HOST=a)(PORT=1)) gives HOST=a, PORT=1 */
@@ -139,8 +108,6 @@ namespace ixnefen.util
 				}
 				else if (c == ')')
 				{
-					if (depth == 0)
-						throw new ArgumentException("Unbalanced parentheses in data source: " + desc);
 					string pair = desc.Substring(open[depth] + 1, i - open[depth] - 1);
 					depth--;
 					int eq = pair.IndexOf('=');
@@ -148,28 +115,11 @@ namespace ixnefen.util
 						values[pair.Substring(0, eq).Trim().ToUpperInvariant()] = pair.Substring(eq + 1).Trim();
 				}
 			}
-			if (depth != 0)
-				throw new ArgumentException("Unbalanced parentheses in data source: " + desc);
-		}
-
-		private static string checkPort(string port)
-		{
-			int p;
-			if (!int.TryParse(port.Trim(), out p) || p <= 0 || p > 65535)
-				throw new ArgumentException("Invalid port in data source: " + port);
-			return p.ToString();
 		}
 
 		private static string normalizeKey(string key)
 		{
 			return key.Replace(" ", "").Replace("_", "").Trim().ToUpperInvariant();
-		}
-
-		private static string unquote(string value)
-		{
-			if (value.Length >= 2 && (value[0] == '"' || value[0] == '\'') && value[value.Length - 1] == value[0])
-				return value.Substring(1, value.Length - 2);
-			return value;
 		}
 
 		/* sets the property of ConnectionInfo whose DisplayName matches the key */
@@ -184,9 +134,9 @@ namespace ixnefen.util
 				try
 				{
 					if (prop.PropertyType == typeof(bool))
-						prop.SetValue(info, parseBool(value));
+						prop.SetValue(info, bool.Parse(value));
 					else if (prop.PropertyType == typeof(int))
-						prop.SetValue(info, int.Parse(value.Trim()));
+						prop.SetValue(info, int.Parse(value));
 					else
 						prop.SetValue(info, value);
 				}
@@ -197,60 +147,6 @@ namespace ixnefen.util
 				return true;
 			}
 			return false;
-		}
-
-		private static bool parseBool(string value)
-		{
-			switch (value.Trim().ToUpperInvariant())
-			{
-				case "TRUE":
-				case "YES":
-					return true;
-				case "FALSE":
-				case "NO":
-					return false;
-				default:
-					throw new FormatException(value);
-			}
-		}
-
-		/* splits s at sep where sep is neither quoted nor inside parentheses */
-		private static List<string> splitOutside(string s, char sep)
-		{
-			List<string> parts = new List<string>();
-			StringBuilder cur = new StringBuilder();
-			char quote = '\0';
-			int depth = 0;
-
-			foreach (char c in s)
-			{
-				if (quote != '\0')
-				{
-					if (c == quote)
-						quote = '\0';
-				}
-				else if (c == '"' || c == '\'')
-				{
-					quote = c;
-				}
-				else if (c == '(')
-				{
-					depth++;
-				}
-				else if (c == ')')
-				{
-					depth--;
-				}
-				else if (c == sep && depth == 0)
-				{
-					parts.Add(cur.ToString());
-					cur.Length = 0;
-					continue;
-				}
-				cur.Append(c);
-			}
-			parts.Add(cur.ToString());
-			return parts;
 		}
 
 		// ===========================

@@ -7,16 +7,5 @@ namespace Brisania.DataAccess.Client
 	/// </summary>
 	public class BrisaniaAQMessageAvailableEventArgs : EventArgs
 	{
-		private readonly string queueName;
-
-		public BrisaniaAQMessageAvailableEventArgs(string queueName)
-		{
-			this.queueName = queueName;
-		}
-
-		public string QueueName
-		{
-			get { return queueName; }
-		}
 	}
 }

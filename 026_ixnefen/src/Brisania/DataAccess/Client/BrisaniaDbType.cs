@@ -2,6 +2,6 @@ namespace Brisania.DataAccess.Client
 {
     public enum BrisaniaDbType
     {
-        BFile = 101, Blob, Byte, Char, Clob, Date, Decimal, Double, Long, LongRaw, Int16, Int32, Int64, IntervalDS, IntervalYM, NClob, NChar, NVarchar2, Raw, RefCursor, Single, TimeStamp, TimeStampLTZ, TimeStampTZ, Varchar2, XmlType, Array, Object, Ref, BinaryDouble, BinaryFloat, Boolean
+        BFile, Blob, Byte, Char, Clob, Date, Decimal, Double, Long, LongRaw, Int16, Int32, Int64, IntervalDS, IntervalYM, NClob, NChar, NVarchar2, Raw, RefCursor, Single, TimeStamp, TimeStampLTZ, TimeStampTZ, Varchar2, XmlType, Array, Object, Ref, BinaryDouble, BinaryFloat, Boolean
     }
 }

@@ -82,8 +82,6 @@ namespace Brisania.DataAccess.Client
 
 		public BrisaniaParameter Add(BrisaniaParameter param)
 		{
-			if (param == null)
-				throw new ArgumentNullException("param");
 			items.Add(param);
 			return param;
 		}
@@ -192,21 +190,6 @@ namespace Brisania.DataAccess.Client
 		public override void Insert(int index, object value)
 		{
 			items.Insert(index, (BrisaniaParameter)value);
-		}
-
-		public override bool IsFixedSize
-		{
-			get { return false; }
-		}
-
-		public override bool IsReadOnly
-		{
-			get { return false; }
-		}
-
-		public override bool IsSynchronized
-		{
-			get { return false; }
 		}
 
 		public override void Remove(object value)

@@ -50,7 +50,6 @@ namespace Brisania.DataAccess.Client
 		public override void Commit()
 		{
 			if (Debug.TRACE) Debug.logMethod(GetType().Name, MethodBase.GetCurrentMethod().Name);
-			checkActive();
 			try
 			{
 				conn.IxneFen.commit();
@@ -64,7 +63,6 @@ namespace Brisania.DataAccess.Client
 		public override void Rollback()
 		{
 			if (Debug.TRACE) Debug.logMethod(GetType().Name, MethodBase.GetCurrentMethod().Name);
-			checkActive();
 			try
 			{
 				conn.IxneFen.rollback();
@@ -73,23 +71,6 @@ namespace Brisania.DataAccess.Client
 			{
 				complete();
 			}
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && !completed && conn != null && !conn.isClosed())
-			{
-				Rollback();
-			}
-			base.Dispose(disposing);
-		}
-
-		private void checkActive()
-		{
-			if (completed)
-				throw new InvalidOperationException("The transaction has already been committed or rolled back.");
-			if (conn == null || conn.isClosed())
-				throw new InvalidOperationException("The connection of the transaction is closed.");
 		}
 
 		private void complete()

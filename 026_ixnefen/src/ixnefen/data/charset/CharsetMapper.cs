@@ -9,7 +9,6 @@ namespace ixnefen.data.charset
 	/// </summary>
 	public class CharsetMapper
 	{
-		private int charset;
 		private CharsetEncoder encoder;
 		private CharsetDecoder decoder;
 
@@ -20,7 +19,6 @@ namespace ixnefen.data.charset
 		public CharsetMapper(int charset)
 		{
 			Charset.verify(charset);
-			this.charset = charset;
 
 			switch (charset)
 			{
@@ -70,14 +68,6 @@ namespace ixnefen.data.charset
 					break;
 				default:
 					throw TbError.newSQLException(TbError.INTERNAL_UNSUPPORTED_CHARSET, Charset.getName(charset));
-			}
-		}
-
-		public virtual int Charset_Id
-		{
-			get
-			{
-				return charset;
 			}
 		}
 
