@@ -7,12 +7,12 @@
 -- (Login document, LOGINID / PASSWD of SYSCOUSER) and runs Txs in that user's session; TRMLOGIN logs the terminal on
 -- (Login document, PASSWD of the terminal) and sends the TerminalSessionId of the answer with each later document.
 -- SEQNOMNGYN Y: Header.TerminalSeqno counts 1, 2, ... from the handshake and again from the logon.
--- ENCRYPTYN Y: documents only with the handshake's key. IPMASKUSEYN Y: the caller's IPv4 must match one of
--- IPMASKSTR (',' or ';' between a.b.c.d with '*' parts, or a.b.c.d/n). APPLY*DATE yyyyMMdd, SVCABLE*HHMM when SVCABLECHKYN Y.
+-- ENCRYPTYN Y: documents only with the handshake's key. IPMASKUSEYN Y: the caller's IPv4 must lie in IPMASKSTR
+-- (a.b.c.d/n). APPLY*DATE yyyyMMdd, SVCABLE*HHMM when SVCABLECHKYN Y.
 -- A Tx of a job other than Sys needs a role of that job on the type (SYSCONFTERMINALTYPEOWNROLE, ROLEKINDCD Add).
 INSERT INTO SYSCONFTERMINALTYPE (TERMINALTYPEID, ID, COID, OPENSTATUSCD, TERMINALUSERMNGTYPECD, SEQNOMNGYN, ENCRYPTYN, IPMASKUSEYN, IPMASKSTR,
   APPLYSTARTDATE, APPLYENDDATE, SVCABLECHKYN, SVCABLESTARTHHMM, SVCABLEENDHHMM, MAXPASSWDERRCNT, ROLEINHERITYN, REGISTDATETIME, LASTUPDATEDATETIME) VALUES
-('TermNoLogin', UUID(), 'CO', 'RDY', 'NOLOGIN', 'N', 'Y', 'Y', '127.0.0.1;10.0.0.0/8;192.168.0.0/16', '', '', 'N', '', '', 5, 'N', NOW(), NOW()),
+('TermNoLogin', UUID(), 'CO', 'RDY', 'NOLOGIN', 'N', 'Y', 'Y', '127.0.0.0/8', '', '', 'N', '', '', 5, 'N', NOW(), NOW()),
 ('TermUserLogin', UUID(), 'CO', 'RDY', 'USERLOGIN', 'N', 'Y', 'N', '', '', '', 'N', '', '', 5, 'N', NOW(), NOW()),
 ('TermTrmLogin', UUID(), 'CO', 'RDY', 'TRMLOGIN', 'Y', 'Y', 'N', '', '', '', 'N', '', '', 5, 'N', NOW(), NOW());
 

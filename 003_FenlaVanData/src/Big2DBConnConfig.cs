@@ -17,7 +17,6 @@ namespace FenlaVan.Data
 
 		public Big2DBConnConfig(string encryptionKey)
 		{
-			if (string.IsNullOrEmpty(encryptionKey)) throw new ArgumentException("encryptionKey");
 			_EncryptionKey = encryptionKey;
 		}
 

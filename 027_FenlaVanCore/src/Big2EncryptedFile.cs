@@ -14,18 +14,18 @@ namespace FenlaVan.Core
 		// 키가 틀리거나 파일이 잘못되면 예외
 		public static string Read(string path, string magic, string encryptionKey)
 		{
-			byte[] fileMagic = Encoding.ASCII.GetBytes(magic);
 			byte[] data = File.ReadAllBytes(path);
-			if (data.Length < fileMagic.Length + SaltSize + NonceSize + TagSize || !data.AsSpan(0, fileMagic.Length).SequenceEqual(fileMagic))
+			int pos = magic.Length;
+			if (data.Length < pos + SaltSize + NonceSize + TagSize || Encoding.ASCII.GetString(data, 0, pos) != magic)
 				throw new InvalidDataException("Not a " + magic + " file: " + path);
 
-			int pos = fileMagic.Length;
-			byte[] salt = data.AsSpan(pos, SaltSize).ToArray(); pos += SaltSize;
-			byte[] nonce = data.AsSpan(pos, NonceSize).ToArray(); pos += NonceSize;
-			byte[] tag = data.AsSpan(pos, TagSize).ToArray(); pos += TagSize;
-			byte[] plain = new byte[data.Length - pos];
+			byte[] salt = Part(data, ref pos, SaltSize);
+			byte[] nonce = Part(data, ref pos, NonceSize);
+			byte[] tag = Part(data, ref pos, TagSize);
+			byte[] cipher = Part(data, ref pos, data.Length - pos);
+			byte[] plain = new byte[cipher.Length];
 			using (AesGcm aes = new AesGcm(DeriveKey(encryptionKey, salt), TagSize))
-				aes.Decrypt(nonce, data.AsSpan(pos), tag, plain);
+				aes.Decrypt(nonce, cipher, tag, plain);
 			return Encoding.UTF8.GetString(plain);
 		}
 
@@ -41,9 +41,18 @@ namespace FenlaVan.Core
 
 			using (MemoryStream ms = new MemoryStream())
 			{
-				ms.Write(Encoding.ASCII.GetBytes(magic)); ms.Write(salt); ms.Write(nonce); ms.Write(tag); ms.Write(cipher);
+				foreach (byte[] part in new byte[][] { Encoding.ASCII.GetBytes(magic), salt, nonce, tag, cipher })
+					ms.Write(part, 0, part.Length);
 				File.WriteAllBytes(path, ms.ToArray());
 			}
+		}
+
+		private static byte[] Part(byte[] data, ref int pos, int length)
+		{
+			byte[] part = new byte[length];
+			Array.Copy(data, pos, part, 0, length);
+			pos += length;
+			return part;
 		}
 
 		private static byte[] DeriveKey(string encryptionKey, byte[] salt)

@@ -91,7 +91,8 @@ namespace FenlaVan.WebApi
 
         private static Dictionary<string, object> GetSession(HttpContext ctx)
         {
-            if (ctx.Items["Session"] is Dictionary<string, object> items) return items;
+            Dictionary<string, object> items = ctx.Items["Session"] as Dictionary<string, object>;
+            if (items != null) return items;
             string id = ctx.Request.Cookies[SessionCookie];
             if (id == null || !Sessions.TryGetValue(id, out items))
             {

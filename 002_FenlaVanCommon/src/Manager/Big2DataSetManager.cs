@@ -896,8 +896,7 @@ namespace FenlaVan.Common.Manager
         /// <param name="table"></param>
         public static void MakeDataTableFromJson(JsonTextReader reader, DataTable table)
         {
-            if (reader.Read() && reader.TokenType != JsonToken.StartObject)
-                throw new Big2Exception("Sys-Document", "Unexpected node type " + reader.TokenType.ToString() + ".");
+            reader.Read();
             ParseFromJsonTable(reader, table);
         }
 

@@ -8,7 +8,8 @@ namespace FenlaVan.Core.Counter
 	{
 		private readonly ConcurrentDictionary<string, Big2CounterNode> _Children = new ConcurrentDictionary<string, Big2CounterNode>();
 
-		public Big2Counter Counter { get; } = new Big2Counter();
+		private readonly Big2Counter _Counter = new Big2Counter();
+		public Big2Counter Counter { get { return _Counter; } }
 
 		public Big2CounterNode GetChild(string id)
 		{
@@ -21,9 +22,6 @@ namespace FenlaVan.Core.Counter
 	{
 		private long _Count;
 		private long _TotalMilliSeconds;
-
-		public long Count { get { return Interlocked.Read(ref _Count); } }
-		public long TotalMilliSeconds { get { return Interlocked.Read(ref _TotalMilliSeconds); } }
 
 		public void AppendProcTime(int milliSeconds)
 		{

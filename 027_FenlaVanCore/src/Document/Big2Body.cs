@@ -85,7 +85,8 @@ namespace FenlaVan.Core.Document
 	{
 		public Big2Workflow(Big2Document doc) : base(doc) { }
 
-		public List<Big2TxGroup> TxGroups { get; } = new List<Big2TxGroup>();
+		private readonly List<Big2TxGroup> _TxGroups = new List<Big2TxGroup>();
+		public List<Big2TxGroup> TxGroups { get { return _TxGroups; } }
 
 		internal override XElement ToXml()
 		{
@@ -110,7 +111,8 @@ namespace FenlaVan.Core.Document
 	{
 		public Big2TxGroup(Big2Document doc) : base(doc) { }
 
-		public List<Big2Tx> Txes { get; } = new List<Big2Tx>();
+		private readonly List<Big2Tx> _Txes = new List<Big2Tx>();
+		public List<Big2Tx> Txes { get { return _Txes; } }
 
 		internal override XElement ToXml()
 		{

@@ -18,7 +18,8 @@ namespace FenlaVan.Core.Document
 
 		public Big2Header Header { get; set; }
 		public Big2Body Body { get; set; }
-		public Big2Trace Trace { get; set; } = new Big2Trace();
+		private Big2Trace _Trace = new Big2Trace();
+		public Big2Trace Trace { get { return _Trace; } set { _Trace = value; } }
 		public IBig2DBObject Big2DBObject { get; set; }
 
 		// 이 문서에서 만든 하위 문서의 수 (하위 문서 DocGuid 용)

@@ -8,7 +8,8 @@ namespace FenlaVan.Core.Document
 	// 처리 추적 : 시작/끝 노드 목록
 	public class Big2Trace
 	{
-		public List<Big2TraceNode> Nodes { get; } = new List<Big2TraceNode>();
+		private readonly List<Big2TraceNode> _Nodes = new List<Big2TraceNode>();
+		public List<Big2TraceNode> Nodes { get { return _Nodes; } }
 
 		public void AddTraceNode(Big2TraceNode node) { lock (Nodes) Nodes.Add(node); }
 

@@ -127,7 +127,8 @@ namespace FenlaVan.Core.Document
 		public EnumBig2UseType AppLineUseType { get; set; }
 		public EnumBig2UseType AttachFileUseType { get; set; }
 		public bool IsRelTaskDirectEditAble { get; set; }
-		public List<Big2AppReason> AppReasons { get; } = new List<Big2AppReason>();
+		private readonly List<Big2AppReason> _AppReasons = new List<Big2AppReason>();
+		public List<Big2AppReason> AppReasons { get { return _AppReasons; } }
 
 		public void AddAppReason(Big2AppReason reason) { AppReasons.Add(reason); }
 

@@ -57,7 +57,8 @@ namespace FenlaVan.Core.Job.Format
 
 		public string Id { get; private set; }
 		public string DefTableId { get; private set; }
-		public Dictionary<string, Big2JobFormatTable> Tables { get; } = new Dictionary<string, Big2JobFormatTable>();
+		private readonly Dictionary<string, Big2JobFormatTable> _Tables = new Dictionary<string, Big2JobFormatTable>();
+		public Dictionary<string, Big2JobFormatTable> Tables { get { return _Tables; } }
 
 		// 포맷대로 빈 DataSet (테이블, 칼럼, 부모-자식 관계)
 		public DataSet MakeDataSet()
@@ -121,7 +122,8 @@ namespace FenlaVan.Core.Job.Format
 		public string Id { get; private set; }
 		public string ParentTableId { get; private set; }
 		public string RelationColumns { get; private set; }
-		public Dictionary<string, Big2JobFormatColumn> Columns { get; } = new Dictionary<string, Big2JobFormatColumn>();
+		private readonly Dictionary<string, Big2JobFormatColumn> _Columns = new Dictionary<string, Big2JobFormatColumn>();
+		public Dictionary<string, Big2JobFormatColumn> Columns { get { return _Columns; } }
 	}
 
 	public class Big2JobFormatColumn
