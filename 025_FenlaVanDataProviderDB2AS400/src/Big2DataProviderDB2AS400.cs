@@ -64,6 +64,12 @@ namespace FenlaVan.Data.Provider.DB2AS400
             return "DEF";
         }
 
+        // IBM.Data.Db2 (Net.IBM.Data.Db2-lnx) names the host:port "Server"
+        public override string MakeDataSourceForConnection(string dataSource)
+        {
+            return "Server=" + dataSource;
+        }
+
         /// <summary>
         /// DB2/AS400åùü«ConnectionStringø¸ˆÈØ¨.
         /// </summary>
@@ -73,12 +79,6 @@ namespace FenlaVan.Data.Provider.DB2AS400
         /// <param name="dbmsName"></param>
         /// <param name="addConnectionString">[;TrustedConnection=Yes;]</param>
         /// <returns>ConnectionString</returns>
-        // IBM.Data.Db2 (Net.IBM.Data.Db2-lnx) names the host:port "Server"
-        public override string MakeDataSourceForConnection(string dataSource)
-        {
-            return "Server=" + dataSource;
-        }
-
         public override string MakeConnectionString(string userID, string passwd, string dataSource, string dbmsName = null, string addConnectionString = null)
         {
             bool isDBDefined = false;
