@@ -17,12 +17,7 @@ namespace FenlaVan.Tests
 
 		public BrisaniaStandInFixture()
 		{
-			DbPort = Setting("FENLAVAN_DB_PORT", "3307");
-			DbName = Setting("FENLAVAN_DB_NAME", "fenlavan");
-			User = "fenlavan";
-			Password = "fenlavan";
-
-			Environment.SetEnvironmentVariable("FENLAVAN_TEST_DB_PORT", DbPort);
+			Environment.SetEnvironmentVariable("FENLAVAN_TEST_DB_PORT", Environment.GetEnvironmentVariable("FENLAVAN_DB_PORT") ?? "3307");
 			Server = new StandInServer(0);
 
 			using (IDbConnection conn = Connect())
@@ -33,15 +28,11 @@ namespace FenlaVan.Tests
 		}
 
 		public StandInServer Server { get; private set; }
-		public string DbPort { get; private set; }
-		public string DbName { get; private set; }
-		public string User { get; private set; }
-		public string Password { get; private set; }
 
 		/// <summary>The connection string as the program builds it: 012's MakeConnectionString from "host,port,database".</summary>
 		public string ConnectionString
 		{
-			get { return new Big2DataProviderBrisaniaDataAccess().MakeConnectionString(User, Password, "127.0.0.1," + Server.Port + "," + DbName, null, "Pooling=false"); }
+			get { return new Big2DataProviderBrisaniaDataAccess().MakeConnectionString("fenlavan", "fenlavan", "127.0.0.1," + Server.Port + "," + (Environment.GetEnvironmentVariable("FENLAVAN_DB_NAME") ?? "fenlavan"), null, "Pooling=false"); }
 		}
 
 		public IDbConnection Connect()
@@ -58,12 +49,6 @@ namespace FenlaVan.Tests
 				cmd.CommandText = sql;
 				return cmd.ExecuteNonQuery();
 			}
-		}
-
-		private static string Setting(string name, string fallback)
-		{
-			string v = Environment.GetEnvironmentVariable(name);
-			return string.IsNullOrEmpty(v) ? fallback : v;
 		}
 
 		public void Dispose()

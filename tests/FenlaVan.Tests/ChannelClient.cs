@@ -4,10 +4,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using FenlaVan.Common.Manager;
 using FenlaVan.Core.Document;
 
