@@ -25,7 +25,10 @@ fi
 dotnet build "$root/FenlaVan.slnx" -c Release -p:CopyLocalLockFileAssemblies=true -v q -clp:ErrorsOnly
 out() { echo "$(cd "$root" && echo $1)/bin/Release/net10.0/."; }
 mkdir -p "$app" "$service"
-for p in 005_* 006_* 007_* 008_* 009_* 010_* 011_* 025_* 029_*; do cp -r "$root/$(out "$p")" "$app"; cp -r "$root/$(out "$p")" "$service"; done
+# each provider with the Linux builds of its client's libraries (runtimes/unix|linux) at the root, where Assembly.LoadFrom finds them
+for p in 005_* 006_* 007_* 008_* 009_* 010_* 011_* 012_* 025_* 032_* 033_* 029_*; do for d in "$app" "$service"; do
+  cp -r "$root/$(out "$p")" "$d"; cp "$root/$(out "$p")"/runtimes/{unix,linux}/lib/*/*.dll "$d" 2>/dev/null || true
+done; done
 for p in 004_* 017_* 028_*; do cp -r "$root/$(out "$p")" "$app"; done
 for p in 014_* 031_* 020_* 015_*; do cp -r "$root/$(out "$p")" "$service"; done
 ln -sfn "$(dirname "$(readlink -f "$(command -v dotnet)")")" "$deploy/dotnet"
@@ -45,6 +48,7 @@ mariadb --socket="${FENLAVAN_DB_DIR:-/tmp/fenlavan-mariadb}/mariadb.sock" -uroot
   ../dotnet/dotnet FenlaVan.Data.Conn.Config.App.dll >/dev/null)
 
 cd "$app"
+export LD_LIBRARY_PATH=$app/clidriver/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}   # the DB2 client (025) for 017 and what it starts
 nohup ../dotnet/dotnet FenlaVan.Service.ForDotNetCore.Runcher.Linux.dll > "$deploy/runcher.log" 2>&1 &
 echo $! > "$deploy/runcher.pid"
 echo "started: 017 (pid $(cat "$deploy/runcher.pid")), log $deploy/runcher.log; web host on http://127.0.0.1:5080/"

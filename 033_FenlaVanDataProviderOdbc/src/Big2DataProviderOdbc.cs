@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using System.IO;
-using System.Reflection;
-using System.Runtime.Loader;
 
 using System.Data.Odbc;
 
@@ -20,23 +17,6 @@ namespace FenlaVan.Data.Provider.Odbc
         private String _DbmsTypeCd = null;
         private String _ParameterPrefix = "@";
         private String _DriverName = "";
-
-        static Big2DataProviderOdbc()
-        {
-            // 이름으로 읽힌 Provider (Assembly.LoadFrom) : 프로그램의 deps.json 에 System.Data.Odbc 가 없으면 폴더의 것은
-            // 플랫폼 미지원 껍데기이므로, 이 플랫폼의 구현(runtimes/unix|win/lib/netN.0)을 Provider 옆에서 읽는다
-            AssemblyLoadContext.Default.Resolving += ResolveOdbcClient;
-        }
-
-        private static Assembly ResolveOdbcClient(AssemblyLoadContext context, AssemblyName name)
-        {
-            if (name.Name != "System.Data.Odbc")
-                return null;
-
-            String k_path = Path.Combine(Path.GetDirectoryName(typeof(Big2DataProviderOdbc).Assembly.Location), "runtimes",
-                OperatingSystem.IsWindows() ? "win" : "unix", "lib", "net" + Environment.Version.Major + ".0", "System.Data.Odbc.dll");
-            return File.Exists(k_path) ? context.LoadFromAssemblyPath(k_path) : null;
-        }
 
         public Big2DataProviderOdbc()
         {
@@ -66,7 +46,7 @@ namespace FenlaVan.Data.Provider.Odbc
 
         /// <summary>
         /// 연결 문자열(User ID=..;Password=..;Data Source=host[:port];추가 연결 문자열)을 ODBC 의 것으로 바꾼다.
-        /// Driver 는 연결 문자열에 Driver= 또는 DSN= 이 없으면 SetOdbcInfo 의 Driver 이름
+        /// Driver 는 연결 문자열에 Driver= 가 없으면 SetOdbcInfo 의 Driver 이름
         /// </summary>
         public override IDbConnection DbioConnection(String connectionString)
         {
@@ -85,22 +65,15 @@ namespace FenlaVan.Data.Provider.Odbc
                 switch (k_key.ToUpper())
                 {
                     case "USER ID":
-                    case "USERID":
-                    case "USER":
-                    case "USERNAME":
-                    case "UID":
                         sb.Append("UID=" + k_value + ";");
                         break;
                     case "PASSWORD":
-                    case "PWD":
                         sb.Append("PWD=" + k_value + ";");
                         break;
                     case "DATA SOURCE":
-                    case "HOST":
-                    case "SERVER":
-                        // ex : 127.0.0.1, 127.0.0.1:3306, 127.0.0.1,3306
-                        int i = k_value.LastIndexOfAny(new char[] { ':', ',' });
-                        if (i > 0 && k_value.IndexOf(':') == k_value.LastIndexOf(':'))
+                        // ex : 127.0.0.1, 127.0.0.1:3306
+                        int i = k_value.LastIndexOf(':');
+                        if (i > 0)
                         {
                             sb.Append("SERVER=" + k_value.Substring(0, i).Trim() + ";PORT=" + k_value.Substring(i + 1).Trim() + ";");
                         }
@@ -110,18 +83,11 @@ namespace FenlaVan.Data.Provider.Odbc
                         }
                         break;
                     case "INITIAL CATALOG":
-                    case "DATABASE":
-                    case "DB":
                         sb.Append("DATABASE=" + k_value + ";");
                         break;
                     case "DRIVER":
                         k_hasDriver = true;
                         sb.Insert(0, "DRIVER=" + (k_value.StartsWith("{") ? k_value : "{" + k_value + "}") + ";");
-                        break;
-                    case "DSN":
-                    case "FILEDSN":
-                        k_hasDriver = true;
-                        sb.Insert(0, k_key + "=" + k_value + ";");
                         break;
                     default:
                         sb.Append(k_key + "=" + k_value + ";");
@@ -131,9 +97,6 @@ namespace FenlaVan.Data.Provider.Odbc
 
             if (!k_hasDriver)
             {
-                if (String.IsNullOrEmpty(_DriverName))
-                    throw new Exception("Odbc driver is not set : Setup Option OdbcDriverFor" + DbmsTypeCd + " or Driver= in the connection string");
-
                 sb.Insert(0, "DRIVER=" + (_DriverName.StartsWith("{") ? _DriverName : "{" + _DriverName + "}") + ";");
             }
 

@@ -1,7 +1,7 @@
 // Stand-in for AdoNetCore.AseClient (the SAP/Sybase ASE client), which the package registry does not serve.
 // Holds only the members that 010 FenlaVan.Data.Provider.Sybase calls; the work is handed on to System.Data.Odbc
 // with FreeTDS's ODBC driver (Debian package tdsodbc, registered as "FreeTDS"; unixodbc gives libodbc).
-// The connection string keys of AseClient are turned into ODBC ones; @name parameters become ODBC '?' markers.
+// The connection string keys 010 passes are turned into ODBC ones; @name parameters become ODBC '?' markers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -72,36 +72,29 @@ namespace AdoNetCore.AseClient
 			set { _Inner.ConnectionString = ToOdbcConnectionString(value ?? ""); _ConnectionString = value ?? ""; }
 		}
 
-		// AseClient keys -> FreeTDS ODBC keys ("Data Source" may hold host:port or host,port)
+		// the keys 010 passes (003's MakeConnectionString: Data Source is host[:port]) -> FreeTDS ODBC keys
 		internal static string ToOdbcConnectionString(string connectionString)
 		{
 			DbConnectionStringBuilder ase = new DbConnectionStringBuilder { ConnectionString = connectionString };
-			string host = Get(ase, "Data Source", "DataSource", "Server", "Address", "Addr"), port = Get(ase, "Port");
-			if (host != null)
-			{
-				int sep = host.LastIndexOfAny(new char[] { ':', ',' });
-				if (sep > 0) { port = port ?? host.Substring(sep + 1).Trim(); host = host.Substring(0, sep).Trim(); }
-			}
+			string host = Get(ase, "Data Source"), port = "5000";
+			int sep = host == null ? -1 : host.LastIndexOf(':');
+			if (sep > 0) { port = host.Substring(sep + 1).Trim(); host = host.Substring(0, sep).Trim(); }
 			DbConnectionStringBuilder odbc = new DbConnectionStringBuilder(true);
-			odbc["Driver"] = "{" + (Get(ase, "Driver") ?? "FreeTDS").Trim('{', '}') + "}";
+			odbc["Driver"] = "{FreeTDS}";
 			Put(odbc, "Server", host);
-			Put(odbc, "Port", port ?? "5000");
-			Put(odbc, "Database", Get(ase, "Database", "Initial Catalog", "Db"));
-			Put(odbc, "UID", Get(ase, "Uid", "User ID", "UserID", "User", "Username"));
-			Put(odbc, "PWD", Get(ase, "Pwd", "Password"));
-			Put(odbc, "ClientCharset", Get(ase, "Charset"));
-			odbc["TDS_Version"] = Get(ase, "TDS_Version") ?? "5.0";
+			odbc["Port"] = port;
+			Put(odbc, "Database", Get(ase, "Initial Catalog"));
+			Put(odbc, "UID", Get(ase, "User ID"));
+			Put(odbc, "PWD", Get(ase, "Password"));
+			odbc["TDS_Version"] = "5.0";
 			return odbc.ConnectionString;
 		}
 
-		private static string Get(DbConnectionStringBuilder builder, params string[] keys)
+		private static string Get(DbConnectionStringBuilder builder, string key)
 		{
-			foreach (string key in keys)
-			{
-				object value;
-				if (builder.TryGetValue(key, out value) && value != null && value.ToString().Trim().Length > 0)
-					return value.ToString().Trim();
-			}
+			object value;
+			if (builder.TryGetValue(key, out value) && value != null && value.ToString().Trim().Length > 0)
+				return value.ToString().Trim();
 			return null;
 		}
 

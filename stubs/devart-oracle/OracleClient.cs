@@ -1,6 +1,7 @@
 // Stand-in for Devart dotConnect for Oracle (namespace Devart.Data.Oracle), which the package registry does not serve.
 // Holds only the members that 008 FenlaVan.Data.Provider.OracleDevart calls; the work is handed on to
-// ODP.NET (Oracle.ManagedDataAccess.Core). No licence key is needed: a "License Key" in the connection string is dropped.
+// ODP.NET (Oracle.ManagedDataAccess.Core). Like the client with a licence key it cannot verify, it refuses every open
+// with its licence error (no key is made for it); the "License Key" 008 appends is kept out of ODP.NET's connection string.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,14 +16,13 @@ namespace Devart.Data.Oracle
 
 	public class OracleException : DbException
 	{
-		public OracleException(string message, int code, Exception innerException) : base(message, innerException) { Code = code; }
-		public int Code { get; private set; }
+		public OracleException(string message, Exception innerException) : base(message, innerException) { }
 
 		// ODP.NET's errors become this client's own
 		internal static T Call<T>(Func<T> func)
 		{
 			try { return func(); }
-			catch (Odp.OracleException ex) { throw new OracleException(ex.Message, ex.Number, ex); }
+			catch (Odp.OracleException ex) { throw new OracleException(ex.Message, ex); }
 		}
 
 		internal static Odp.OracleDbType ToOdp(OracleDbType type)
@@ -72,7 +72,8 @@ namespace Devart.Data.Oracle
 		public override string ServerVersion { get { return OracleException.Call(() => _Inner.ServerVersion); } }
 		public override ConnectionState State { get { return _Inner.State; } }
 		public override void ChangeDatabase(string databaseName) { OracleException.Call(() => { _Inner.ChangeDatabase(databaseName); return 0; }); }
-		public override void Open() { OracleException.Call(() => { _Inner.Open(); return 0; }); }
+		// the client checks its licence key on open: this stand-in can verify none, so it refuses every open
+		public override void Open() { throw new OracleException("Devart.Data.Oracle: the license key could not be verified; the connection is refused.", null); }
 		public override void Close() { _Inner.Close(); }
 		protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -58,22 +59,22 @@ namespace FenlaVan.Tests
 			Assert.Empty((byte[])provider.ConvertEmptyToDBNull(MySql.Data.MySqlClient.MySqlDbType.Blob, ""));
 		}
 
-		// no server of these kinds runs here: the provider reaches its client's open, which fails with its own error
+		// no server of these kinds runs here: the provider reaches its client's open, which fails with the client's own
+		// connection error (the Devart stand-in, whose licence check no key passes, with its licence error)
 		[Theory]
-		[InlineData("Oracle", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1:1/ORCL", "Oracle.ManagedDataAccess.Client.OracleException")]
-		[InlineData("OracleDevart", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1:1/ORCL", "Devart.Data.Oracle.OracleException")]
-		[InlineData("SqlServer", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1,1;Initial Catalog=FENLAVAN", "System.Data.SqlClient.SqlException")]
-		[InlineData("Sybase", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1:1;Initial Catalog=FENLAVAN", "AdoNetCore.AseClient.AseException")]
-		[InlineData("Brisania", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1,1,FENLAVAN", "System.Data.Odbc.OdbcException")]
-		[InlineData("DB2AS400", "User ID=fenla;Password=s3cret;Server=127.0.0.1:1;Database=FENLAVAN", "IBM.Data.Db2.DB2Exception")]
-		public void Provider_WithoutItsServer_FailsInItsClientsOpen(string name, string connectionString, string exceptionType)
+		[InlineData("Oracle", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1:1/ORCL", "ORA-")]
+		[InlineData("OracleDevart", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1:1/ORCL", "license key")]
+		[InlineData("SqlServer", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1,1;Initial Catalog=FENLAVAN", "Could not open a connection to SQL Server")]
+		[InlineData("Sybase", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1:1;Initial Catalog=FENLAVAN", "[FreeTDS]")]
+		[InlineData("Brisania", "User ID=fenla;Password=s3cret;Data Source=127.0.0.1,1,FENLAVAN", "[unixODBC]")]
+		[InlineData("DB2AS400", "User ID=fenla;Password=s3cret;Server=127.0.0.1:1;Database=FENLAVAN", "SQL30081N")]
+		public void Provider_WithoutItsServer_FailsInItsClientsOpen(string name, string connectionString, string clientError)
 		{
 			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProvider(name);
 			using (IDbConnection connection = provider.DbioConnection(connectionString))
 			{
-				Exception error = Record.Exception(() => connection.Open());
-				Assert.NotNull(error);
-				Assert.Equal(exceptionType, error.GetType().FullName);
+				DbException error = Assert.IsAssignableFrom<DbException>(Record.Exception(() => connection.Open()));
+				Assert.Contains(clientError, error.Message);
 			}
 		}
 	}

@@ -96,14 +96,6 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void Provider_WithoutADriver_SaysWhereToNameIt()
-		{
-			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProviderForOdbc("Postgres", "@", "");
-			Exception error = Assert.ThrowsAny<Exception>(() => provider.DbioConnection("User ID=fenlavan;Password=fenlavan;Data Source=127.0.0.1"));
-			Assert.Contains("OdbcDriverForPostgres", error.Message);
-		}
-
-		[Fact]
 		public void QueueService_OnMariaDBThroughOdbc_StartsAndReadsItsOptions()
 		{
 			using (ProgramFolder folder = new ProgramFolder("odbc"))

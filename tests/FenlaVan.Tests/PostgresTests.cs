@@ -29,6 +29,9 @@ namespace FenlaVan.Tests
 		{
 			FolderPath = Directory.CreateTempSubdirectory("fenlavan-" + name + "-").FullName;
 			Copy(AppContext.BaseDirectory, FolderPath);
+			// as start.sh lays a program out: the Linux builds of the clients' libraries at the root, where Assembly.LoadFrom finds them
+			foreach (string file in Directory.GetFiles(Path.Combine(FolderPath, "runtimes"), "*.dll", SearchOption.AllDirectories))
+				if (file.Contains("/unix/lib/") || file.Contains("/linux/lib/")) File.Copy(file, Path.Combine(FolderPath, Path.GetFileName(file)), true);
 		}
 
 		public string FolderPath { get; private set; }
