@@ -49,8 +49,10 @@ namespace FenlaVan.Channel
                 Big2CommonUtility.CreateBig2DBObject("", this);
                 Big2DBIO sysDBIO = new Big2DBIO("Sys", this.dbObject);
 
+                if (sessionItems == null || !sessionItems.ContainsKey("MediaCd"))
+                    throw new Big2Exception("Sys-NotFoundComponent", keyValues["ComponentKindId"] + "." + keyValues["ComponentId"]);
                 Dictionary<string, object> sqlKeyValues = new Dictionary<string, object>();
-                sqlKeyValues.Add("MEDIAKINDCD", sessionItems != null && sessionItems.ContainsKey("MediaCd") ? sessionItems["MediaCd"] : "Server");
+                sqlKeyValues.Add("MEDIAKINDCD", sessionItems["MediaCd"]);
                 sqlKeyValues.Add("COMPONENTKINDID", keyValues["ComponentKindId"]);
                 sqlKeyValues.Add("COMPONENTID", keyValues["ComponentId"]);
                 DataTable dt = sysDBIO.ExecuteQueryUseCacheOrgNonTx("SYSENVMEDIACOMPONENTIMG", "SelectKey3", sqlKeyValues);

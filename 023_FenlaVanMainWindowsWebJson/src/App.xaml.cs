@@ -84,6 +84,7 @@ namespace FenlaVan.Main.Windows.WebJson
                             {
                                 WindowsMainConfig win = new WindowsMainConfig();
                                 win.ShowDialog();
+                                uri = new Uri(Big2WinConfigManager.Load()["UrlString"]);
                             }
                         }
                         else
@@ -96,6 +97,7 @@ namespace FenlaVan.Main.Windows.WebJson
                             {
                                 WindowsMainConfig win = new WindowsMainConfig();
                                 win.ShowDialog();
+                                uri = new Uri(Big2WinConfigManager.Load()["UrlString"]);
                             }
                         }
                     }

@@ -47,6 +47,9 @@ namespace FenlaVan.Main.Windows.WebJson
                 MessageBox.Show(ex.Message, "Server Connect Error");
                 return;
             }
+            var config = Big2WinConfigManager.Load();
+            config["UrlString"] = uri.ToString();
+            Big2WinConfigManager.Save(config);
             this.DialogResult = true;
         }
 

@@ -94,11 +94,13 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void LoggedInClient_DownloadsTheCommonComponentStoredForItsMedia()
+		public void LoggedInClient_DownloadsTheCommonComponentStoredForItsMedia_AClientWithoutAHandshakeNoComponent()
 		{
 			LogIn();
 			byte[] img = _Http.GetByteArrayAsync("FenlaVan/Download?DownloadStyle=CommonComponent&KeyValue=" + Uri.EscapeDataString("ComponentKindId=Common;ComponentId=" + _Fixture.ComponentId)).Result;
 			Assert.Equal(_Fixture.Image, img);
+			HttpClient stranger = new HttpClient { BaseAddress = _Http.BaseAddress };
+			Assert.Equal(HttpStatusCode.InternalServerError, stranger.GetAsync("FenlaVan/Download?DownloadStyle=CommonComponent&KeyValue=" + Uri.EscapeDataString("ComponentKindId=Upload;ComponentId=Example")).Result.StatusCode);
 		}
 
 		[Fact]

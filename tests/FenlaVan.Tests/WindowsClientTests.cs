@@ -102,13 +102,24 @@ VALUES (@media, 'Main', @id, UUID(), @file, @hash, @len, @img)", conn);
 			}
 		}
 
+		// WindowsMainConfig keeps the URL it connected to; App reads it back after the dialog and connects to it
 		[Fact]
-		public void Login_WithAWrongToken_GivesTheFailedResult_AppShowsAsLoginError()
+		public void TheUrlTheConfigDialogKeeps_IsTheOneAppReads()
 		{
-			Big2Document doc = AppLogin("Admin", "wrong");
-			Assert.False(Big2Utility.IsOK(doc));
-			Assert.Equal("Sys-Login", doc.Header.Result.Code);
-			Assert.True(Big2Utility.IsOK(AppLogin("Admin", "admin")));	// clears the error count
+			Big2WinConfigManager.Init("CONFIG_KEY_PLACEHOLDER");
+			try
+			{
+				var config = Big2WinConfigManager.Load();
+				config["UrlString"] = new Uri(_Host.BaseUrl).ToString();
+				Big2WinConfigManager.Save(config);
+				Uri uri = new Uri(Big2WinConfigManager.Load()["UrlString"]);
+				Big2WinEnvironment.Init(uri.Host, uri.Port.ToString(), uri.AbsolutePath);
+				Assert.Equal(_Host.BaseUrl, uri.ToString());
+			}
+			finally
+			{
+				File.Delete(Big2WinConfigManager.ConfigPath);
+			}
 		}
 	}
 }

@@ -16,7 +16,6 @@ namespace FenlaVan.Windows.Manager
 
 		public static void Init(string encryptionKey)
 		{
-			if (string.IsNullOrEmpty(encryptionKey)) throw new ArgumentException("encryptionKey");
 			_EncryptionKey = encryptionKey;
 		}
 
@@ -29,10 +28,16 @@ namespace FenlaVan.Windows.Manager
 		// 파일이 없으면 빈 설정, 키가 틀리거나 파일이 잘못되면 예외
 		public static Dictionary<string, string> Load()
 		{
-			if (_EncryptionKey == null) throw new InvalidOperationException("Big2WinConfigManager.Init");
 			if (!File.Exists(ConfigPath)) return new Dictionary<string, string>();
 
 			return JsonConvert.DeserializeObject<Dictionary<string, string>>(Big2EncryptedFile.Read(ConfigPath, FileMagic, _EncryptionKey)) ?? new Dictionary<string, string>();
+		}
+
+		// WindowsMainConfig 가 고른 UrlString 을 App 이 읽는 이 파일에 둔다
+		public static void Save(Dictionary<string, string> config)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(ConfigPath));
+			Big2EncryptedFile.Write(ConfigPath, FileMagic, _EncryptionKey, JsonConvert.SerializeObject(config));
 		}
 	}
 }
