@@ -101,5 +101,25 @@ VALUES (@media, 'Main', @id, UUID(), @file, @hash, @len, @img)", conn);
 				DemoJob.Scalar("DELETE FROM SYSENVMEDIACOMPONENTIMG WHERE MEDIAKINDCD = '" + Big2WinMCI.MediaCd + "' AND COMPONENTID = '" + componentId + "'");
 			}
 		}
+
+		// WindowsMainConfig keeps the URL it connected to; App reads it back after the dialog and connects to it
+		[Fact]
+		public void TheUrlTheConfigDialogKeeps_IsTheOneAppReads()
+		{
+			Big2WinConfigManager.Init("CONFIG_KEY_PLACEHOLDER");
+			try
+			{
+				var config = Big2WinConfigManager.Load();
+				config["UrlString"] = new Uri(_Host.BaseUrl).ToString();
+				Big2WinConfigManager.Save(config);
+				Uri uri = new Uri(Big2WinConfigManager.Load()["UrlString"]);
+				Big2WinEnvironment.Init(uri.Host, uri.Port.ToString(), uri.AbsolutePath);
+				Assert.Equal(_Host.BaseUrl, uri.ToString());
+			}
+			finally
+			{
+				File.Delete(Big2WinConfigManager.ConfigPath);
+			}
+		}
 	}
 }
