@@ -82,6 +82,8 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
                         dicResult = new Dictionary<string, object?>();
                         dicResult.Add("RESERVDATE__START", this.Distributor.QueueInfo.LastReserveDate);
                         dicResult.Add("RESERVHHMMSS__START", this.Distributor.QueueInfo.LastReserveTime);
+                        dicResult.Add("TXDATE__START", this.Distributor.QueueInfo.LastTxDate);
+                        dicResult.Add("SEQNO__START", this.Distributor.QueueInfo.LastSeqno);
                         txDate12M = Big2CommonUtility.GetSystemDateTime();
                         dicResult.Add("RESERVDATE__END", txDate12M.ToString("yyyyMMdd"));
                         dicResult.Add("RESERVHHMMSS__END", txDate12M.ToString("HHmmss"));
@@ -90,6 +92,8 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
                         dicResult = new Dictionary<string, object?>();
                         dicResult.Add("RESERVDATE__START", this.Distributor.QueueInfo.LastReserveDate);
                         dicResult.Add("RESERVHHMMSS__START", this.Distributor.QueueInfo.LastReserveTime);
+                        dicResult.Add("TXDATE__START", this.Distributor.QueueInfo.LastTxDate);
+                        dicResult.Add("SEQNO__START", this.Distributor.QueueInfo.LastSeqno);
                         txDate12M = Big2CommonUtility.GetSystemDateTime();
                         dicResult.Add("RESERVDATE__END", txDate12M.ToString("yyyyMMdd"));
                         dicResult.Add("RESERVHHMMSS__END", txDate12M.ToString("HHmmss"));
