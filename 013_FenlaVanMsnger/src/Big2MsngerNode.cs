@@ -397,6 +397,13 @@ namespace FenlaVan.Msnger
                     {
                         throw new Exception("AsyncSendHeaderStart Socket Is Null Error");
                     }
+                    if (EndPointSendStatus == EnumEndPointSendStatus.Busy)
+                    {//앞 전문 발신 중 : 큐에 넣는다 (SendFinished 가 보낸다)
+                        SendQueue.Enqueue((byte[])node.HeaderBuff.Clone());
+                        SendQueue.Enqueue(node.BodyBuff);
+                        return;
+                    }
+                    EndPointSendStatus = EnumEndPointSendStatus.Busy;
                     node.HeaderBuff.CopyTo(SendHeaderBuff, 0);
                     SendBodyBuff = node.BodyBuff;
                     //전문 발신..
@@ -448,7 +455,7 @@ namespace FenlaVan.Msnger
                 }
                 else
                 {
-                    SendFinished(node);
+                    lock (node) SendFinished(node);
                     return;
                 }
             }
@@ -484,7 +491,7 @@ namespace FenlaVan.Msnger
                                     , SocketFlags.None, new AsyncCallback(node.AsyncSend), node);
                     return;
                 }
-                SendFinished(node);
+                lock (node) SendFinished(node);
             }
             catch (Exception ex)
             {
