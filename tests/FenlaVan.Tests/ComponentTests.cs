@@ -270,8 +270,11 @@ namespace FenlaVan.Tests
 			// as 014 LargeHttpRequest sends them
 			Assert.Equal("OK", InnerProc("Large", "Proc=Large;" + keyValue + ";Status=PRS"));
 			Assert.Equal("PRS", LargeStatus(keyValue));
-			for (int txSeqno = 1; txSeqno <= 3; txSeqno++)
+			for (int txSeqno = 1; txSeqno <= 2; txSeqno++)
 				Assert.Equal("OK", InnerProc("Large", "Proc=LargeTx;" + keyValue + ";TxSeqno=" + txSeqno));
+			// a thread that ends while Tx 3 waits does not end the large
+			Assert.Equal("Sys-IsNotLargeThreadPrsForFin", Assert.Throws<Big2Exception>(() => InnerProc("Large", "Proc=Large;" + keyValue + ";Status=FIN")).Code);
+			Assert.Equal("OK", InnerProc("Large", "Proc=LargeTx;" + keyValue + ";TxSeqno=3"));
 			Assert.Equal("OK", InnerProc("Large", "Proc=LargeTx;" + keyValue + ";TxSeqno=1"));
 			Assert.Equal("OK", InnerProc("Large", "Proc=Large;" + keyValue + ";Status=FIN"));
 
@@ -287,6 +290,8 @@ namespace FenlaVan.Tests
 
 			Assert.Equal("OK", InnerProc("Large", "Proc=Large;" + keyValue + ";Status=PRS"));
 			Assert.Equal("Demo-Fail", Assert.Throws<Big2Exception>(() => InnerProc("Large", "Proc=LargeTx;" + keyValue + ";TxSeqno=1")).Code);
+			// the other thread's next Tx stops that thread (014 stops on any answer but "OK")
+			Assert.Equal("Sys-LargeTx-TxStop-Succ-Async", Assert.Throws<Big2Exception>(() => InnerProc("Large", "Proc=LargeTx;" + keyValue + ";TxSeqno=2")).Code);
 			Assert.Equal(new object[] { "ERR", "ERR", "RDY" }, new[] { LargeStatus(keyValue), LargeStatus(keyValue, 1), LargeStatus(keyValue, 2) });
 		}
 

@@ -124,6 +124,23 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
+		public void Service_RelaysLargeMessagesInARow_WholeAndInOrder()
+		{
+			Big2MsngerClient a = Login("A4");
+			Big2MsngerClient b = Login("B4");
+			Func<int, string> body = i => i.ToString("00") + new string((char)('a' + i % 26), 100 * 1024 - 2);
+
+			Thread ta = new Thread(() => { try { for (int i = 0; i < 60; i++) a.SendMessage("SVR", Upper, "B4", body(i)); } catch (Exception) { } });
+			ta.Start();
+			for (int i = 0; i < 60; i++)
+			{
+				b.Recv();
+				Assert.Equal(body(i), Encoding.UTF8.GetString(b.BodyBuff));
+			}
+			Assert.True(ta.Join(10000));
+		}
+
+		[Fact]
 		public void GetTargetSocket_CarriesARequestWithBodyAndFile_AndItsResponse()
 		{
 			Big2MsngerClient a = Login("A3");

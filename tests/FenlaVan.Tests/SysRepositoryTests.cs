@@ -174,6 +174,41 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
+		public void ReserveService_ClaimsARowOfTheSameTime_RegisteredAfterTheLastItRead()
+		{
+			Big2DBObject dbObject = NewDBObject();
+			Big2DBIO dbio = new Big2DBIO("Sys", dbObject);
+			string txDate = "20000103";
+			try
+			{
+				DataTable table = dbio.GetEmptyTable("SYSOPERRESERVQUEUE");
+				foreach (decimal seqno in new[] { 1m, 2m })
+				{
+					DataRow row = table.NewRow();
+					row["TXDATE"] = txDate;
+					row["SEQNO"] = seqno;
+					row["OPERSTATUSCD"] = "RDY";
+					row["RESERVDATE"] = txDate;
+					row["RESERVHHMMSS"] = "120000";
+					table.Rows.Add(row);
+				}
+				dbio.UpdateTable("SYSOPERRESERVQUEUE", table);
+
+				// as 022 Big2ReserveAppender: its start at the last row it read (1, which ran), its end at that same time
+				Dictionary<string, object> keys = Keys("RESERVDATE__START", txDate, "RESERVHHMMSS__START", "120000", "TXDATE__START", txDate, "SEQNO__START", 1m,
+					"RESERVDATE__END", txDate, "RESERVHHMMSS__END", "120000", "PROCESSID", "me:1");
+				dbio.ExecuteQueryNonTx("SYSOPERRESERVQUEUE", "UpdateForProc", keys);
+				DataTable rows = dbio.ExecuteQueryNonTx("SYSOPERRESERVQUEUE", "SelectForProc", keys);
+				Assert.Equal(new[] { "2 me:1" }, rows.Rows.Cast<DataRow>().Select(r => r["SEQNO"] + " " + r["PROCESSID"]));
+			}
+			finally
+			{
+				DemoJob.Scalar("DELETE FROM SYSOPERRESERVQUEUE WHERE TXDATE = '" + txDate + "'");
+				dbObject.Close();
+			}
+		}
+
+		[Fact]
 		public void OperSeqno_CountsFromOneThroughSelectForUpdate()
 		{
 			Big2DBObject dbObject = NewDBObject();
