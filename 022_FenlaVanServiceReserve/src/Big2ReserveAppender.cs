@@ -105,10 +105,6 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
                         {
                             foreach (DataRow currentRow in dataTable.Rows)
                             {
-                                this.Distributor.QueueInfo.LastReserveDate = currentRow["RESERVDATE"].ToString() ?? "";
-                                this.Distributor.QueueInfo.LastReserveTime = currentRow["RESERVHHMMSS"].ToString() ?? "";
-                                this.Distributor.QueueInfo.LastTxDate = currentRow["TXDATE"].ToString() ?? "";
-                                this.Distributor.QueueInfo.LastSeqno = Convert.ToDecimal(currentRow["SEQNO"]);
                                 if ((currentRow["PROCESSID"].ToString() ?? "") == procId)
                                 {
                                     if ((currentRow["OPERSTATUSCD"].ToString() ?? "") == "RDY")
@@ -123,6 +119,10 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
                                         Console.Write("+[" + queueLinkedItem.Seqno + "]");
                                     }
                                 }
+                                this.Distributor.QueueInfo.LastReserveDate = currentRow["RESERVDATE"].ToString() ?? "";
+                                this.Distributor.QueueInfo.LastReserveTime = currentRow["RESERVHHMMSS"].ToString() ?? "";
+                                this.Distributor.QueueInfo.LastTxDate = currentRow["TXDATE"].ToString() ?? "";
+                                this.Distributor.QueueInfo.LastSeqno = Convert.ToDecimal(currentRow["SEQNO"]);
                             }
                         }
                         else

@@ -92,6 +92,7 @@ namespace FenlaVan.Main.Windows.WebJson
                             if (Big2Environment.RunMode == EnumBig2RunMode.Standalone)
                             {
                                 Big2WinEnvironment.Init("127.0.0.1", "80", "/");
+                                uri = new Uri("http://127.0.0.1:80/");
                             }
                             else
                             {
