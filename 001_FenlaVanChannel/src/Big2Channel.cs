@@ -357,6 +357,7 @@ namespace FenlaVan.Channel
                         big2Doc.Header.ProcType = EnumBig2ProcType.Exec;
                         big2Doc.Header.ReqType = EnumBig2ReqType.Request;
 
+                        SetDocGuid(big2Doc, sessionItems);
                         session.Execute(big2Doc, sessionItems);
                         Big2LogManager.AddLog(big2Doc, startTime);
                     }
@@ -398,6 +399,7 @@ namespace FenlaVan.Channel
                         big2Doc.Header.ProcType = EnumBig2ProcType.ExecTempAdd;
                         big2Doc.Header.ReqType = EnumBig2ReqType.Request;
 
+                        SetDocGuid(big2Doc, sessionItems);
                         session.ExecuteTempAdd(big2Doc, sessionItems);
                     }
                 }
