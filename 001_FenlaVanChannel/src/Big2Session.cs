@@ -286,7 +286,7 @@ namespace FenlaVan.Channel
 
                 System.Data.DataRow tmpUserRow = tmpUserTable.Rows[0];
 
-                if (!Big2CommonUtility.IsEnableOPENSTATUSCD(tmpUserRow["STATUSCD"].ToString()))
+                if (!Big2CommonUtility.IsEnableSTATUSCD(tmpUserRow["STATUSCD"].ToString()))
                 {
                     throw new Big2Exception("Sys-CoUserStatus", "Company is status Error");
                 }
