@@ -126,7 +126,7 @@ namespace FenlaVan.Channel
                 {
                     if (terminalSession.Big2Doc.Header.DocType != EnumBig2DocType.SimpleMessage)
                         Big2Utility.SetError(terminalSession.Big2Doc, new Big2Exception("Sys-Terminal", string.Format("DocType[{0}] is Error", terminalSession.Big2Doc.Header.DocType.ToString())));
-
+                    else
                     switch (terminalSession.Big2Doc.Header.ProcType)
                     {
                         case EnumBig2ProcType.Inquiry:
