@@ -114,7 +114,7 @@ namespace FenlaVan.Common.Cache
         {
             string key1 = MakeKeyByLen(cacheCandidateRow.ColumnValues, KeyCnt);
 
-            lock( this)
+            lock( CacheRows)
             {
                 if (CacheRows.ContainsKey(key1))
                 {
