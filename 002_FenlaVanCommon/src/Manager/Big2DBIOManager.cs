@@ -296,11 +296,6 @@ namespace FenlaVan.Common.Manager
         {
             Big2DBColInfoJob jobColInfo = null;
 
-            if (DBJobColInfos.ContainsKey(jobId))
-            {
-                jobColInfo = DBJobColInfos[jobId];
-            }
-            else
             {
                 lock (DBJobColInfos)
                 {
