@@ -14,7 +14,8 @@ namespace FenlaVan.Common.Manager
 
         public static string HttpRequest(string innerProcStyle, string host, int port, string path, string keyValues)
         {
-            if (path.EndsWith("/")) path = path.Substring(0, path.Length - 1);
+            path = path.Trim('/');
+            if (path.Length > 0) path = path + "/";
             string url = "http://" + host + ":" + port.ToString() + "/" + path + "FenlaVan/InnerProc?InnerProcStyle=" + innerProcStyle +
                          "&KeyValue=" + HttpUtility.UrlEncode(keyValues) + "&CheckValue=" + GetInnerProcCheckValue(keyValues);
 
@@ -24,7 +25,7 @@ namespace FenlaVan.Common.Manager
           try {
             HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
             if (webResponse.StatusCode == HttpStatusCode.OK) {
-                if (webResponse.ContentLength > 0) {
+                if (webResponse.ContentLength != 0) {
                     byte[] buffer = new byte[1000];
                     using (MemoryStream stream = new MemoryStream()) {
                             byte[] readBytes = new byte[1000];
