@@ -106,7 +106,7 @@ namespace FenlaVan.Common.Manager
                 ht.Add("COLID", colId);
                 DataTable dtTableCol = dbio.SysDBIO.ExecuteQueryUseCacheNonTx("SYSJOBTABLECOL", "SelectKey3", ht);
                 if (dtTableCol.Rows.Count < 1)
-                    return colId;
+                    return defValue;
 
                 ht = new Dictionary<string, object>();
                 ht.Add("JOBID", "Sys");
@@ -116,7 +116,7 @@ namespace FenlaVan.Common.Manager
                 ht.Add("COLID", "COLNAME");
                 DataTable dtLangValue = dbio.SysDBIO.ExecuteQueryUseCacheNonTx("SYSJOBLANGVALUE", "SelectKey5", ht);
                 if (dtLangValue.Rows.Count != 1)
-                    return colId;
+                    return defValue;
 
                 return dtLangValue.Rows[0]["VALUESTR"] + "";
             }
@@ -128,7 +128,7 @@ namespace FenlaVan.Common.Manager
                 ht.Add("COLID", colId);
                 DataTable dtTableCol = dbio.SysDBIO.ExecuteQueryUseCacheNonTx("SYSJOBTABLECOL", "SelectKey3", ht);
                 if (dtTableCol.Rows.Count < 1)
-                    return colId;
+                    return defValue;
 
                 ht = new Dictionary<string, object>();
                 ht.Add("JOBID", jobId);
@@ -138,7 +138,7 @@ namespace FenlaVan.Common.Manager
                 ht.Add("COLID", "COLNAME");
                 DataTable dtLangValue = dbio.SysDBIO.ExecuteQueryUseCacheNonTx("SYSJOBLANGVALUE", "SelectKey5", ht);
                 if (dtLangValue.Rows.Count != 1)
-                    return colId;
+                    return defValue;
 
                 return dtLangValue.Rows[0]["VALUESTR"] + "";
             }
