@@ -22,9 +22,6 @@ namespace FenlaVan.Common.Manager
             try
             {
 
-                if (Big2Utility.IsOK(big2Doc) == false)
-                    return;
-
                 EnumBig2LogLevel logLevel = (EnumBig2LogLevel)Enum.Parse(typeof(EnumBig2LogLevel), Big2DBIOManager.GetSetupOption("SysLogLevelCD")); ;
 
                 switch (logLevel)
