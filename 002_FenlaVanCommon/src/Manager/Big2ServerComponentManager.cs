@@ -167,12 +167,15 @@ namespace FenlaVan.Common.Manager
             {
                 Type[] argTypes = new Type[args.Length];
                 int i = 0;
+                bool hasNullArg = false;
                 foreach (object arg in args)
                 {
-                    argTypes[i] = arg.GetType();
+                    if (arg == null) hasNullArg = true;
+                    else argTypes[i] = arg.GetType();
                     i++;
                 }
-                method = type.GetMethod(methodName, argTypes);
+                if (hasNullArg) method = FindMethodForArgs(matchMethodInfos, argTypes);
+                else method = type.GetMethod(methodName, argTypes);
                 if (method == null) throw new Big2Exception("Sys-Compoent", "Not Found Module[" + moduleName + "] Method[" + methodName + "]");
             }
 
@@ -201,6 +204,24 @@ namespace FenlaVan.Common.Manager
             return returnObj;
         }
                 
+        private static MethodInfo FindMethodForArgs(List<MethodInfo> candidates, Type[] argTypes)
+        {
+            foreach (MethodInfo candidate in candidates)
+            {
+                ParameterInfo[] ps = candidate.GetParameters();
+                if (ps.Length != argTypes.Length) continue;
+                bool ok = true;
+                for (int j = 0; j < ps.Length && ok; j++)
+                {
+                    Type pt = ps[j].ParameterType;
+                    if (argTypes[j] == null) ok = !pt.IsValueType || Nullable.GetUnderlyingType(pt) != null;
+                    else ok = pt.IsAssignableFrom(argTypes[j]);
+                }
+                if (ok) return candidate;
+            }
+            return null;
+        }
+
         static private Dictionary<string, Assembly> DevelopServerComponentAssemblys
         {
             get { if (_DevelopServerComponentAssemblys == null) _DevelopServerComponentAssemblys = new Dictionary<string, Assembly>(); return _DevelopServerComponentAssemblys; }
