@@ -185,10 +185,11 @@ namespace FenlaVan.Common.Manager
 				if (dr["STATUSCD"].ToString() == "RDY") { deptDict.Add(dr["DEPTID"].ToString(), dr); }
 			}
 
-			string deptId = GetUserDataTable(coId, userId, dbio).Rows[0]["DEPTID"].ToString();
+			string deptId = GetUserDeptId(coId, userId, dbio);
 			if (deptDict.ContainsKey(deptId)) result.Add(deptId);
 
 			DataTable dt = GetUserDeptPosiClassDataTable(coId, userId, dbio);
+			if (dt == null) return result;
 			foreach (DataRow dr in dt.Rows)
 			{
 				string tmpdeptId = dr["DEPTID"].ToString();
