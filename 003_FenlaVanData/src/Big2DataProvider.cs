@@ -113,9 +113,12 @@ namespace FenlaVan.Data
 			if (DataProviderConvSysOptions.ContainsKey(dataProviderName))
 				dataProviderName = DataProviderConvSysOptions[dataProviderName];
 
-			if (DBDataProviders.ContainsKey(dataProviderName))
+			lock (DBDataProviders)
 			{
-				return DBDataProviders[dataProviderName];
+				if (DBDataProviders.ContainsKey(dataProviderName))
+				{
+					return DBDataProviders[dataProviderName];
+				}
 			}
 			Big2DBDataProvider dp = null;
 			lock (DBDataProviders)
@@ -147,9 +150,12 @@ namespace FenlaVan.Data
 			if (DataProviderConvSysOptions.ContainsKey(dataProviderName))
 				dataProviderName = DataProviderConvSysOptions[dataProviderName];
 
-			if (DBDataProviders.ContainsKey(dataProviderName))
+			lock (DBDataProviders)
 			{
-				return DBDataProviders[dataProviderName];
+				if (DBDataProviders.ContainsKey(dataProviderName))
+				{
+					return DBDataProviders[dataProviderName];
+				}
 			}
 			Big2DBDataProvider dp = null;
 			lock (DBDataProviders)
@@ -167,10 +173,13 @@ namespace FenlaVan.Data
 
 				string dpClassName = string.Format("FenlaVan.Data.Provider.Odbc.Big2DataProviderOdbc");
 				dp = assembly.CreateInstance(dpClassName) as Big2DBDataProvider;
-				DBDataProviders.Add(dataProviderName, dp);
 
-				// Odbc Driver 명 Setting
-				dp.SetOdbcInfo(strDbmsTypeCd, strParameterPrefix, strProviderName);
+				if (dp != null)
+				{
+					// Odbc Driver 명 Setting
+					dp.SetOdbcInfo(strDbmsTypeCd, strParameterPrefix, strProviderName);
+					DBDataProviders.Add(dataProviderName, dp);
+				}
 			}
 			return dp;
 		}
