@@ -458,7 +458,8 @@ namespace FenlaVan.Data.Provider.MariaDB
                 {
                     foreach (DataColumn wColumn in tableArgument.Columns)
                     {
-                        ((MySqlParameter)al.SelectCommand.Parameters["@" + wColumn.ColumnName]).Value = wRow[wColumn.ColumnName];
+                        if (al.SelectCommand.Parameters.Contains("@" + wColumn.ColumnName))
+                            ((MySqlParameter)al.SelectCommand.Parameters["@" + wColumn.ColumnName]).Value = wRow[wColumn.ColumnName];
                     }
                     al.Fill(dt);
                 }
@@ -568,7 +569,8 @@ namespace FenlaVan.Data.Provider.MariaDB
                 DataRow wRow = tableArgument.Rows[0];
                 foreach (DataColumn wColumn in tableArgument.Columns)
                 {
-                    ((MySqlParameter)sql.Parameters["@" + wColumn.ColumnName]).Value = wRow[wColumn.ColumnName];
+                    if (sql.Parameters.Contains("@" + wColumn.ColumnName))
+                        ((MySqlParameter)sql.Parameters["@" + wColumn.ColumnName]).Value = wRow[wColumn.ColumnName];
                 }
                 return sql.ExecuteNonQuery();
             }
@@ -597,7 +599,8 @@ namespace FenlaVan.Data.Provider.MariaDB
                 DataRow wRow = tableArgument.Rows[0];
                 foreach (DataColumn wColumn in tableArgument.Columns)
                 {
-                    ((MySqlParameter)sql.Parameters["@" + wColumn.ColumnName]).Value = wRow[wColumn.ColumnName];
+                    if (sql.Parameters.Contains("@" + wColumn.ColumnName))
+                        ((MySqlParameter)sql.Parameters["@" + wColumn.ColumnName]).Value = wRow[wColumn.ColumnName];
                 }
 
                 return sql.ExecuteScalar();
