@@ -342,7 +342,8 @@ namespace FenlaVan.Data.Provider.MySql
                 {
                     foreach (DataColumn dc in tableArgument.Columns)
                     {
-                        sqlDA.SelectCommand.Parameters["@" + dc.ColumnName].Value = dr[dc.ColumnName];
+                        if (sqlDA.SelectCommand.Parameters.Contains("@" + dc.ColumnName))
+                            sqlDA.SelectCommand.Parameters["@" + dc.ColumnName].Value = dr[dc.ColumnName];
                     }
                     sqlDA.Fill(dt);
                 }
@@ -428,7 +429,8 @@ namespace FenlaVan.Data.Provider.MySql
 
                 foreach (DataColumn dc in tableArgument.Columns)
                 {
-                    sql.Parameters["@" + dc.ColumnName].Value = dr[dc.ColumnName];
+                    if (sql.Parameters.Contains("@" + dc.ColumnName))
+                        sql.Parameters["@" + dc.ColumnName].Value = dr[dc.ColumnName];
                 }
 
                 return sql.ExecuteNonQuery();
@@ -451,7 +453,8 @@ namespace FenlaVan.Data.Provider.MySql
 
 		        foreach( DataColumn dc in tableArgument.Columns)
 		        {
-			        sql.Parameters["@" + dc.ColumnName].Value = dr[dc.ColumnName];
+			        if (sql.Parameters.Contains("@" + dc.ColumnName))
+				        sql.Parameters["@" + dc.ColumnName].Value = dr[dc.ColumnName];
 		        }
 
                 return sql.ExecuteScalar();
@@ -663,9 +666,9 @@ ORDER BY  COL.TABLE_NAME	, COL.ORDINAL_POSITION  ",
             }
             else if ((MySqlDbType)dbType.Type == MySqlDbType.Blob || (MySqlDbType)dbType.Type == MySqlDbType.LongBlob)
             {
-                if (value == null)
+                if (value == null || value is DBNull)
                 {
-                    return new MySqlParameter(paraName, (MySqlDbType)dbType.Type) { SourceColumn = colName, SourceVersion = rowVersion };
+                    return new MySqlParameter(paraName, (MySqlDbType)dbType.Type) { SourceColumn = colName, SourceVersion = rowVersion, Value = value };
                 }
                 return new MySqlParameter(paraName, (MySqlDbType)dbType.Type, ((Byte[])value).Length, ParameterDirection.Input, false, dbType.Precision, dbType.Scale, colName, rowVersion, value);
             }
