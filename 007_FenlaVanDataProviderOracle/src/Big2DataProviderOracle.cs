@@ -174,8 +174,14 @@ namespace FenlaVan.Data.Provider.Oracle
         {
             int idxFirst = 0;
             List<string> parameterItems = new List<string>();
+            if (cmd == null) return parameterItems;
             while ((idxFirst = cmd.IndexOf(ParameterPrefix, idxFirst)) >= 0)
             {
+                if (IsInsideLiteral(cmd, idxFirst))
+                {
+                    idxFirst++;
+                    continue;
+                }
                 int idxEndRegion = idxFirst + 1;
                 for (; idxEndRegion < cmd.Length; idxEndRegion++)
                 {
@@ -188,6 +194,16 @@ namespace FenlaVan.Data.Provider.Oracle
                 idxFirst = idxEndRegion;
             }
             return parameterItems;
+        }
+
+        private static bool IsInsideLiteral(string cmd, int index)
+        {
+            int quoteCount = 0;
+            for (int i = 0; i < index; i++)
+            {
+                if (cmd[i] == '\'') quoteCount++;
+            }
+            return quoteCount % 2 == 1;
         }
 
 
@@ -270,6 +286,7 @@ namespace FenlaVan.Data.Provider.Oracle
         }
         private void DirectAppendParameter(OracleCommand sql, string sqlCommand, DataTable tableArgument)
         {
+            sql.BindByName = true;
             foreach (DataColumn c in tableArgument.Columns)
             {
                 int idxFirst = sqlCommand.IndexOf(":" + c.ColumnName);
@@ -592,8 +609,8 @@ namespace FenlaVan.Data.Provider.Oracle
                         da.SelectCommand.Parameters[col.ColumnName].Value = row[col.ColumnName];
                     }
                     da.Fill(dt);
-                    da.SelectCommand.Dispose();
                 }
+                da.SelectCommand.Dispose();
             }
             else
             {
@@ -791,6 +808,8 @@ namespace FenlaVan.Data.Provider.Oracle
                 {
                     case "number": strType = "decimal"; break;
                     case "date": strType = "timestamp"; break;
+                    case "float": strType = "decimal"; break;
+                    case "rowid": strType = "varchar2"; break;
                 }
 
                 OracleDbType type = (OracleDbType)Enum.Parse(typeof(OracleDbType), strType, true);
