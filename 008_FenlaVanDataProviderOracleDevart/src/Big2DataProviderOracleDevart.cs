@@ -434,7 +434,8 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 				{
 					foreach(DataColumn dataColumn in tableArgument.Columns)
 					{
-						da.SelectCommand.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
+						if(da.SelectCommand.Parameters.Contains(dataColumn.ColumnName))
+							da.SelectCommand.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
 					}
 				    da.Fill(dt);
 				    da.SelectCommand.Dispose();
@@ -506,7 +507,7 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 			foreach(DataColumn dataColumn in tableArgument.Columns)
 			{
 				int pos = sqlCommand.IndexOf (":" + dataColumn.ColumnName); 
-				if(pos >= 0) {
+				while(pos >= 0) {
                    int sp = pos + 1;
                    
                    for (; sp < sqlCommand.Length; sp++)
@@ -517,7 +518,7 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 
                    string colName = sqlCommand.Substring(pos + 1, sp - pos - 1);
                    
-					if(dataColumn.ColumnName.ToUpper() != colName.ToUpper()) continue;
+					if(dataColumn.ColumnName.ToUpper() != colName.ToUpper()) { pos = sqlCommand.IndexOf (":" + dataColumn.ColumnName, sp); continue; }
                    
 					OracleDbType dbType;
 					switch(dataColumn.DataType.ToString())
@@ -533,6 +534,7 @@ namespace FenlaVan.Data.Provider.OracleDevart {
                     = new Devart.Data.Oracle.OracleParameter(dataColumn.ColumnName, dbType, 0, dataColumn.ColumnName);
                     otherParameter.SourceVersion = DataRowVersion.Default;
 					sql.Parameters.Add(otherParameter);	
+					break;
 				}
 			}
 		}
@@ -552,7 +554,8 @@ namespace FenlaVan.Data.Provider.OracleDevart {
                 DataRow drArg = tableArgument.Rows[0];
 		        foreach(DataColumn dataColumn in tableArgument.Columns)
 		        {
-			        sql.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
+			        if(sql.Parameters.Contains(dataColumn.ColumnName))
+			            sql.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
 		        }
 				return sql.ExecuteNonQuery();
 			}
@@ -576,7 +579,8 @@ namespace FenlaVan.Data.Provider.OracleDevart {
                 DataRow drArg = tableArgument.Rows[0];
 		        foreach(DataColumn dataColumn in tableArgument.Columns)
 		        {
-			        sql.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
+			        if(sql.Parameters.Contains(dataColumn.ColumnName))
+			            sql.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
 		        }
 				return sql.ExecuteScalar();
 			}
