@@ -370,7 +370,8 @@ namespace FenlaVan.Data.Provider.SqlServer
                 foreach (DataRow r in tableArgument.Rows)
                 {
                     foreach (DataColumn c in tableArgument.Columns)
-                        ((SqlParameter)da.SelectCommand.Parameters["@" + c.ColumnName]).Value = r[c.ColumnName];
+                        if (da.SelectCommand.Parameters.Contains("@" + c.ColumnName))
+                            ((SqlParameter)da.SelectCommand.Parameters["@" + c.ColumnName]).Value = r[c.ColumnName];
 
                     da.Fill(dt);
                 }
@@ -440,7 +441,8 @@ namespace FenlaVan.Data.Provider.SqlServer
                 DirectAppendParameter(sql, sqlCommand, tableArgument);
                 DataRow r = tableArgument.Rows[0];
                 foreach (DataColumn c in tableArgument.Columns)
-                    sql.Parameters["@" + c.ColumnName].Value = r[c.ColumnName];
+                    if (sql.Parameters.Contains("@" + c.ColumnName))
+                        sql.Parameters["@" + c.ColumnName].Value = r[c.ColumnName];
 
                 return sql.ExecuteNonQuery();
             }
@@ -457,7 +459,8 @@ namespace FenlaVan.Data.Provider.SqlServer
                 DirectAppendParameter(sql, sqlCommand, tableArgument);
                 DataRow r = tableArgument.Rows[0];
                 foreach (DataColumn c in tableArgument.Columns)
-                    sql.Parameters["@" + c.ColumnName].Value = r[c.ColumnName];
+                    if (sql.Parameters.Contains("@" + c.ColumnName))
+                        sql.Parameters["@" + c.ColumnName].Value = r[c.ColumnName];
 
                 return sql.ExecuteScalar();
             }
