@@ -535,7 +535,8 @@ namespace FenlaVan.Data.Provider.Sybase
                 {
                     foreach (DataColumn col in tableArgument.Columns)
                     {
-                        da.SelectCommand.Parameters["@" + col.ColumnName].Value
+                        if (da.SelectCommand.Parameters.Contains("@" + col.ColumnName))
+                            da.SelectCommand.Parameters["@" + col.ColumnName].Value
                                                 = row[col.ColumnName];
                     }
                     da.Fill(dt);
@@ -675,7 +676,8 @@ namespace FenlaVan.Data.Provider.Sybase
                 DataRow row = tableArgument.Rows[0];
                 foreach (DataColumn col in tableArgument.Columns)
                 {
-                    cmd.Parameters["@" + col.ColumnName].Value
+                    if (cmd.Parameters.Contains("@" + col.ColumnName))
+                        cmd.Parameters["@" + col.ColumnName].Value
                                             = row[col.ColumnName];
                 }
                 return cmd.ExecuteNonQuery();
@@ -700,7 +702,8 @@ namespace FenlaVan.Data.Provider.Sybase
                 DataRow row = tableArgument.Rows[0];
                 foreach (DataColumn col in tableArgument.Columns)
                 {
-                    cmd.Parameters["@" + col.ColumnName].Value
+                    if (cmd.Parameters.Contains("@" + col.ColumnName))
+                        cmd.Parameters["@" + col.ColumnName].Value
                                             = row[col.ColumnName];
                 }
                 return cmd.ExecuteScalar();
@@ -793,8 +796,12 @@ ORDER BY  b.colid ",
                 int Length = 0;
                 byte Precision = (byte) 0;
                 byte Scale = (byte) 0;
-                dicColumInfo.Add((String) row["COLNAME"], new Big2DBColInfoType(Enum.Parse(typeof(AseDbType),
-                            DataType, true), Length, Precision, Scale));
+                AseDbType parsedType;
+                object colType = Enum.TryParse(DataType, true, out parsedType)
+                            ? (object) parsedType
+                            : this.GetTypeByLogicalDataType(DataType, null, null).Type;
+                dicColumInfo.Add((String) row["COLNAME"], new Big2DBColInfoType(colType,
+                            Length, Precision, Scale));
             }
             return dicColumInfo;
         }
