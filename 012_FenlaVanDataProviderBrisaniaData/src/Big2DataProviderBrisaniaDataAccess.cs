@@ -513,12 +513,13 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
                 {
                     foreach (DataColumn dc in tableArgument.Columns)
                     {
-                        adapter.SelectCommand.Parameters[dc.ColumnName].Value = dr[dc.ColumnName];
+                        if (adapter.SelectCommand.Parameters.Contains(dc.ColumnName))
+                            adapter.SelectCommand.Parameters[dc.ColumnName].Value = dr[dc.ColumnName];
                     }
 
                     adapter.Fill(dt);
-                    adapter.SelectCommand.Dispose();
                 }
+                adapter.SelectCommand.Dispose();
             }
             else
             {
@@ -614,7 +615,7 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
             {
                 int pos = sqlCommand.IndexOf(ParameterPrefix + dc.ColumnName);
 
-                if (pos >= 0)
+                while (pos >= 0)
                 {
                     int pos2 = pos + 1;
                     for (; pos2 < sqlCommand.Length; pos2++)
@@ -648,7 +649,10 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
 
                         para.SourceVersion = DataRowVersion.Default;
                         sql.Parameters.Add(para);
+                        break;
                     }
+
+                    pos = sqlCommand.IndexOf(ParameterPrefix + dc.ColumnName, pos2);
                 }
             }
         }
@@ -676,7 +680,8 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
 
                 foreach (DataColumn dc in tableArgument.Columns)
                 {
-                    sql.Parameters[dc.ColumnName].Value = dr[dc.ColumnName];
+                    if (sql.Parameters.Contains(dc.ColumnName))
+                        sql.Parameters[dc.ColumnName].Value = dr[dc.ColumnName];
                 }
 
                 return sql.ExecuteNonQuery();
@@ -710,7 +715,8 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
 
                 foreach (DataColumn dc in tableArgument.Columns)
                 {
-                    sql.Parameters[dc.ColumnName].Value = dr[dc.ColumnName];
+                    if (sql.Parameters.Contains(dc.ColumnName))
+                        sql.Parameters[dc.ColumnName].Value = dr[dc.ColumnName];
                 }
 
                 return sql.ExecuteScalar();
