@@ -53,6 +53,18 @@ namespace FenlaVan.Msnger
         /// </summary>
         public IPEndPoint ServerIPEndPoint { get; protected set; }
 
+        private static string PadRightBytes(string value, int byteLength)
+        {
+            int length = value.Length;
+            while (System.Text.Encoding.UTF8.GetByteCount(value.Substring(0, length)) > byteLength)
+            {
+                length--;
+                if (length > 0 && char.IsHighSurrogate(value[length - 1])) length--;
+            }
+            string text = value.Substring(0, length);
+            return text + new string(' ', byteLength - System.Text.Encoding.UTF8.GetByteCount(text));
+        }
+
         /// <summary>
         /// 메시지 서버에 연결하여 로그온 처리 한다
         /// </summary>
@@ -85,8 +97,8 @@ namespace FenlaVan.Msnger
                            + DateTime.Now.ToString("yyyyMMddHHmmss")                                // Message Date                         ( 일자 + 시간 14 자리 )
                            + "000000"                                                               // Message No                           ( 전문번호 6 자리 )
                            + SourceType                                                             // Message Source Type                  ( "SVR", "USR", "WEB", "MSN" )
-                           + SourceUpperId + (new string(' ', 50 - SourceUpperId.Length))           // Message Source UserId(UpperId)       ( 최대 50 Byte 문자열 )
-                           + SourceId + (new string(' ', 50 - SourceId.Length))                     // Message Source UserId                ( 최대 50 Byte 문자열 )
+                           + PadRightBytes(SourceUpperId, 50)                                       // Message Source UserId(UpperId)       ( 최대 50 Byte 문자열 )
+                           + PadRightBytes(SourceId, 50)                                            // Message Source UserId                ( 최대 50 Byte 문자열 )
                            + Big2MsngerConstant.HEADER_TARGET_MSN                                   // Message Target Type                  ( "SVR", "USR", "MSN" )
                            + (new string(' ', 50))                                                  // Message Target UserId(UpperId)       ( 최대 50 Byte 문자열 )
                            + (new string(' ', 50))                                                  // Message Target UserId                ( 최대 50 Byte 문자열 )
@@ -156,11 +168,11 @@ namespace FenlaVan.Msnger
                            + DateTime.Now.ToString("HHmmss")                                        // Message Time                         ( 일자 + 시간 14 자리 )
                            + txNo                                                                   // Message No                           ( 전문번호 6 자리 )
                            + SourceType                                                             // Message Source Type                  ( "SVR", "USR", "WEB", "MSN" )
-                           + SourceUpperId + (new string(' ', 50 - SourceUpperId.Length))           // Message Source UserId(UpperId)       ( 최대 50 Byte 문자열 )
-                           + SourceId + (new string(' ', 50 - SourceId.Length))                     // Message Source UserId                ( 최대 50 Byte 문자열 )
+                           + PadRightBytes(SourceUpperId, 50)                                       // Message Source UserId(UpperId)       ( 최대 50 Byte 문자열 )
+                           + PadRightBytes(SourceId, 50)                                            // Message Source UserId                ( 최대 50 Byte 문자열 )
                            + targetType                                                             // Message Target Type                  ( "SVR", "USR", "MSN" )
-                           + targetUpperId + (new string(' ', 50 - targetUpperId.Length))           // Message Target UserId(UpperId)       ( 최대 50 Byte 문자열 )
-                           + targetId + (new string(' ', 50 - targetId.Length))                     // Message Target UserId                ( 최대 50 Byte 문자열 )
+                           + PadRightBytes(targetUpperId, 50)                                       // Message Target UserId(UpperId)       ( 최대 50 Byte 문자열 )
+                           + PadRightBytes(targetId, 50)                                            // Message Target UserId                ( 최대 50 Byte 문자열 )
                            + body.Length.ToString("0000000")                                        // Message Header 를 제외한 Message Length   ( 7 Byte 숫자형 )
                            + (new string(' ', 9))                                                   // Reserved(예비-Header 사이즈 250 Byte 고정)( 9 Byte 문자열 )
                            ;
