@@ -61,6 +61,7 @@ namespace FenlaVan.Msnger
             catch (System.Exception)
             {
                 this.Close();
+                throw;
             }
         }
 
