@@ -923,9 +923,9 @@ namespace FenlaVan.Msnger
         /// </summary>
         public virtual void Close()
         {
-            if (Socket != null)
-                Socket.Close();
-            _Socket = null;
+            Socket socket = Interlocked.Exchange(ref _Socket, null);
+            if (socket != null)
+                socket.Close();
             GC.Collect();
         }
         #endregion Close
