@@ -68,14 +68,14 @@ namespace FenlaVan.Server.Large
                 if (resp != "OK")
                 {
                     Console.WriteLine(resp);
-                    Environment.Exit(0);
+                    Environment.Exit(1);
                 }
                  
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
-                Environment.Exit(0);
+                Environment.Exit(1);
             }
             
             return 0;
