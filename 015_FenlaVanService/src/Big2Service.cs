@@ -54,6 +54,7 @@ namespace FenlaVan.Service
             m_distributorReserve.Stop();
             m_distributorJobDailyTx.Stop();
             m_distributorExecProgQueue.Stop();
+            m_distributorJobTimer.Stop();
 
             if (m_threadQueue.Join(10000) == false)
             {
@@ -73,6 +74,11 @@ namespace FenlaVan.Service
             if (m_threadExecProgQueue.Join(10000) == false)
             {
                 m_threadExecProgQueue.Abort();
+            }
+
+            if (m_threadJobTimer.Join(10000) == false)
+            {
+                m_threadJobTimer.Abort();
             }
         }
 
