@@ -162,7 +162,7 @@ namespace FenlaVan.Service.ExecProgQueue
                             {
                                 if (Distributor.QueueInfo.LastSeqno + 1 != Convert.ToDecimal(row["SEQNO"]))
                                 {
-                                    for (decimal i = Distributor.QueueInfo.LastSeqno; i < Convert.ToDecimal(row["SEQNO"]); i++)
+                                    for (decimal i = Distributor.QueueInfo.LastSeqno + 1; i < Convert.ToDecimal(row["SEQNO"]); i++)
                                     {
                                         var omitItem = new Big2ExecProgQueueSeqnoLinkedItem(Distributor.QueueInfo.LastTxDate, i);
                                         LinkedListSeqno.AddLast(omitItem);
@@ -244,7 +244,7 @@ namespace FenlaVan.Service.ExecProgQueue
                                 {
                                     if (OmitLastSeqno + 1 != Convert.ToDecimal(row["SEQNO"]))
                                     {
-                                        for (decimal i = OmitLastSeqno; i < Convert.ToDecimal(row["SEQNO"]); i++)
+                                        for (decimal i = OmitLastSeqno + 1; i < Convert.ToDecimal(row["SEQNO"]); i++)
                                         {
                                             var omitItem = new Big2ExecProgQueueSeqnoLinkedItem(OmitLastTxDate, i);
                                             LinkedListSeqno.AddLast(omitItem);
