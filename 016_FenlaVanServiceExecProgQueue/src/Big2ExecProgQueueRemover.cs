@@ -57,8 +57,9 @@ namespace FenlaVan.Service.ExecProgQueue
                 int removeCnt = 0;
                 int remainCnt = 0;
 
-                for (var node = Distributor.Items.First; node != null; node = node.Next)
+                for (var node = Distributor.Items.First; node != null; )
                 {
+                    var next = node.Next;
                     switch (node.Value.Status)
                     {
                         case EnumQueueItemStatus.Ready:
@@ -82,6 +83,7 @@ namespace FenlaVan.Service.ExecProgQueue
                             removeCnt++;
                             break;
                     }
+                    node = next;
                 }
 
                 if (removeCnt > 0)
