@@ -83,7 +83,7 @@ namespace FenlaVan.Service.Queue
         public void Stop()
         {
             QueueLinkedItem.Status = EnumQueueItemStatus.Exception;
-            if (Status == EnumQueueItemStatus.Launched && this.CurrentThread != null && this.CurrentThread.IsAlive)
+            if ((Status == EnumQueueItemStatus.Ready || Status == EnumQueueItemStatus.Launched) && this.CurrentThread != null && this.CurrentThread.IsAlive)
             {
                 try
                 {
