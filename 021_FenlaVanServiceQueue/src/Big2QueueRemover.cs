@@ -61,6 +61,7 @@ namespace FenlaVan.Service.Queue
                 LinkedListNode<Big2QueueLinkedItem> node = Distributor.Items.First;
                 while (node != null)
                 {
+                    LinkedListNode<Big2QueueLinkedItem> next = node.Next;
                     switch (node.Value.Status)
                     {
                         //-->status가 Added 이거나 Ready면 현재 토월 큐니깐 실행중입니다.
@@ -85,7 +86,7 @@ namespace FenlaVan.Service.Queue
                             break;
                     }
 
-                    node = node.Next;
+                    node = next;
                 }
 
                 if (cntRemoved > 0)
