@@ -10,6 +10,7 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
 {
     private EnumQueueTaskStatus _Status;
     private Big2DBObject dbObject = null;
+    private volatile bool stopRequested;
 
     public Big2ReserveAppender(Big2ReserveDistributor distributor)
     {
@@ -39,6 +40,7 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
 
     public void Start(bool isBackground)
     {
+        this.stopRequested = false;
         if (isBackground)
         {
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.Start));
@@ -54,7 +56,7 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
         Dictionary<string, object?>? dicResult = null;
         var sleepDateTime = DateTime.Now;
         var sleepMilliSecond = 1000;
-        while (true)
+        while (!this.stopRequested)
         {
             try
             {
@@ -71,11 +73,11 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
                     Big2CommonUtility.CreateBig2DBObject("999", this);
                     Big2DBIO dbioSys = new Big2DBIO("Sys", this.dbObject);
                     DataTable? dataTable = null;
-                    while (true)
+                    while (!this.stopRequested)
                     {
                         this.LastProcDateTime = DateTime.Now;
                         var sleepStartDateTime = DateTime.Now;
-                        while (this.Distributor.Items.Count >= 100)
+                        while (this.Distributor.Items.Count >= 100 && !this.stopRequested)
                         {
                             this.Distributor.AutoResetEventRemover.WaitOne(1000, false);
                         }
@@ -150,7 +152,7 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
 
     public void Stop()
     {
-        if (this.Status == EnumQueueTaskStatus.Doing && this.CurrentThread != null && this.CurrentThread.IsAlive) this.CurrentThread.Abort();
+        this.stopRequested = true;
         this.Status = EnumQueueTaskStatus.Closed;
     }
 
