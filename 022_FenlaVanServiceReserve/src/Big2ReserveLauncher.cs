@@ -7,7 +7,7 @@ namespace FenlaVan.Service.Reserve
 
     public class Big2ReserveLauncher
     {
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
 
         public Big2ReserveLauncher(Big2ReserveDistributor distributor)
         {
@@ -49,7 +49,7 @@ namespace FenlaVan.Service.Reserve
         {
             this.Status = EnumQueueTaskStatus.Doing;
             this.CurrentThread = System.Threading.Thread.CurrentThread;
-            while (true)
+            while (this.Status != EnumQueueTaskStatus.Closed)
             {
                 this.LastProcDateTime = DateTime.Now;
                 try
@@ -111,7 +111,6 @@ namespace FenlaVan.Service.Reserve
 
         public void Stop()
         {
-            if (this.Status == EnumQueueTaskStatus.Doing && this.CurrentThread != null && this.CurrentThread.IsAlive) this.CurrentThread.Abort();
             this.Status = EnumQueueTaskStatus.Closed;
         }
     }
