@@ -53,7 +53,7 @@ namespace FenlaVan.Service.Reserve
             {
                 this.LastProcDateTime = DateTime.Now;
                 int cnt = 0, totalRunCnt = 0;
-                for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First; linkedItemNode != null; linkedItemNode = linkedItemNode.Next)
+                for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First, nextNode = linkedItemNode?.Next; linkedItemNode != null; linkedItemNode = nextNode, nextNode = linkedItemNode?.Next)
                 {
                     switch (linkedItemNode.Value.Status)
                     {
