@@ -8,7 +8,7 @@ namespace FenlaVan.Util.Win32.Registry.LM.DeleteSubkey.PromptingLevel
 		{
 			Microsoft.Win32.Registry.LocalMachine.DeleteSubKey(
 
-@"SOFTWARE\MICROSOFT\.NETFramework\Security\TrustManager\PromptingLevel");
+@"SOFTWARE\MICROSOFT\.NETFramework\Security\TrustManager\PromptingLevel", false);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void UnderMono_DeletesPromptingLevel_AndASecondRunEndsWithTheMissingKeysError()
+		public void UnderMono_DeletesPromptingLevel_AndASecondRunFindsItGone()
 		{
 			string store = Path.Combine(Path.GetTempPath(), "fenlavan-registry-" + Guid.NewGuid().ToString("N"));
 			string key = Path.Combine(store, "LocalMachine", "software", "microsoft", ".netframework", "security", "trustmanager", "promptinglevel");
@@ -38,9 +38,8 @@ namespace FenlaVan.Tests
 				Assert.False(Directory.Exists(key));
 				Assert.True(Directory.Exists(Path.GetDirectoryName(key)));
 
-				Assert.NotEqual(0, Run(store, out output));
-				Assert.Contains("System.ArgumentException: Cannot delete a subkey tree because the subkey does not exist.", output);
-				Assert.Contains("at FenlaVan.Util.Win32.Registry.LM.DeleteSubkey.PromptingLevel.Program.Main", output);
+				Assert.True(Run(store, out output) == 0, output);
+				Assert.True(Directory.Exists(Path.GetDirectoryName(key)));
 			}
 			finally
 			{
