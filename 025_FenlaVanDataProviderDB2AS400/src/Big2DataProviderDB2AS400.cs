@@ -494,7 +494,8 @@ namespace FenlaVan.Data.Provider.DB2AS400
                 {
                     foreach (DataColumn col in tableArgument.Columns)
                     {
-                        dataAdapter.SelectCommand.Parameters["@" + col.ColumnName].Value = row[col.ColumnName];
+                        if (dataAdapter.SelectCommand.Parameters.Contains("@" + col.ColumnName))
+                            dataAdapter.SelectCommand.Parameters["@" + col.ColumnName].Value = row[col.ColumnName];
                     }
                     dataAdapter.Fill(dt);
                 }
@@ -568,7 +569,8 @@ namespace FenlaVan.Data.Provider.DB2AS400
                 var row = tableArgument.Rows[0];
                 foreach (DataColumn col in tableArgument.Columns)
                 {
-                    myCmd.Parameters["@" + col.ColumnName].Value = row[col.ColumnName];
+                    if (myCmd.Parameters.Contains("@" + col.ColumnName))
+                        myCmd.Parameters["@" + col.ColumnName].Value = row[col.ColumnName];
                 }
                 return myCmd.ExecuteNonQuery();
             }
@@ -591,7 +593,8 @@ namespace FenlaVan.Data.Provider.DB2AS400
                 var row = tableArgument.Rows[0];
                 foreach (DataColumn col in tableArgument.Columns)
                 {
-                    myCmd.Parameters["@" + col.ColumnName].Value = row[col.ColumnName];
+                    if (myCmd.Parameters.Contains("@" + col.ColumnName))
+                        myCmd.Parameters["@" + col.ColumnName].Value = row[col.ColumnName];
                 }
                 return myCmd.ExecuteScalar();
             }
