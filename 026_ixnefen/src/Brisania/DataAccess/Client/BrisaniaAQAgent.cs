@@ -16,6 +16,7 @@ namespace Brisania.DataAccess.Client
 		// Constructors
 		public BrisaniaAQAgent(string name)
 		{
+			this.name = name;
 			if (Debug.TRACE)
 			{
 				Debug.logMethod("Start Method ", this.GetType().Name, MethodBase.GetCurrentMethod().Name);
@@ -24,6 +25,8 @@ namespace Brisania.DataAccess.Client
 
 		public BrisaniaAQAgent(string name, string address)
 		{
+			this.name = name;
+			this.address = address;
 			if (Debug.TRACE)
 			{
 				Debug.logMethod("Start Method ", this.GetType().Name, MethodBase.GetCurrentMethod().Name);
