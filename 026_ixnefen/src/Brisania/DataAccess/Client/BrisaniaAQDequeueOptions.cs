@@ -229,7 +229,7 @@ namespace Brisania.DataAccess.Client
 
 		public object Clone()
 		{
-			return (new BrisaniaAQDequeueOptions());
+			return MemberwiseClone();
 		}
 	}
 }
