@@ -65,7 +65,7 @@ namespace Brisania.DataAccess.Client
 
 		public object Clone()
 		{
-			return (new BrisaniaAQEnqueueOptions());
+			return this.MemberwiseClone();
 		}
 
 		private BrisaniaAQMessageDeliveryMode deliveryMode;
