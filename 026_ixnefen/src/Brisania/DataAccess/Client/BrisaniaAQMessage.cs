@@ -40,6 +40,8 @@ namespace Brisania.DataAccess.Client
 			{
 				Debug.logMethod("Start Method ", this.GetType().Name, MethodBase.GetCurrentMethod().Name);
 			}
+
+			this.payload = payload;
 		}
 
 		// Public instance properties
