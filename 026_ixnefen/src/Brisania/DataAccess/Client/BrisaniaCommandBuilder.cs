@@ -245,7 +245,7 @@ namespace Brisania.DataAccess.Client
 			BrisaniaCommand cmd = new  BrisaniaCommand();
 
 			cmd = (BrisaniaCommand)base.GetDeleteCommand();
-			cmd.Connection = conn;
+			cmd.Connection = conn ?? GetSelectCommand().Connection;
 			return cmd;
 		}
 
@@ -259,7 +259,7 @@ namespace Brisania.DataAccess.Client
 			BrisaniaCommand cmd = new BrisaniaCommand();
 
 			cmd = (BrisaniaCommand)base.GetDeleteCommand(opt);
-			cmd.Connection = conn;
+			cmd.Connection = conn ?? GetSelectCommand().Connection;
 			return cmd; 
 		}
 
@@ -273,7 +273,7 @@ namespace Brisania.DataAccess.Client
 			BrisaniaCommand cmd = new  BrisaniaCommand();
 
 			cmd = (BrisaniaCommand)base.GetInsertCommand();
-			cmd.Connection = conn;
+			cmd.Connection = conn ?? GetSelectCommand().Connection;
 			return cmd; 
 		}
 
@@ -287,7 +287,7 @@ namespace Brisania.DataAccess.Client
 			BrisaniaCommand cmd = new BrisaniaCommand();
 
 			cmd = (BrisaniaCommand)base.GetInsertCommand(opt);
-			cmd.Connection = conn;
+			cmd.Connection = conn ?? GetSelectCommand().Connection;
 			return cmd; 
 		}
 
@@ -328,7 +328,11 @@ namespace Brisania.DataAccess.Client
 				ixnefen.Debug.logMethod(GetType().Name,
 					MethodBase.GetCurrentMethod().Name, srcCommand);
 			}
-			DataTable schemaTable = ((BrisaniaCommand)srcCommand).ExecuteReader().GetSchemaTable();
+			DataTable schemaTable;
+			using (IDataReader reader = ((BrisaniaCommand)srcCommand).ExecuteReader(CommandBehavior.SchemaOnly))
+			{
+				schemaTable = reader.GetSchemaTable();
+			}
 
 			foreach(DataRow dr in schemaTable.Rows)
 			{
@@ -366,7 +370,7 @@ namespace Brisania.DataAccess.Client
 			BrisaniaCommand cmd = new BrisaniaCommand();
 
 			cmd = (BrisaniaCommand)base.GetUpdateCommand();
-			cmd.Connection = conn;
+			cmd.Connection = conn ?? GetSelectCommand().Connection;
 			return cmd; 
 		}
 
@@ -380,7 +384,7 @@ namespace Brisania.DataAccess.Client
 			BrisaniaCommand cmd = new BrisaniaCommand();
 
 			cmd = (BrisaniaCommand)base.GetUpdateCommand(opt);
-			cmd.Connection = conn;
+			cmd.Connection = conn ?? GetSelectCommand().Connection;
 			return cmd; 
 		}
 		
@@ -391,7 +395,15 @@ namespace Brisania.DataAccess.Client
 				ixnefen.Debug.logMethod(GetType().Name,
 					MethodBase.GetCurrentMethod().Name, command);
 			}
-			return new BrisaniaCommand(); 
+			if (command == null)
+			{
+				BrisaniaCommand select = GetSelectCommand();
+				command = new BrisaniaCommand();
+				command.Connection = select.Connection;
+				command.CommandTimeout = select.CommandTimeout;
+				command.Transaction = select.Transaction;
+			}
+			return command; 
 		}
 
 		public override string QuoteIdentifier(string unquotedIdentifier) 
