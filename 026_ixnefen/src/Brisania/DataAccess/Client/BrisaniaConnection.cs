@@ -771,9 +771,12 @@ namespace Brisania.DataAccess.Client
 
 			if(connInfo.Pooling == true) {
 				pool.release(connector);
+				connector = null;
+				ixneFen = null;
 			}
 			else if(Transaction.Current != null) {
-                Transaction.Current.TransactionCompleted += new TransactionCompletedEventHandler(Close);
+                TbConnector txConnector = connector;
+                Transaction.Current.TransactionCompleted += delegate(object sender, TransactionEventArgs e) { txConnector.close(); };
             }
 			else {
 				connector.close();
@@ -862,7 +865,7 @@ namespace Brisania.DataAccess.Client
 		internal void getPoolAndSettings()
 		{
             // If pooling is not true, simply return back.
-			if (connInfo.Pooling== false) return;
+			if (connInfo.Pooling== false) { pool = null; return; }
 			
 			if (PoolManager.TryGetValue(connStr, out pool)) {
 				pool = PoolManager.GetOrAdd(connStr, pool);
