@@ -593,6 +593,7 @@ namespace Brisania.DataAccess.Client
 			StatementType statementType    =  0;
 			BrisaniaCommand brisaniaCommand    = null;
 			BrisaniaCommand  brisaniaDmlCommand = null;
+			int rowsAffected = 0;
 			foreach (DataRow dataRow in dataRows) 
 			{
 				if(dataRow != null)
@@ -619,6 +620,12 @@ namespace Brisania.DataAccess.Client
 					}
 					RowUpdatingEventArgs rowUpdatingEvent = CreateRowUpdatingEvent(dataRow, brisaniaCommand, statementType, tableMapping);                    
 					OnRowUpdating(rowUpdatingEvent);
+					if (rowUpdatingEvent.Status == UpdateStatus.ErrorsOccurred)
+						throw rowUpdatingEvent.Errors;
+					if (rowUpdatingEvent.Status == UpdateStatus.SkipCurrentRow)
+						continue;
+					if (rowUpdatingEvent.Status == UpdateStatus.SkipAllRemainingRows)
+						return rowsAffected;
 					if (brisaniaCommand == null) 
 					{
 						brisaniaDmlCommand = (BrisaniaCommand) rowUpdatingEvent.Command;
@@ -635,17 +642,18 @@ namespace Brisania.DataAccess.Client
 							if(statementType == StatementType.Delete)
 								brisaniaDmlCommand.Parameters[i].Value = dataRow[brisaniaDmlCommand.Parameters[i].SourceColumn, DataRowVersion.Original];
 							else
-								brisaniaDmlCommand.Parameters[i].Value = dataRow[brisaniaDmlCommand.Parameters[i].SourceColumn, DataRowVersion.Current];
+								brisaniaDmlCommand.Parameters[i].Value = dataRow[brisaniaDmlCommand.Parameters[i].SourceColumn, brisaniaDmlCommand.Parameters[i].SourceVersion];
 						}
 					}
 					if(brisaniaDmlCommand == null)
 					{
 						return -1;
 					}        
-					brisaniaDmlCommand.ExecuteNonQuery();
+					rowsAffected += brisaniaDmlCommand.ExecuteNonQuery();
+					dataRow.AcceptChanges();
 				}
 			}
-			return 0;
+			return rowsAffected;
 		}
 
 	}
