@@ -36,6 +36,8 @@ namespace Brisania.DataAccess.Client
             }
             string sqlState = getSQLState(errCode);
             errMsg = TbResourceBundle.getKey(errCode) + ":" + errMsg;
+            number = errCode;
+            message = errMsg;
             errors.Add(new BrisaniaError(errMsg, sqlState, errCode));
         }
 
@@ -121,7 +123,12 @@ namespace Brisania.DataAccess.Client
         {
             if (message == null)
             {
-                int no = number;
+                number = errCode;
+                message = getMsg(errCode);
+                if ((subErrMsg != null) && !("".Equals(subErrMsg)))
+                {
+                    message = message + " - " + subErrMsg;
+                }
             }
         }
 
