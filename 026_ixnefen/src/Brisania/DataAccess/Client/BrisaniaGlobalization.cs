@@ -298,7 +298,7 @@ namespace Brisania.DataAccess.Client
 
 		public object Clone()
         {
-            return new BrisaniaGlobalization();
+            return MemberwiseClone();
         }
 
 		public void Dispose()
