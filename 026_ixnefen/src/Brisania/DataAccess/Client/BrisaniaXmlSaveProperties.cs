@@ -144,7 +144,10 @@ namespace Brisania.DataAccess.Client
                     "Not implemented.");
             }
 
-            return this;
+            BrisaniaXmlSaveProperties clone = (BrisaniaXmlSaveProperties)MemberwiseClone();
+            clone.keyColumnsList = keyColumnsList == null ? null : (string[])keyColumnsList.Clone();
+            clone.updateColumnList = updateColumnList == null ? null : (string[])updateColumnList.Clone();
+            return clone;
         }
     }
 }
