@@ -19,7 +19,7 @@ namespace Brisania.DataAccess.Types
         public BrisaniaBinary(byte[] data)
         {
             this.isNull = false;
-            this.length = data.Length;
+            this.length = data == null ? 0 : data.Length;
             this.value = data;
             if (Debug.TRACE) Debug.logMethod(GetType().Name, System.Reflection.MethodInfo.GetCurrentMethod().Name, data);
         }
