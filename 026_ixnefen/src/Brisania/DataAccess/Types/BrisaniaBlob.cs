@@ -295,14 +295,14 @@ namespace Brisania.DataAccess.Types
         });
       BrisaniaCommand connection = new BrisaniaCommand("BEGIN :cmpVal := DBMS_LOB.COMPARE( :lob_1, :lob_2, :amount, :offset_1, :offset_2 ); END;", this.connection);
       connection.Parameters.Add("cmpVal", BrisaniaDbType.Int64, ParameterDirection.Output);
-      connection.Parameters.Add("lob_1", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
-      connection.Parameters.Add("lob_2", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) this.blob.Locator;
+      connection.Parameters.Add("lob_1", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
+      connection.Parameters.Add("lob_2", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) this.blob.Locator;
       connection.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) amount;
       connection.Parameters.Add("offset_1", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) (dst_offset + 1L);
       connection.Parameters.Add("offset_2", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) (src_offset + 1L);
       int num = connection.ExecuteNonQuery();
       this.blob = ((Brisania.DataAccess.Types.BrisaniaBlob) connection.Parameters["lob_2"].Value).blob;
-      int int32 = Convert.ToInt32(connection.Parameters["cmpVal"].Value.ToString());
+      int int32 = -Convert.ToInt32(connection.Parameters["cmpVal"].Value.ToString());
       connection.Dispose();
       return int32;
     }
@@ -316,8 +316,8 @@ namespace Brisania.DataAccess.Types
           (object) obj
         });
       BrisaniaCommand connection = new BrisaniaCommand("BEGIN DBMS_LOB.COPY(:dest_lob, :src_lob, :amount, :dest_offset, :src_offset); END;", this.connection);
-      connection.Parameters.Add("dest_lob", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
-      connection.Parameters.Add("src_lob", BrisaniaDbType.Clob, ParameterDirection.Input).Value = (object) this.blob.Locator;
+      connection.Parameters.Add("dest_lob", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
+      connection.Parameters.Add("src_lob", BrisaniaDbType.Blob, ParameterDirection.Input).Value = (object) this.blob.Locator;
       connection.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) this.Length;
       connection.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) 1;
       connection.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) 1;
@@ -338,10 +338,10 @@ namespace Brisania.DataAccess.Types
           (object) dst_offset
         });
       BrisaniaCommand connection = new BrisaniaCommand("BEGIN DBMS_LOB.COPY(:dest_lob, :src_lob, :amount, :dest_offset, :src_offset); END;", this.connection);
-      connection.Parameters.Add("dest_lob", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
-      connection.Parameters.Add("src_lob", BrisaniaDbType.Clob, ParameterDirection.Input).Value = (object) this.blob.Locator;
+      connection.Parameters.Add("dest_lob", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
+      connection.Parameters.Add("src_lob", BrisaniaDbType.Blob, ParameterDirection.Input).Value = (object) this.blob.Locator;
       connection.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) this.Length;
-      connection.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) dst_offset;
+      connection.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) (dst_offset + 1L);
       connection.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) 1;
       int num = connection.ExecuteNonQuery();
       obj.blob = ((Brisania.DataAccess.Types.BrisaniaBlob) connection.Parameters["dest_lob"].Value).blob;
@@ -366,11 +366,11 @@ namespace Brisania.DataAccess.Types
           (object) amount
         });
       BrisaniaCommand connection = new BrisaniaCommand("BEGIN DBMS_LOB.COPY(:dest_lob, :src_lob, :amount, :dest_offset, :src_offset); END;", this.connection);
-      connection.Parameters.Add("dest_lob", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
-      connection.Parameters.Add("src_lob", BrisaniaDbType.Clob, ParameterDirection.Input).Value = (object) this.blob.Locator;
+      connection.Parameters.Add("dest_lob", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
+      connection.Parameters.Add("src_lob", BrisaniaDbType.Blob, ParameterDirection.Input).Value = (object) this.blob.Locator;
       connection.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) amount;
-      connection.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) dst_offset;
-      connection.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) 1;
+      connection.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) (dst_offset + 1L);
+      connection.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = (object) (src_offset + 1L);
       int num = connection.ExecuteNonQuery();
       obj.blob = ((Brisania.DataAccess.Types.BrisaniaBlob) connection.Parameters["dest_lob"].Value).blob;
       long int64 = Convert.ToInt64(connection.Parameters["amount"].Value);
@@ -471,8 +471,8 @@ namespace Brisania.DataAccess.Types
         });
       BrisaniaCommand connection = new BrisaniaCommand("BEGIN :cmpVal := DBMS_LOB.COMPARE( :lob_1, :lob_2); END;", this.connection);
       connection.Parameters.Add("cmpVal", BrisaniaDbType.Int64, ParameterDirection.Output);
-      connection.Parameters.Add("lob_1", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
-      connection.Parameters.Add("lob_2", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = (object) this.blob.Locator;
+      connection.Parameters.Add("lob_1", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) obj.blob.Locator;
+      connection.Parameters.Add("lob_2", BrisaniaDbType.Blob, ParameterDirection.InputOutput).Value = (object) this.blob.Locator;
       int num = connection.ExecuteNonQuery();
       this.blob = ((Brisania.DataAccess.Types.BrisaniaBlob) connection.Parameters["lob_2"].Value).blob;
       int int32 = Convert.ToInt32(connection.Parameters["cmpVal"].Value.ToString());
@@ -492,7 +492,7 @@ namespace Brisania.DataAccess.Types
         });
       sbyte[] buf = new sbyte[buffer.Length];
       long num1 = ((TbBlobAccessor) this.blob.BlobAccessor).read(this.blob, this.position, buf, (long) offset, count);
-      System.Buffer.BlockCopy((Array) buf, 0, (Array) buffer, 0, buffer.Length);
+      System.Buffer.BlockCopy((Array) buf, offset, (Array) buffer, offset, (int) num1);
       this.position += num1;
       return (int) num1;
     }
