@@ -80,7 +80,10 @@ using System.Xml.Serialization;
 		public static BrisaniaBoolean operator != (BrisaniaBoolean value1, BrisaniaBoolean value2)
 		{
 			if(ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1, value2);
-			return (BrisaniaBoolean)(! (value1.value == value2.value));
+			if (!value1.IsNull && !value2.IsNull )
+				return new BrisaniaBoolean (value1.tValue != value2.tValue); 
+			else 
+				return Null; 
 		}
 
 		public static BrisaniaBoolean operator & (BrisaniaBoolean value1, BrisaniaBoolean value2)
@@ -117,7 +120,10 @@ using System.Xml.Serialization;
 		public static BrisaniaBoolean operator ~ (BrisaniaBoolean value1)
 		{
 			if(ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1);
-			return (BrisaniaBoolean)(!value1.value);
+			if (!value1.IsNull)
+				return new BrisaniaBoolean (value1.tValue != TrueNum); 
+			else 
+				return Null; 
 		}
 
 		public static BrisaniaBoolean operator < (BrisaniaBoolean value1, BrisaniaBoolean value2)
@@ -416,7 +422,7 @@ using System.Xml.Serialization;
 		public static BrisaniaBoolean Or (BrisaniaBoolean value1, BrisaniaBoolean value2)
 		{
 			if(ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1.value, value2.value);
-			return ((BrisaniaBoolean) (value1.value || value2.value));
+			return (value1 | value2);
 		}
 
 		public static BrisaniaBoolean Parse (string str)
