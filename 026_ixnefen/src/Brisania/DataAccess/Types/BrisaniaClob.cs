@@ -275,11 +275,17 @@ namespace Brisania.DataAccess.Types
 				if (Debug.TRACE) Debug.logMethod(this.GetType().Name, new Object[] { MethodBase.GetCurrentMethod().Name });
 
 				long length = 0;
-				length = ((TbLobAccessor)connection.IxneFen).length(clob);
+				if (isNClob)
+					length = ((TbLobAccessor)connection.IxneFen).length(nclob);
+				else
+					length = ((TbLobAccessor)connection.IxneFen).length(clob);
 
 				char[] buffer = new char[length];
 
-				clob.ClobAccessor.read(clob, 0, buffer, 0, (int)length);
+				if (isNClob)
+					nclob.ClobAccessor.read(nclob, 0, buffer, 0, (int)length);
+				else
+					clob.ClobAccessor.read(clob, 0, buffer, 0, (int)length);
 
 				return new string(buffer);
 			}
@@ -398,6 +404,7 @@ namespace Brisania.DataAccess.Types
 			BrisaniaClob obj = new BrisaniaClob(connection);
 
 			obj.position = this.position;
+			obj.isNClob = this.isNClob;
 
 			if (isNClob)
 				obj.TbNClob = this.TbNClob;
@@ -548,7 +555,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("src_lob", BrisaniaDbType.NClob, ParameterDirection.Input).Value = this.TbNClob.Locator;
 				cmd.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = amount;
 				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset;
-				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = 1;
+				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = src_offset + 1;
 				cmd.ExecuteNonQuery();
 
 				obj.TbNClob = ((BrisaniaClob)cmd.Parameters["dest_lob"].Value).TbNClob;
@@ -559,7 +566,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("src_lob", BrisaniaDbType.Clob, ParameterDirection.Input).Value = this.TbClob.Locator;
 				cmd.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = amount;
 				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset;
-				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = 1;
+				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = src_offset + 1;
 				cmd.ExecuteNonQuery();
 
 				obj.TbClob = ((BrisaniaClob)cmd.Parameters["dest_lob"].Value).TbClob;
@@ -794,7 +801,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("posFound", BrisaniaDbType.Int64, ParameterDirection.Output);
 				cmd.Parameters.Add("lob_loc", BrisaniaDbType.NClob, ParameterDirection.Input).Value = this.TbNClob.Locator;
 				cmd.Parameters.Add("pattern", BrisaniaDbType.NClob, ParameterDirection.Input).Value = val;
-				cmd.Parameters.Add("offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = offset;
+				cmd.Parameters.Add("offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = offset + 1;
 				cmd.Parameters.Add("nth", BrisaniaDbType.Int64, ParameterDirection.Input).Value = nth;
 				cmd.ExecuteNonQuery();
 			}
@@ -847,11 +854,11 @@ namespace Brisania.DataAccess.Types
 			
 			if (isNClob)
 			{
-				nclob.ClobAccessor.truncate(nclob, newLength);
+				nclob.ClobAccessor.truncate(nclob, newLength / 2);
 			}
 			else
 			{
-				clob.ClobAccessor.truncate(clob, newLength);
+				clob.ClobAccessor.truncate(clob, newLength / 2);
 			}
 		}
 
