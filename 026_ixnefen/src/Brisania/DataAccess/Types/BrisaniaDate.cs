@@ -14,9 +14,9 @@ namespace Brisania.DataAccess.Types
     public struct BrisaniaDate : IComparable, INullable
     {
         // Fields
-        public static readonly BrisaniaDate MaxValue;
-        public static readonly BrisaniaDate MinValue;
-        public static readonly BrisaniaDate Null;
+        public static readonly BrisaniaDate MaxValue = new BrisaniaDate(DateTime.MaxValue);
+        public static readonly BrisaniaDate MinValue = new BrisaniaDate(DateTime.MinValue);
+        public static readonly BrisaniaDate Null = CreateNull();
         private byte[] binData;
         private int day;
         private int hour;
@@ -26,6 +26,13 @@ namespace Brisania.DataAccess.Types
         private int second;
         private DateTime value;
         private int year;
+
+        private static BrisaniaDate CreateNull()
+        {
+            BrisaniaDate date = new BrisaniaDate();
+            date.isNull = true;
+            return date;
+        }
 
         // Constructors
         public BrisaniaDate(byte[] binData)
@@ -284,6 +291,11 @@ namespace Brisania.DataAccess.Types
             return this == (BrisaniaDate)obj;
         }
 
+        public override int GetHashCode()
+        {
+            return this.value.GetHashCode();
+        }
+
         public static bool Equals(BrisaniaDate value1, BrisaniaDate value2)
         {
             if (ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name, value1, value2);
@@ -295,7 +307,7 @@ namespace Brisania.DataAccess.Types
         {
             if (ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(this.GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name, value1);
 
-            return (this.day - value1.day);
+            return (this.value.Date - value1.value.Date).Days;
         }
 
         public static BrisaniaDate GetSysDate()
