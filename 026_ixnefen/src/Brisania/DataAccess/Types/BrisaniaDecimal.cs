@@ -17,14 +17,14 @@ namespace Brisania.DataAccess.Types
     {
         public static readonly byte MaxPrecision;           // Max precision
         public static readonly byte MaxScale;               // Max scale
-        public static readonly BrisaniaDecimal MaxValue;
+        public static readonly BrisaniaDecimal MaxValue = new BrisaniaDecimal(Decimal.MaxValue);
         public static readonly int MinScale;
-        public static readonly BrisaniaDecimal MinValue;
-        public static readonly BrisaniaDecimal NegativeOne;
-        public static readonly BrisaniaDecimal Null;
-        public static readonly BrisaniaDecimal One;
-        public static readonly BrisaniaDecimal Pi;
-        public static readonly BrisaniaDecimal Zero;
+        public static readonly BrisaniaDecimal MinValue = new BrisaniaDecimal(Decimal.MinValue);
+        public static readonly BrisaniaDecimal NegativeOne = new BrisaniaDecimal(-1);
+        public static readonly BrisaniaDecimal Null = new BrisaniaDecimal((String)null);
+        public static readonly BrisaniaDecimal One = new BrisaniaDecimal(1);
+        public static readonly BrisaniaDecimal Pi = new BrisaniaDecimal(Math.PI);
+        public static readonly BrisaniaDecimal Zero = new BrisaniaDecimal(0);
         private byte[] binData;
         private String format;
         private Boolean isInt;
@@ -640,7 +640,7 @@ namespace Brisania.DataAccess.Types
             if (ixnefen.Debug.TRACE)
                 ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1.value, value2.value);
 
-            return new BrisaniaDecimal((double) (value1 + value2));
+            return value1 + value2;
         }
 
         //
@@ -713,7 +713,7 @@ namespace Brisania.DataAccess.Types
             if (ixnefen.Debug.TRACE)
                 ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1.value);
 
-            return new BrisaniaDecimal((int)Math.Ceiling(value1.ToDouble()));
+            return new BrisaniaDecimal(Math.Ceiling(value1.value));
         }
 
         //
@@ -815,6 +815,9 @@ namespace Brisania.DataAccess.Types
                     scale = scaleFracLen;
 
 
+                if (scale < 0)
+                    return Math.Round(dec_val / (decimal)Math.Pow(10.0, -scale)) * (decimal)Math.Pow(10.0, -scale);
+
                 return Math.Round(dec_val, scale);
 
             }
@@ -880,7 +883,7 @@ namespace Brisania.DataAccess.Types
             if (ixnefen.Debug.TRACE)
                 ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1.value, value2.value);
 
-            return new BrisaniaDecimal((double)(value1 / value2));
+            return value1 / value2;
         }
 
         //
@@ -940,7 +943,7 @@ namespace Brisania.DataAccess.Types
             if (ixnefen.Debug.TRACE)
                 ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1.value);
 
-            return new BrisaniaDecimal((int) Math.Floor(value1.ToDouble()));
+            return new BrisaniaDecimal(Math.Floor(value1.value));
         }
 
         public static XmlQualifiedName GetXsdType(XmlSchemaSet schemaSet)
@@ -1052,7 +1055,7 @@ namespace Brisania.DataAccess.Types
             if (ixnefen.Debug.TRACE)
                 ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, value1.value, logBase.value);
 
-            return new BrisaniaDecimal(Math.Log(value1.ToDouble(), (int)(logBase)));
+            return new BrisaniaDecimal(Math.Log(value1.ToDouble(), (double)(logBase)));
         }
 
         //
@@ -1155,7 +1158,7 @@ namespace Brisania.DataAccess.Types
             if (ixnefen.Debug.TRACE)
                 ixnefen.Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, numStr);
 
-            return new BrisaniaDecimal(Int32.Parse(numStr));
+            return new BrisaniaDecimal(Decimal.Parse(numStr));
         }
 
         //
