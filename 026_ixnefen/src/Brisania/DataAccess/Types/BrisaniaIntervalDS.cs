@@ -446,6 +446,9 @@ namespace Brisania.DataAccess.Types
             if (Debug.TRACE)
                 Debug.logMethod(MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name);
 
+            if (value == TimeSpan.Zero && (days != 0 || hours != 0 || minutes != 0 || seconds != 0 || nanoseconds != 0))
+                return string.Format("{0}.{1:00}:{2:00}:{3:00}.{4:000000000}", days, hours, minutes, seconds, nanoseconds);
+
             return value.ToString();
         }
 
