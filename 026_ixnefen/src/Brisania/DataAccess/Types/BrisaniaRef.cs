@@ -7,7 +7,7 @@ namespace Brisania.DataAccess.Types
 {
     public sealed class BrisaniaRef : MarshalByRefObject, IDisposable, ICloneable, INullable
     {
-        public static readonly BrisaniaRef Null;
+        public static readonly BrisaniaRef Null = new BrisaniaRef(null, (string)null);
 
         public BrisaniaRef(BrisaniaConnection con, string hexStr)
         {
