@@ -37,7 +37,7 @@ namespace Brisania.DataAccess.Types
 
           if (data == null) {
             length = -1;
-            value = "null";
+            value = null;
           }
           else {
             length = data.Length;
@@ -72,7 +72,7 @@ namespace Brisania.DataAccess.Types
           public BrisaniaString(string data, bool isCaseIgnored)
           {
             this.isCaseIgnored = isCaseIgnored;
-            isNull = false;
+            isNull = (data == null);
             value = data;
             if (data == null) { length = -1; }
             else {  length = data.Length; }
