@@ -13,9 +13,16 @@ namespace Brisania.DataAccess.Types
 	[Serializable]
 	public struct BrisaniaTimeStamp: IComparable, INullable, IXmlSerializable
 	{
-		public static readonly BrisaniaTimeStamp MaxValue;
-		public static readonly BrisaniaTimeStamp MinValue;
-		public static readonly BrisaniaTimeStamp Null;
+		public static readonly BrisaniaTimeStamp MaxValue = new BrisaniaTimeStamp(System.DateTime.MaxValue);
+		public static readonly BrisaniaTimeStamp MinValue = new BrisaniaTimeStamp(System.DateTime.MinValue);
+		public static readonly BrisaniaTimeStamp Null = CreateNull();
+
+		private static BrisaniaTimeStamp CreateNull()
+		{
+			BrisaniaTimeStamp ts = new BrisaniaTimeStamp();
+			ts.isNull = true;
+			return ts;
+		}
 
 		private byte[] binData;
 		private int day;
