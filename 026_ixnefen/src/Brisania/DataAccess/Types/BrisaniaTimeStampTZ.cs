@@ -14,9 +14,16 @@ namespace Brisania.DataAccess.Types
 	{
 		#region Public Fields
 
-		public static readonly BrisaniaTimeStampTZ MaxValue;
-		public static readonly BrisaniaTimeStampTZ MinValue;
-		public static readonly BrisaniaTimeStampTZ Null;
+		public static readonly BrisaniaTimeStampTZ MaxValue = new BrisaniaTimeStampTZ(DateTime.MaxValue);
+		public static readonly BrisaniaTimeStampTZ MinValue = new BrisaniaTimeStampTZ(DateTime.MinValue);
+		public static readonly BrisaniaTimeStampTZ Null = CreateNull();
+
+		private static BrisaniaTimeStampTZ CreateNull()
+		{
+			BrisaniaTimeStampTZ result = new BrisaniaTimeStampTZ();
+			result.isNull = true;
+			return result;
+		}
 
 		#endregion
 		#region Private Members
@@ -103,7 +110,7 @@ namespace Brisania.DataAccess.Types
 			this.second = data.Second;
 			this.value = data;
 			this.year = data.Year;
-			this.timeZone = timeZone.Contains("+") || timeZone.Contains("-") ? timeZone.Substring(1) : timeZone;
+			this.timeZone = timeZone.Contains("+") ? timeZone.Substring(1) : timeZone;
 
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(this.GetType().Name, new object[] { MethodInfo.GetCurrentMethod().Name, data, timeZone }); }
 		}
@@ -139,7 +146,7 @@ namespace Brisania.DataAccess.Types
 			this.month = month;
 			this.nanosecond = 0;
 			this.second = 0;
-			this.timeZone = timeZone.Contains("+") || timeZone.Contains("-") ? timeZone.Substring(1) : timeZone;
+			this.timeZone = timeZone.Contains("+") ? timeZone.Substring(1) : timeZone;
 			this.value = new DateTime(year, month, day);
 			this.year = year;
 
@@ -217,7 +224,7 @@ namespace Brisania.DataAccess.Types
 			this.second = second;
 			this.value = new DateTime(year, month, day, hour, minute, second);
 			this.year = year;
-			this.timeZone = timeZone.Contains("+") || timeZone.Contains("-") ? timeZone.Substring(1) : timeZone;
+			this.timeZone = timeZone.Contains("+") ? timeZone.Substring(1) : timeZone;
 
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(this.GetType().Name, new object[] { MethodInfo.GetCurrentMethod().Name, year, month, day, hour, minute, second, timeZone }); }
 		}
@@ -236,7 +243,7 @@ namespace Brisania.DataAccess.Types
 			this.second = second;
 			this.value = new DateTime(year, month, day, hour, minute, second, (int)millisecond);
 			this.year = year;
-			this.timeZone = timeZone.Contains("+") || timeZone.Contains("-") ? timeZone.Substring(1) : timeZone;
+			this.timeZone = timeZone.Contains("+") ? timeZone.Substring(1) : timeZone;
 
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(this.GetType().Name, new object[] { MethodInfo.GetCurrentMethod().Name, year, month, day, hour, minute, second, millisecond, timeZone }); }
 		}
@@ -255,7 +262,7 @@ namespace Brisania.DataAccess.Types
 			this.second = second;
 			this.value = new DateTime(year, month, day, hour, minute, second, nanosecond / 1000000);
 			this.year = year;
-			this.timeZone = timeZone.Contains("+") || timeZone.Contains("-") ? timeZone.Substring(1) : timeZone;
+			this.timeZone = timeZone.Contains("+") ? timeZone.Substring(1) : timeZone;
 
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(this.GetType().Name, new object[] { MethodInfo.GetCurrentMethod().Name, year, month, day, hour, minute, second, nanosecond, timeZone }); }
 		}
@@ -288,7 +295,7 @@ namespace Brisania.DataAccess.Types
 		public static bool operator !=(BrisaniaTimeStampTZ value1, BrisaniaTimeStampTZ value2)
 		{
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(MethodInfo.GetCurrentMethod().DeclaringType.Name, new object[] { MethodInfo.GetCurrentMethod().Name, value1, value2, "Not implemented." }); }
-			return false;
+			return !(value1 == value2);
 		}
 
 		// Plus (Left Operand) BrisaniaIntervalDS
@@ -330,7 +337,7 @@ namespace Brisania.DataAccess.Types
 		public static bool operator ==(BrisaniaTimeStampTZ value1, BrisaniaTimeStampTZ value2)
 		{
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(MethodInfo.GetCurrentMethod().DeclaringType.Name, new object[] { MethodInfo.GetCurrentMethod().Name, value1, value2, "Not implemented." }); }
-			return false;
+			return value1.isNull == value2.isNull && value1.value == value2.value && value1.timeZone == value2.timeZone;
 		}
 
 		// Greater Than
@@ -559,7 +566,12 @@ namespace Brisania.DataAccess.Types
 		public override bool Equals(object obj)
 		{
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(this.GetType().Name, new object[] { MethodInfo.GetCurrentMethod().Name, obj, "Not implemented." }); }
-			return false;
+			return obj is BrisaniaTimeStampTZ && this == (BrisaniaTimeStampTZ)obj;
+		}
+
+		public override int GetHashCode()
+		{
+			return this.value.GetHashCode();
 		}
 
 		public static bool Equals(BrisaniaTimeStampTZ value1, BrisaniaTimeStampTZ value2)
@@ -673,7 +685,7 @@ namespace Brisania.DataAccess.Types
 		public BrisaniaTimeStampTZ ToUniversalTime()
 		{
 			if (ixnefen.Debug.TRACE) { ixnefen.Debug.logMethod(MethodInfo.GetCurrentMethod().DeclaringType.Name, new object[] { MethodInfo.GetCurrentMethod().Name }); }
-			return new BrisaniaTimeStampTZ(this.value.ToUniversalTime());
+			return new BrisaniaTimeStampTZ(this.value.ToUniversalTime(), TimeSpan.Zero.ToString());
 		} 
 
 		#endregion
