@@ -75,7 +75,11 @@ namespace Brisania.DataAccess.Types
                  }
                  subParams.Parameters.Add("sub", attributes[i]);
                  subParams.Parameters[i].setTypeDescriptor(((TbArray)attributes[i]).getDescriptor());
-              }    
+              }
+              else
+              {
+                subParams.Parameters.Add("sub", attributes[i]);
+              }
               subParams.Parameters[i].SerializeHandler = new StaticBinder().setBinder(attributeTypes[i], subParams.Parameters[i].BrisaniaDbTypefromValue);
               break;
             case ATTR_TYPE.STRUCT:
@@ -101,7 +105,11 @@ namespace Brisania.DataAccess.Types
                 Object sql = toStruct(param, conn);
                 subParams.Parameters.Add("sub", sql);
                 subParams.Parameters[i].setTypeDescriptor(((BrisaniaUdt)sql).getDescriptor());                
-              }    
+              }
+              else
+              {
+                subParams.Parameters.Add("sub", attributes[i]);
+              }
               subParams.Parameters[i].SerializeHandler = new StaticBinder().setBinder(attributeTypes[i], subParams.Parameters[i].BrisaniaDbTypefromValue);
               break;
             default:
