@@ -89,7 +89,7 @@ public class SaxSourceSupport : BasicSourceSupport
 		{
 			GenericSourceSupport tempGenSource;
 			tempGenSource = (GenericSourceSupport)Source;
-			if (tempGenSource.Path != null)
+			if (!string.IsNullOrEmpty(tempGenSource.Path))
 			{
 				xmlSaxSource = new XmlSourceSupport(tempGenSource.Path);
 			}
