@@ -122,6 +122,8 @@ namespace ixnefen
 							this.subParams.Parameters.Add("sub", elements[i]);
 							this.subParams.Parameters[i].setTypeDescriptor(((TbArray)elements[i]).getDescriptor());
 						}
+						else
+							this.subParams.Parameters.Add("sub", elements[i]);
 						this.subParams.Parameters[i].SerializeHandler = new ixnefen.data.binder.StaticBinder().setBinder(elementsType, this.subParams.Parameters[i].BrisaniaDbTypefromValue);
 					}
 					break;
@@ -151,6 +153,8 @@ namespace ixnefen
 							this.subParams.Parameters.Add("sub", udt);
 							this.subParams.Parameters[i].setTypeDescriptor(((BrisaniaUdt)udt).getDescriptor());
 						}
+						else
+							this.subParams.Parameters.Add("sub", elements[i]);
 						this.subParams.Parameters[i].SerializeHandler = new ixnefen.data.binder.StaticBinder().setBinder(elementsType, this.subParams.Parameters[i].BrisaniaDbTypefromValue);
 					}
 					break;
@@ -220,7 +224,12 @@ namespace ixnefen
 					}
 					return retTSObjs;
 				case TbMessageType.TB_TYPECODE_STRING:
-					return subParams;
+					string[] retStrObjs = new string[count];
+					for (int i=0; i<count; i++)
+					{
+						retStrObjs[i] = (string)elements[i];
+					}
+					return retStrObjs;
 				case TbMessageType.TB_TYPECODE_BLOB:
 					BrisaniaBlob[] retBlobObjs = new BrisaniaBlob[count];
 					for (int i=0; i<count; i++)
