@@ -150,7 +150,7 @@ namespace ixnefen
                 }
                 else if (attributes[index] is string)
                 {
-                    return (byte[])attributes[index];
+                    return System.Text.Encoding.UTF8.GetBytes((string)attributes[index]);
                 }
                 else
                 {
