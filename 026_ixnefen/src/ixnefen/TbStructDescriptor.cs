@@ -274,7 +274,7 @@ namespace ixnefen
 
             if (conn != null && map.Count == 0)
             {
-                if (conn.getTypeMap().Count == 0)
+                if (conn.getTypeMap().Count == 0 || !conn.getTypeMap().ContainsKey(sqlName))
                 {
                     return null;
                 }
@@ -282,6 +282,10 @@ namespace ixnefen
             }
             else
             {
+                if (!map.ContainsKey(sqlName))
+                {
+                    return null;
+                }
                 clz = map[sqlName];
             }
 
