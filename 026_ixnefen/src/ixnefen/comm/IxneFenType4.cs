@@ -148,7 +148,7 @@ namespace ixnefen.comm
                         if (Debug.TRACE)
                             Debug.log("IxneFen.createStream (FAILED TO CONNECT " +
                                 conn.Info.Host + ":" + conn.Info.Port + ")");
-                        continue;
+                        throw;
                     }
                     break;
                 }
@@ -840,7 +840,7 @@ namespace ixnefen.comm
 
                         isFirstBatch = false;
                         batchCnt = 0;
-                        curWriteBuf.CurDataSize = 0;
+                        curWriteBuf.CurDataSize = batchParamDataOffset + 4;
 
                     }
                 }
@@ -2112,7 +2112,10 @@ namespace ixnefen.comm
 
     public override long position(TbBlob blob, sbyte[] searchByte, long start)
     {
-        return lobPosition(blob, searchByte.ToString(), start);
+        char[] searchChars = new char[searchByte.Length];
+        int charCnt = typeConverter.bytesToChars(
+            searchByte, 0, searchByte.Length, searchChars, 0, searchChars.Length);
+        return lobPosition(blob, new string(searchChars, 0, charCnt), start);
     }
     public override long position(TbClobBase clob, char[] searchStr, long start)
     {
