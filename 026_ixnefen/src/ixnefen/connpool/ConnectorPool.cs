@@ -249,7 +249,20 @@ namespace ixnefen.connpool
                 {
                     lock (this.waitingConnections)
                     {
-                        this.waitingConnections.Dequeue();
+                        if (connection.connector != null)
+                        {
+                            return connection.connector;
+                        }
+
+                        int count = this.waitingConnections.Count;
+                        for (int i = 0; i < count; i++)
+                        {
+                            var waiting = this.waitingConnections.Dequeue();
+                            if (!object.ReferenceEquals(waiting, connection))
+                            {
+                                this.waitingConnections.Enqueue(waiting);
+                            }
+                        }
                     }
                     return null;
                 }
