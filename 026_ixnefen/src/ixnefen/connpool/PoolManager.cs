@@ -24,17 +24,20 @@ namespace ixnefen.connpool
 
         internal static bool TryGetValue(string key, out ConnectorPool pool)
         {
-            for (int i = 0; i < pools.Count; ++i)
+            lock (pools)
             {
-                if (pools.ContainsKey(key) == true)
+                for (int i = 0; i < pools.Count; ++i)
                 {
-                    pool = pools[key];
-                    return true;
+                    if (pools.ContainsKey(key) == true)
+                    {
+                        pool = pools[key];
+                        return true;
+                    }
                 }
-            }
 
-            pool = null;
-            return false;
+                pool = null;
+                return false;
+            }
         }
 
         internal static ConnectorPool GetOrAdd(string key, ConnectorPool pool)
