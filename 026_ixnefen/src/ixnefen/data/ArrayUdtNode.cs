@@ -108,7 +108,7 @@ namespace ixnefen.data
 			{
 				writer.reWriteInt(offset2, dataLen, 1);
 			}
-			if (dataLen <= 0xFFFF)
+			else if (dataLen <= 0xFFFF)
 			{
 				sbyte[] tbByteBuf1 = writer.StreamBuf.RawBytes;
 				System.Array.Copy(tbByteBuf1, offset2 + 1, tbByteBuf1, offset2 + 3, dataLen);
