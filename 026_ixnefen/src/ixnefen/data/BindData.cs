@@ -262,6 +262,7 @@ namespace ixnefen.data
 			else
 			{
 				reuse();
+				resize(newCount);
 			}
 			
 			System.Array.Copy(source.bindItems, 0, bindItems, 0, newCount);
