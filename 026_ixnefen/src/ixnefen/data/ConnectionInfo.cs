@@ -649,11 +649,12 @@ namespace ixnefen.data
 			string database, NameValueCollection connInfos)
 		{
 			InitBlock();
-			host = TbCommon.getEmptyString(host,"localhost");
+			this.host = TbCommon.getEmptyString(host,"localhost");
 			if (port <= 0)
 			{
 				port = 8629;
 			}
+			this.port = port.ToString();
 
 			setUser(username);
 
@@ -674,7 +675,7 @@ namespace ixnefen.data
 			
 				try 
 				{
-					retryCount = int.Parse(connInfos.Get(FAILOVER_RETRY_CNT));
+					retryCount = int.Parse(connInfos.Get(FAILOVER_RETRY_CNT) ?? "");
 					if (retryCount < 1)
 					{
 						retryCount = DEFAULT_RETRY_COUNT;
@@ -687,7 +688,7 @@ namespace ixnefen.data
 				
                 try
                 {
-					loginTimeout = int.Parse(connInfos.Get(LOGIN_TIMEOUT));
+					loginTimeout = int.Parse(connInfos.Get(LOGIN_TIMEOUT) ?? "");
 				}
 				catch (FormatException e)
 				{
@@ -696,7 +697,7 @@ namespace ixnefen.data
 
 				try 
 				{
-					readTimeout = int.Parse(connInfos.Get(READ_TIMEOUT));
+					readTimeout = int.Parse(connInfos.Get(READ_TIMEOUT) ?? "");
 				}
 				catch (FormatException e)
 				{
@@ -705,7 +706,7 @@ namespace ixnefen.data
 
 				try 
 				{
-					tdu = int.Parse(connInfos.Get(TDU));
+					tdu = int.Parse(connInfos.Get(TDU) ?? "");
 				}
 				catch (FormatException e)
 				{
@@ -718,7 +719,7 @@ namespace ixnefen.data
 
 				try 
 				{
-					stmtCacheMaxSize = int.Parse(connInfos.Get(STATEMENT_CACHE_MAX_SIZE));
+					stmtCacheMaxSize = int.Parse(connInfos.Get(STATEMENT_CACHE_MAX_SIZE) ?? "");
 				}
 				catch (FormatException e)
 				{
@@ -727,7 +728,7 @@ namespace ixnefen.data
 
 				try 
 				{
-					lobMaxChunkSize = int.Parse(connInfos.Get(LOB_CHUNK_MAX_SIZE));
+					lobMaxChunkSize = int.Parse(connInfos.Get(LOB_CHUNK_MAX_SIZE) ?? "");
 				}
 				catch (FormatException e) {}
 
@@ -813,6 +814,7 @@ namespace ixnefen.data
 			if (props[SERVERNAME]!=null)
 			{
 				serverName = props[SERVERNAME];
+				host = serverName;
 			}
 
 			port = props[PORTNUMBER]==null?"":props[PORTNUMBER];
@@ -820,6 +822,7 @@ namespace ixnefen.data
 			try 
 			{
 				int devNull = int.Parse(port);
+				this.port = port;
 			}
 			catch (Exception )
 			{
@@ -832,7 +835,7 @@ namespace ixnefen.data
 
 			try
 			{
-				loginTimeout = int.Parse(props.Get(LOGIN_TIMEOUT));
+				loginTimeout = int.Parse(props.Get(LOGIN_TIMEOUT) ?? "");
 			}
 			catch (FormatException) 
 			{
@@ -841,7 +844,7 @@ namespace ixnefen.data
 
 			try 
 			{
-				readTimeout = int.Parse(props.Get(READ_TIMEOUT));
+				readTimeout = int.Parse(props.Get(READ_TIMEOUT) ?? "");
 			}
 			catch (FormatException e) 
 			{
@@ -863,7 +866,7 @@ namespace ixnefen.data
 
 			try 
 			{
-				stmtCacheMaxSize = int.Parse(props.Get(STATEMENT_CACHE_MAX_SIZE));
+				stmtCacheMaxSize = int.Parse(props.Get(STATEMENT_CACHE_MAX_SIZE) ?? "");
 			}
 			catch (FormatException e) 
 			{
@@ -872,7 +875,7 @@ namespace ixnefen.data
 
 			try 
 			{
-				lobMaxChunkSize = int.Parse(props.Get(LOB_CHUNK_MAX_SIZE));
+				lobMaxChunkSize = int.Parse(props.Get(LOB_CHUNK_MAX_SIZE) ?? "");
 			}
 			catch (FormatException e) {}
 
@@ -929,7 +932,7 @@ namespace ixnefen.data
 			string port = null;
 
 			if (props.Get(SERVERNAME)!=null && props[SERVERNAME]!=null)
-				serverName = props[SERVERNAME];
+				host = serverName = props[SERVERNAME];
 		
 			if (props.Get(PORTNUMBER)!=null)
 			{ 
@@ -937,6 +940,7 @@ namespace ixnefen.data
 				try 
 				{
 					int devNull = int.Parse(port);
+					this.port = port;
 				}
 				catch (Exception )
 				{
