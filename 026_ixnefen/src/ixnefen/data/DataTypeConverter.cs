@@ -1190,10 +1190,9 @@ namespace ixnefen.data
                 sTimezone += minuteZone.ToString();
             }
 
-            hour += hourZone;
-            minute += minuteZone;
-            return new BrisaniaTimeStampTZ((century - 100) * 100 + (year - 100), month, day, hour,
-                minute, second, remainder, sTimezone);
+            DateTime localTime = new DateTime((century - 100) * 100 + (year - 100), month, day, hour, minute, second).AddHours(hourZone).AddMinutes(minuteZone);
+            return new BrisaniaTimeStampTZ(localTime.Year, localTime.Month, localTime.Day, localTime.Hour,
+                localTime.Minute, localTime.Second, remainder, sTimezone);
         }
 
         private BrisaniaTimeStampLTZ toTimestampLTZFromBytes(sbyte[] bytes, int offset, int length)
@@ -1223,19 +1222,8 @@ namespace ixnefen.data
 
             var offset_mins = System.TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now);
 
-            minute += offset_mins.Minutes;
-            if (minute > 60)
-            {
-                hour += 1;
-                minute -= 60;
-            }
-            hour += offset_mins.Hours;
-            if (hour > 24)
-            {
-                day += 1;
-                hour -= 24;
-            }
-            return new BrisaniaTimeStampLTZ((century - 100) * 100 + (year - 100), month, day, hour, minute, second, remainder);
+            DateTime localTime = new DateTime((century - 100) * 100 + (year - 100), month, day, hour, minute, second).Add(offset_mins);
+            return new BrisaniaTimeStampLTZ(localTime.Year, localTime.Month, localTime.Day, localTime.Hour, localTime.Minute, localTime.Second, remainder);
         }
 
         public virtual double toDouble(object x, int offset, int length, int dataType)
@@ -1490,7 +1478,7 @@ namespace ixnefen.data
                     return new BrisaniaString(toString(x, offset, length, dataType, stmt));
 
                 case TYPE_NUMBER:
-                    return new BrisaniaDecimal((decimal)toDouble(x, offset, length, dataType));
+                    return new BrisaniaDecimal(toDecimal(x, offset, length, dataType));
                 case TYPE_DATE:
                     return new BrisaniaDate(toDate(x, offset, length, dataType));
 
@@ -1574,7 +1562,7 @@ namespace ixnefen.data
 					}
 
 					case TYPE_VARCHAR:
-						if(userlength > length)
+						if(fieldoffset + userlength > length)
 						{
 							return bytesToChars(bytes, offset + fieldoffset, length - fieldoffset, buffer, bufferoffset, buffer.Length-bufferoffset);
 						}
@@ -1583,7 +1571,7 @@ namespace ixnefen.data
 							return bytesToChars(bytes, offset + fieldoffset, userlength, buffer, bufferoffset, buffer.Length-bufferoffset);
 						}
 					case TYPE_NVARCHAR:
-						if(2*userlength > length)
+						if(2 * (fieldoffset + userlength) > length)
 						{
 							return bytesToNChars(bytes, offset + 2 * fieldoffset, length - 2 * fieldoffset, buffer, bufferoffset, buffer.Length-bufferoffset);
 						}
@@ -1593,10 +1581,18 @@ namespace ixnefen.data
 						}
 
                     case TYPE_CLOB:
-                        return ((TbClob)toClob(x, offset, length, dataType)).getChars(1, buffer);
+                        {
+                            string clobStr = ((TbClob)toClob(x, offset, length, dataType)).getSubString(fieldoffset + 1, userlength);
+                            clobStr.CopyTo(0, buffer, bufferoffset, clobStr.Length);
+                            return clobStr.Length;
+                        }
 
                     case TYPE_NCLOB:
-                        return ((TbNClob)toClob(x, offset, length, dataType)).getChars(1, buffer);
+                        {
+                            string nclobStr = ((TbNClob)toClob(x, offset, length, dataType)).getSubString(fieldoffset + 1, userlength);
+                            nclobStr.CopyTo(0, buffer, bufferoffset, nclobStr.Length);
+                            return nclobStr.Length;
+                        }
 
                     default:
                         throw TbError.newSQLException(TbError.INTERNAL_UNSUPPORTED_DATA_TYPE, DataType.getDBTypeName(dataType));
