@@ -174,12 +174,15 @@ namespace ixnefen.data
                 throw TbError.newSQLException(TbError.MU_INVALID_PARAMETER, "typeName[" + typeName + "]");
             }
             
-            BrisaniaCommand command = new BrisaniaCommand("SELECT CLIENT_INTERNAL.GETUDTMETABYNAME(:1, :2) UDT_META FROM DUAL", conn);
-            command.Parameters.Add("1", (object)schemaName);
-            command.Parameters.Add("2", (object)typeName);
-            BrisaniaDataReader reader = command.ExecuteReader();
-            
-            return lookupUdtMetaInternal(reader, conn);
+            using (BrisaniaCommand command = new BrisaniaCommand("SELECT CLIENT_INTERNAL.GETUDTMETABYNAME(:1, :2) UDT_META FROM DUAL", conn))
+            {
+                command.Parameters.Add("1", (object)schemaName);
+                command.Parameters.Add("2", (object)typeName);
+                using (BrisaniaDataReader reader = command.ExecuteReader())
+                {
+                    return lookupUdtMetaInternal(reader, conn);
+                }
+            }
         }
         
         public static TbArrayDescriptor lookupUdtMeta(string hexEncodedOID, BrisaniaConnection conn) 
@@ -196,11 +199,14 @@ namespace ixnefen.data
             }
             
             
-            BrisaniaCommand command = new BrisaniaCommand("SELECT CLIENT_INTERNAL.GETUDTMETA(:1) UDT_META FROM DUAL", conn);
-            command.Parameters.Add("1", (object)hexEncodedOID);
-            BrisaniaDataReader reader = command.ExecuteReader();
-            
-            return lookupUdtMetaInternal(reader, conn);
+            using (BrisaniaCommand command = new BrisaniaCommand("SELECT CLIENT_INTERNAL.GETUDTMETA(:1) UDT_META FROM DUAL", conn))
+            {
+                command.Parameters.Add("1", (object)hexEncodedOID);
+                using (BrisaniaDataReader reader = command.ExecuteReader())
+                {
+                    return lookupUdtMetaInternal(reader, conn);
+                }
+            }
         }
 
         private static TbArrayDescriptor lookupUdtMetaInternal(BrisaniaDataReader reader, BrisaniaConnection conn)
