@@ -60,7 +60,7 @@ namespace ixnefen.data.binder
 			}
 			else
 			{
-				dstBuf[lenOffset] = -3;
+				dstBuf[lenOffset] = -5;
 				TbCommon.int2Bytes(arrayElemCnt, dstBuf, lenOffset + 1, 4);
 				lenBufSize = 5;
 			}
