@@ -19,7 +19,7 @@ namespace ixnefen.data.binder
       tc = conn.TypeConverter;
       parameter = pstmt.Parameters[paramIndex];
 
-      d = (float)parameter.Value;
+      d = parameter.Value is float[] ? ((float[])parameter.Value)[rowIndex] : (float)parameter.Value;
 
       writer.makeBufferAvailable(1 + 22);
       buffer = writer.StreamBuf.RawBytes;
