@@ -23,7 +23,7 @@ namespace ixnefen.data.binder
       {
         d = 0;
       }
-      if (parameter.NetType == typeof(System.Single))
+      else if (parameter.NetType == typeof(System.Single))
       {
         if (parameter.Value is object[])
         {
