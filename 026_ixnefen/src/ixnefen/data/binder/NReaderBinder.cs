@@ -28,8 +28,8 @@ namespace ixnefen.data.binder
             DataTypeConverter DataTypeConverter = conn.TypeConverter;
             string data = (string)pstmt.Parameters[paramIndex].Value;
             StringReader dataReader;
-            dataReader = new StringReader(data);
-            long dataLength = data.Length;
+            dataReader = new StringReader(data == null ? string.Empty : data);
+            long dataLength = data == null ? 0 : data.Length;
 			TbStream stream = conn.IxneFen.Stream;
 			char[] buffer = new char[conn.MaxDFRNCharCount];
 			
