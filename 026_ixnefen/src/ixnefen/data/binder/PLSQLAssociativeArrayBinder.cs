@@ -104,7 +104,7 @@ namespace ixnefen.data.binder
                         int preservedSize = 1 | DataType.getDataType(pstmt.Parameters[paramIndex].BrisaniaDbType) << 8 & ~0xFF;
                         writer.writeInt(preservedSize, 4);
                         
-                        double value = (double)(res[i]);
+                        double value = Convert.ToDouble(res[i]);
 
                         sbyte[] raw;
 
@@ -147,7 +147,7 @@ namespace ixnefen.data.binder
                         int preservedSize = 1 | DataType.getDataType(pstmt.Parameters[paramIndex].BrisaniaDbType) << 8 & ~0xFF;
                         writer.writeInt(preservedSize, 4);
 
-                        float value = (float)(res[i]);
+                        float value = Convert.ToSingle(res[i]);
 
                         sbyte[] raw;
 
@@ -233,7 +233,7 @@ namespace ixnefen.data.binder
                         int preservedSize = 1 | DataType.getDataType(pstmt.Parameters[paramIndex].BrisaniaDbType) << 8 & ~0xFF;
                         writer.writeInt(preservedSize, 4);
                         
-                        int value = (int)(res[i]);
+                        int value = Convert.ToInt32(res[i]);
 
                         sbyte[] raw;
 
@@ -276,7 +276,7 @@ namespace ixnefen.data.binder
                         int preservedSize = 1 | DataType.getDataType(pstmt.Parameters[paramIndex].BrisaniaDbType) << 8 & ~0xFF;
                         writer.writeInt(preservedSize, 4);
                         
-                        long value = (long)(res[i]);
+                        long value = Convert.ToInt64(res[i]);
 
                         sbyte[] raw;
 
