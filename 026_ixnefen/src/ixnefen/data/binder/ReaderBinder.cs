@@ -27,8 +27,8 @@ namespace ixnefen.data.binder
         {
             DataTypeConverter DataTypeConverter = conn.TypeConverter;
             string data = (string)pstmt.Parameters[paramIndex].Value;
-            StringReader dataReader =  new StringReader(data);
-            long dataLength = data.Length;
+            StringReader dataReader =  new StringReader(data ?? string.Empty);
+            long dataLength = data == null ? 0 : data.Length;
             TbStream stream = conn.IxneFen.Stream;
             char[] buffer = new char[conn.MaxDFRCharCount];
 
