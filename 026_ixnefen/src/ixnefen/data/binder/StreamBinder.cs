@@ -36,8 +36,8 @@ namespace ixnefen.data.binder
             {
                 data = (byte[])parameter.Value;
             }
-            long dataLength = data.Length;
-            Stream dataReader = new MemoryStream(data);
+            long dataLength = data == null ? 0 : data.Length;
+            Stream dataReader = data == null ? null : new MemoryStream(data);
             TbStream stream = conn.IxneFen.Stream;
             sbyte[] raw;
             int dataLengthOfDataReader = 0;
