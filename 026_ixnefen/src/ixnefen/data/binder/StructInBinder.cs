@@ -139,10 +139,14 @@ namespace ixnefen.data.binder
                                     {
                                         ObjUdtNode subRoot = new ObjUdtNode((BrisaniaUdt)BrisaniaUdt.toStruct
                                             (new BrisaniaParameter() { Value = attr }, conn));
+                                        udtNodeQueue.AddFirst(subRoot);
+                                        current = subRoot;
                                     }
                                     else
                                     {
                                         ObjUdtNode subRoot = new ObjUdtNode((BrisaniaUdt)attr);
+                                        udtNodeQueue.AddFirst(subRoot);
+                                        current = subRoot;
                                     }
                                 }
                                 else
