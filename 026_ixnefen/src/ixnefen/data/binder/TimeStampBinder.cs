@@ -19,6 +19,11 @@ namespace ixnefen.data.binder
 			BrisaniaParameter param = (BrisaniaParameter)pstmt.Parameters[paramIndex];
             BrisaniaTimeStamp val;
 
+            if (param.Value == null) {
+                writer.writeRpcolData(null, 0);
+                return TbStreamDataWriter.BINDED_NULL;
+            }
+
             if (param.NetType == typeof(System.DateTime))
             {
                 if (param.Value is Object[])
