@@ -78,7 +78,7 @@ namespace ixnefen.data.charset
 				}
 				if (m >= l)
 				{
-					c = subChars[0];
+					break;
 				}
 				ac[m++] = c;
 				spaceCount += inc;
