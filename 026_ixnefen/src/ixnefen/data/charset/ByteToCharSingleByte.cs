@@ -55,7 +55,7 @@ namespace ixnefen.data.charset
 				}
 				if (n >= l)
 				{
-					c = subChars[0];
+					break;
 				}
 				ac[n] = c;
 				n++;
