@@ -69,7 +69,7 @@ namespace ixnefen.data.charset
 
 		public static string getName(int charset)
 		{
-			if (charset < 0 || charset >= MAX_CHAR_SET)
+			if (charset < 0 || charset >= MAX_CHAR_SET || charset >= name.Length)
 			{
 				throw TbError.newSQLException(TbError.INTERNAL_UNSUPPORTED_CHARSET);
 			}
