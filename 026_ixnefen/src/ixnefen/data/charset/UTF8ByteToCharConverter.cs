@@ -138,8 +138,7 @@ namespace ixnefen.data.charset
 				{
 					j1 = j2;
 					j1 += l1;
-					ac1[0] = subChars[0];
-					byte0 = (sbyte) 1;
+					break;
 				}
 				for (int j4 = 0; j4 < byte0; j4++)
 					ac[i1 + j4] = ac1[j4];
