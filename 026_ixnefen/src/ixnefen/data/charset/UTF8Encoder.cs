@@ -32,6 +32,8 @@ namespace ixnefen.data.charset
             if (byteArr[offset] >= 0)
                 return offset;
             int i = this.getLeadingBytePos(byteArr, offset);
+            if (byteArr[i] >= unchecked((sbyte)240))
+                return i + 3;
             if (byteArr[i] >= unchecked((sbyte)224))
                 return i + 2;
             return i + 1;
@@ -49,6 +51,8 @@ namespace ixnefen.data.charset
             if (byteArr[offset] >= 0)
                 return true;
             int i = this.getLeadingBytePos(byteArr, offset);
+            if (byteArr[i] >= unchecked((sbyte)240))
+                return offset == i + 3;
             if (byteArr[i] >= unchecked((sbyte)224))
                 return offset == i + 2;
             return offset == i + 1;
