@@ -23,8 +23,8 @@ namespace ixnefen.data.charset
 		}
 		public virtual int convCharArr(char[] ac, int i, int j, sbyte[] abyte0, int k, int l)
 		{
-			bool flag = false, flag1 = false;
-			int j1 = 1;
+			bool flag = usesMark, flag1 = false;
+			int j1 = originalByteOrder;
 			if (i >= j) return 0;
 			int k1 = i;
 			int l1 = k;
@@ -74,8 +74,8 @@ namespace ixnefen.data.charset
 		}
 		public virtual int convString(String ac, int i, int j, sbyte[] abyte0, int k, int l)
 		{
-			bool flag = false, flag1 = false;
-			int j1 = 1;
+			bool flag = usesMark, flag1 = false;
+			int j1 = originalByteOrder;
 			if (i >= j) return 0;
 			int k1 = i;
 			int l1 = k;
