@@ -73,7 +73,7 @@ namespace ixnefen.data.lob
             this.checkClosed();
             if (this.RemainedInBuffer == 0) {
                 if (this.clob.EndOfStream)
-                    return -1;
+                    return 0;
                 else {
                     try {
                         this.readNextBuffer();
