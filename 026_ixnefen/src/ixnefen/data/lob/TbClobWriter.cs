@@ -54,6 +54,13 @@ namespace ixnefen.data.lob
             this.opened = false;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.opened)
+                this.Close();
+            base.Dispose(disposing);
+        }
+
         public override void Flush()
         {
             if (Debug.TRACE) {
@@ -74,6 +81,17 @@ namespace ixnefen.data.lob
                 this.lobOffset += vlencount;
                 this.bufOffset = 0;
             }
+        }
+
+        public override void Write(char value)
+        {
+            this.Write(new char[] { value }, 0, 1);
+        }
+
+        public override void Write(string value)
+        {
+            if (value != null)
+                this.Write(value.ToCharArray(), 0, value.Length);
         }
 
         public override void Write(char[] cbuf, int off, int len)
