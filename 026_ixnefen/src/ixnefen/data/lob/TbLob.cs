@@ -109,7 +109,7 @@ namespace ixnefen.data.lob
 		{
 			get
 			{
-				int len = (locator[0] << 8) + locator[1];
+				int len = ((locator[0] & 0xff) << 8) + (locator[1] & 0xff);
 				return len;
 			}
 		}
