@@ -147,6 +147,15 @@ namespace ixnefen.data.lob
 			else
 			{
 				currRead = ((TbClob)lob).getChars(lobOffset + 1, charBuf);
+
+				// not that below condition equals restDataLen is not greater than fixed buffer length
+				if (charBuf.Length >= restDataLen)
+				{
+					currRead = Math.Min(currRead, restDataLen);
+
+					// end of stream condition
+					lob.EndOfStream = true;
+				}
 			}
 
 			totalFetchedSize += currRead;
