@@ -170,6 +170,10 @@ namespace ixnefen.data.lob
 
 		public override void Write(byte[] buffer, int offset, int count)
 		{
+			for (int i = 0; i < count; i++)
+			{
+				this.WriteByte(buffer[offset + i]);
+			}
 		}
 
 		public override bool CanRead
@@ -192,7 +196,7 @@ namespace ixnefen.data.lob
 		{
 			get
 			{
-				return false;
+				return opened;
 			}
 		}
 
