@@ -598,7 +598,9 @@ namespace ixnefen.err
 			getMsg(errCode);
 			getSqlStateFromErrorCode(errCode);
 			
-			return (TbOdpException)e;
+			if (e == null || e is TbOdpException)
+				return (TbOdpException)e;
+			return newSQLException(errCode, e.Message);
 		}
 	
 		private static int getSqlStateFromErrorCode(int errCode)
