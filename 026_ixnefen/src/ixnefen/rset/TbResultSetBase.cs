@@ -211,13 +211,14 @@ namespace ixnefen.rset
 			}
 			finally
 			{
+				BrisaniaCommand stmtToClose = closeStatementOnClose_Renamed_Field ? stmt : null;
 				reset();
 				isRsetClosed_Renamed_Field = true;
-				if (closeStatementOnClose_Renamed_Field)
+				if (stmtToClose != null)
 				{
 					try
 					{
-						stmt.Dispose();
+						stmtToClose.Dispose();
 					}
 					catch (Exception)
 					{
