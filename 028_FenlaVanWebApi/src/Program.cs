@@ -38,13 +38,13 @@ namespace FenlaVan.WebApi
             app.MapGet("/FenlaVan/Key", ctx => Answer(ctx, null, (i, o) => Big2Channel.GetAsymmetricAlgorithm(o)));
             app.MapGet("/FenlaVan/KeyXml", ctx => Answer(ctx, null, (i, o) => Big2Channel.GetAsymmetricAlgorithmXml(o)));
             app.MapPost("/FenlaVan/Handshake", ctx => Answer(ctx, GetSession(ctx), (i, o) => Big2Channel.SetKeyHandshake(ctx.Request.Query["MediaCd"], i, o, GetSession(ctx))));
-            app.MapPost("/FenlaVan/RequestDocument", ctx => Answer(ctx, null, (i, o) =>
+            app.MapPost("/FenlaVan/RequestDocument", ctx => Answer(ctx, GetSession(ctx), (i, o) =>
             {
                 if (Big2Channel.RequestDocument(i, o, GetSession(ctx)) != "OK") ctx.Response.StatusCode = StatusCodes.Status401Unauthorized;
             }));
-            app.MapGet("/FenlaVan/Download", ctx => Answer(ctx, null, (i, o) => Big2Channel.Download(ctx.Request.Query["DownloadStyle"], KeyValues(ctx), o, GetSession(ctx))));
-            app.MapGet("/FenlaVan/DownloadRaw", ctx => Answer(ctx, null, (i, o) => Big2Channel.DownloadRaw(ctx.Request.Query["DownloadStyle"], KeyValues(ctx), o, GetSession(ctx))));
-            app.MapPost("/FenlaVan/Upload", ctx => Answer(ctx, null, (i, o) => Big2Channel.Upload(ctx.Request.Query["UploadStyle"], KeyValues(ctx), i, GetSession(ctx))));
+            app.MapGet("/FenlaVan/Download", ctx => Answer(ctx, GetSession(ctx), (i, o) => Big2Channel.Download(ctx.Request.Query["DownloadStyle"], KeyValues(ctx), o, GetSession(ctx))));
+            app.MapGet("/FenlaVan/DownloadRaw", ctx => Answer(ctx, GetSession(ctx), (i, o) => Big2Channel.DownloadRaw(ctx.Request.Query["DownloadStyle"], KeyValues(ctx), o, GetSession(ctx))));
+            app.MapPost("/FenlaVan/Upload", ctx => Answer(ctx, GetSession(ctx), (i, o) => Big2Channel.Upload(ctx.Request.Query["UploadStyle"], KeyValues(ctx), i, GetSession(ctx))));
             app.MapGet("/FenlaVan/InnerProc", ctx => Answer(ctx, null, (i, o) =>
             {
                 string result;
@@ -101,8 +101,11 @@ namespace FenlaVan.WebApi
                 Sessions[id] = items;
                 ctx.Response.Cookies.Append(SessionCookie, id);
             }
-            items["IpAddress"] = ClientIp(ctx);
-            items["UserAgent"] = ctx.Request.Headers.UserAgent.ToString();
+            lock (items)
+            {
+                items["IpAddress"] = ClientIp(ctx);
+                items["UserAgent"] = ctx.Request.Headers.UserAgent.ToString();
+            }
             ctx.Items["Session"] = items;
             return items;
         }
