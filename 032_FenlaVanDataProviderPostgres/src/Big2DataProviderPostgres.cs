@@ -410,6 +410,9 @@ namespace FenlaVan.Data.Provider.Postgres
                         case "System.DateTime":
                             dbType = NpgsqlDbType.Timestamp;
                             break;
+                        case "System.Boolean":
+                            dbType = NpgsqlDbType.Boolean;
+                            break;
                         default:
                             dbType = NpgsqlDbType.Numeric;
                             break;
