@@ -636,6 +636,7 @@ namespace FenlaVan.Channel
                         this.Big2Doc.Header.Result = null;
                         this.Big2Doc.Header.ProcType = EnumBig2ProcType.Exec;
                         this.Big2Doc.Header.ReqType = EnumBig2ReqType.Request;
+                        Big2Channel.SetDocGuid(this.Big2Doc, this.SessionItems);
                         this.Execute();
                     }
                 }
