@@ -707,7 +707,7 @@ namespace FenlaVan.Channel
                 throw new Big2Exception("Sys-CoNotFound", "Company Id Not Found  Error");
             }
             System.Data.DataRow row = coInfo.Rows[0];
-            if (!Big2CommonUtility.IsEnableOPENSTATUSCD(row["STATUSCD"].ToString()))
+            if (!Big2CommonUtility.IsEnableSTATUSCD(row["STATUSCD"].ToString()))
                 throw new Big2Exception("Sys-CoStatus", "Company is status Error");
         }
         internal void TerminalTypeRoleAndAuthCheck(Big2Document newDoc, Big2DBObject dbObject)
