@@ -69,7 +69,7 @@ namespace FenlaVan.Common.Cache
 
         internal void UpdateCache( Big2CacheCandidateRow cacheCandidateRow)
         {
-            lock( this)
+            lock( CacheSqlCommands)
             {
                 foreach (Big2CacheSqlCommand cscItem in CacheSqlCommands.Values)
                 {
