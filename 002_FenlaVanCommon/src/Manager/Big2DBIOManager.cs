@@ -273,7 +273,7 @@ namespace FenlaVan.Common.Manager
                     }
                     else
                     {
-                        lock (CacheJobs)
+                        lock (cacheTable.CacheSqlCommands)
                         {
                             if (cacheTable.CacheSqlCommands.ContainsKey(sqlId))
                             {
