@@ -267,11 +267,6 @@ namespace FenlaVan.Common.Manager
                 if (cacheJob.CacheTables.ContainsKey(tableId))
                 {
                     Big2CacheTable cacheTable = cacheJob.CacheTables[tableId];
-                    if (cacheTable.CacheSqlCommands.ContainsKey(sqlId))
-                    {
-                        ret = cacheTable.CacheSqlCommands[sqlId];
-                    }
-                    else
                     {
                         lock (cacheTable.CacheSqlCommands)
                         {
