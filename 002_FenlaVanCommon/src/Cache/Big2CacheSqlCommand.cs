@@ -46,9 +46,12 @@ namespace FenlaVan.Common.Cache
             if (!(keyCnt == KeyCnt))
                 throw new Big2Exception("Sys-CacheSqlCommand", "Mismatch KeyCnt");
 
-            if (CacheRows.ContainsKey(key1))
+            lock (CacheRows)
             {
-                return CacheRows[key1];
+                if (CacheRows.ContainsKey(key1))
+                {
+                    return CacheRows[key1];
+                }
             }
             return null;
         }
@@ -60,11 +63,6 @@ namespace FenlaVan.Common.Cache
             if (!(keyCnt == KeyCnt))
                 throw new Big2Exception("Sys-CacheSqlCommand", "Mismatch KeyCnt");
 
-            if (CacheRows.ContainsKey(key1))
-            {
-                CacheRows[key1].Table = table;
-            }
-            else
             {
                 lock (CacheRows)
                 {
