@@ -56,13 +56,16 @@ namespace FenlaVan.Common.Manager
             {
                 Type[] paramTypes = new Type[args.Length];
                 int i = 0;
+                bool hasNullArg = false;
                 foreach (object arg in args)
                 {
-                    paramTypes[i] = arg.GetType();
+                    if (arg == null) hasNullArg = true;
+                    else paramTypes[i] = arg.GetType();
                     i++;
                 }
                     
-                method = objType.GetMethod(methodName, paramTypes);
+                if (hasNullArg) method = Big2ServerComponentManager.FindMethodForArgs(methodCandidates, paramTypes);
+                else method = objType.GetMethod(methodName, paramTypes);
                 if (method == null) throw new Big2Exception("Sys-JobModule", "Not Found Job[" + jobId + "] Module[" + moduleName + "] Method[" + methodName + "]");
             }
             object result = null;

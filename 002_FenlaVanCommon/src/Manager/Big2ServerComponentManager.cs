@@ -204,7 +204,7 @@ namespace FenlaVan.Common.Manager
             return returnObj;
         }
                 
-        private static MethodInfo FindMethodForArgs(List<MethodInfo> candidates, Type[] argTypes)
+        internal static MethodInfo FindMethodForArgs(List<MethodInfo> candidates, Type[] argTypes)
         {
             foreach (MethodInfo candidate in candidates)
             {
