@@ -694,14 +694,14 @@ namespace FenlaVan.Msnger
                         + msngerHeader.MessageNo.ToString("000000")
                         + msngerHeader.SourceType
                         + msngerHeader.SourceUpperId
-                        + (new string(' ', (50 - msngerHeader.SourceUpperId.Length)))
+                        + (new string(' ', (50 - EpEncoding.GetByteCount(msngerHeader.SourceUpperId))))
                         + msngerHeader.SourceId
-                        + (new string(' ', (50 - msngerHeader.SourceId.Length)))
+                        + (new string(' ', (50 - EpEncoding.GetByteCount(msngerHeader.SourceId))))
                         + msngerHeader.TargetType
                         + msngerHeader.TargetUpperId
-                        + (new string(' ', (50 - msngerHeader.TargetUpperId.Length)))
+                        + (new string(' ', (50 - EpEncoding.GetByteCount(msngerHeader.TargetUpperId))))
                         + msngerHeader.TargetId
-                        + (new string(' ', (50 - msngerHeader.TargetId.Length)))
+                        + (new string(' ', (50 - EpEncoding.GetByteCount(msngerHeader.TargetId))))
                         + "0000000"
                         + (rsCode + new string(' ', 9)).Substring(0, 9);
 
