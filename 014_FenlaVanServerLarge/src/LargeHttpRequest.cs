@@ -80,7 +80,7 @@ namespace FenlaVan.Server.Large
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
-                Environment.Exit(0);
+                Environment.Exit(1);
             }
         }
 
@@ -101,7 +101,7 @@ namespace FenlaVan.Server.Large
                 if (resp != "OK")
                 {
                     End("ASN", resp, "");
-                    Environment.Exit(0);
+                    Environment.Exit(1);
                 }
             }
             catch (Exception ex)
