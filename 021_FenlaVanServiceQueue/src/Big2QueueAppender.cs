@@ -141,7 +141,7 @@ namespace FenlaVan.Service.Queue
                             {
                                 if (Distributor.QueueInfo.LastSeqno + 1 != System.Convert.ToDecimal(row["SEQNO"]))
                                 {
-                                    for (decimal i = Distributor.QueueInfo.LastSeqno; i < System.Convert.ToDecimal(row["SEQNO"]); i++)
+                                    for (decimal i = Distributor.QueueInfo.LastSeqno + 1; i < System.Convert.ToDecimal(row["SEQNO"]); i++)
                                     {
                                         Big2QueueSeqnoLinkedItem skip = new Big2QueueSeqnoLinkedItem(Distributor.QueueInfo.LastTxDate, i);
                                         LinkedListSeqno.AddLast(skip);
@@ -205,7 +205,7 @@ namespace FenlaVan.Service.Queue
                                 {
                                     if (this.OmitLastSeqno + 1 != System.Convert.ToDecimal(row["SEQNO"]))
                                     {
-                                        for (decimal i = this.OmitLastSeqno; i < System.Convert.ToDecimal(row["SEQNO"]); i++)
+                                        for (decimal i = this.OmitLastSeqno + 1; i < System.Convert.ToDecimal(row["SEQNO"]); i++)
                                         {
                                             Big2QueueSeqnoLinkedItem skip = new Big2QueueSeqnoLinkedItem(this.OmitLastTxDate, i);
                                             LinkedListSeqno.AddLast(skip);
