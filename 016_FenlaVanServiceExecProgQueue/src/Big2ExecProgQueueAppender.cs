@@ -294,8 +294,9 @@ namespace FenlaVan.Service.ExecProgQueue
                             }
                         }
 
-                        for (var node = LinkedListSeqno.First; node != null; node = node.Next)
+                        for (var node = LinkedListSeqno.First; node != null; )
                         {
+                            var next = node.Next;
                             param = new Dictionary<string, Object>();
                             param.Add("TXDATE", node.Value.Date);
                             param.Add("SEQNO", node.Value.Seqno);
@@ -337,6 +338,7 @@ namespace FenlaVan.Service.ExecProgQueue
                                     LinkedListSeqno.Remove(node);
                                 }
                             }
+                            node = next;
                         }
 
                         delay = 1000;
