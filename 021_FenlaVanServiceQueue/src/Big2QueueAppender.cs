@@ -249,6 +249,7 @@ namespace FenlaVan.Service.Queue
                         System.Collections.Generic.LinkedListNode<Big2QueueSeqnoLinkedItem> node = LinkedListSeqno.First;
                         while (node != null)
                         {
+                            System.Collections.Generic.LinkedListNode<Big2QueueSeqnoLinkedItem> next = node.Next;
                             htParam = new System.Collections.Generic.Dictionary<string, object>();
                             htParam.Add("TXDATE", node.Value.Date);
                             htParam.Add("SEQNO", node.Value.Seqno);
@@ -283,7 +284,7 @@ namespace FenlaVan.Service.Queue
                                 }
                             }
 
-                            node = node.Next;
+                            node = next;
                         }
 
                         sleepTime = 1000;
