@@ -124,7 +124,7 @@ namespace FenlaVan.Service.ExecProgQueue
         {
             QueueLinkedItem.Status = EnumQueueItemStatus.Exception;
 
-            if (Status == EnumQueueItemStatus.Launched && CurrentThread != null && CurrentThread.IsAlive)
+            if ((Status == EnumQueueItemStatus.Ready || Status == EnumQueueItemStatus.Launched) && CurrentThread != null && CurrentThread.IsAlive)
             {
                 try
                 {
