@@ -80,7 +80,7 @@ namespace FenlaVan.Service.Reserve
         public void Stop()
         {
             this.QueueLinkedItem.Status = EnumQueueItemStatus.Exception;
-            if (this.Status == EnumQueueItemStatus.Launched && this.CurrentThread != null && this.CurrentThread.IsAlive)
+            if ((this.Status == EnumQueueItemStatus.Ready || this.Status == EnumQueueItemStatus.Launched) && this.CurrentThread != null && this.CurrentThread.IsAlive)
             {
                 try { this.CurrentThread.Abort(); }
                 catch { }
