@@ -6,7 +6,7 @@ namespace FenlaVan.Service.Reserve
 
     public class Big2ReserveRemover
     {
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
 
         public Big2ReserveRemover(Big2ReserveDistributor distributor)
         {
@@ -49,7 +49,7 @@ namespace FenlaVan.Service.Reserve
         {
             this.Status = EnumQueueTaskStatus.Doing;
             this.CurrentThread = System.Threading.Thread.CurrentThread;
-            while (true)
+            while (this.Status != EnumQueueTaskStatus.Closed)
             {
                 this.LastProcDateTime = DateTime.Now;
                 int cnt = 0, totalRunCnt = 0;
@@ -92,7 +92,6 @@ namespace FenlaVan.Service.Reserve
 
         public void Stop()
         {
-            if (this.Status == EnumQueueTaskStatus.Doing && this.CurrentThread != null && this.CurrentThread.IsAlive) this.CurrentThread.Abort();
             this.Status = EnumQueueTaskStatus.Closed;
         }
     }
