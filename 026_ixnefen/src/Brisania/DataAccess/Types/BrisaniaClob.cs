@@ -455,7 +455,7 @@ namespace Brisania.DataAccess.Types
 				this.TbClob = ((BrisaniaClob)cmd.Parameters["lob_2"].Value).TbClob;
 			}
 
-			int returnValue = Convert.ToInt32(cmd.Parameters["cmpVal"].Value.ToString());
+			int returnValue = -Convert.ToInt32(cmd.Parameters["cmpVal"].Value.ToString());
 
 			cmd.Dispose();
 
