@@ -515,7 +515,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("dest_lob", BrisaniaDbType.NClob, ParameterDirection.InputOutput).Value = obj.TbNClob.Locator;
 				cmd.Parameters.Add("src_lob", BrisaniaDbType.NClob, ParameterDirection.Input).Value = this.TbNClob.Locator;
 				cmd.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = this.Length / 2;
-				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset;
+				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset + 1;
 				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = 1;
 				cmd.ExecuteNonQuery();
 
@@ -526,7 +526,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("dest_lob", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = obj.TbClob.Locator;
 				cmd.Parameters.Add("src_lob", BrisaniaDbType.Clob, ParameterDirection.Input).Value = this.TbClob.Locator;
 				cmd.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = this.Length / 2;
-				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset;
+				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset + 1;
 				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = 1;
 				cmd.ExecuteNonQuery();
 
@@ -554,7 +554,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("dest_lob", BrisaniaDbType.NClob, ParameterDirection.InputOutput).Value = obj.TbNClob.Locator;
 				cmd.Parameters.Add("src_lob", BrisaniaDbType.NClob, ParameterDirection.Input).Value = this.TbNClob.Locator;
 				cmd.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = amount;
-				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset;
+				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset + 1;
 				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = src_offset + 1;
 				cmd.ExecuteNonQuery();
 
@@ -565,7 +565,7 @@ namespace Brisania.DataAccess.Types
 				cmd.Parameters.Add("dest_lob", BrisaniaDbType.Clob, ParameterDirection.InputOutput).Value = obj.TbClob.Locator;
 				cmd.Parameters.Add("src_lob", BrisaniaDbType.Clob, ParameterDirection.Input).Value = this.TbClob.Locator;
 				cmd.Parameters.Add("amount", BrisaniaDbType.Int64, ParameterDirection.Input).Value = amount;
-				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset;
+				cmd.Parameters.Add("dest_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = dst_offset + 1;
 				cmd.Parameters.Add("src_offset", BrisaniaDbType.Int64, ParameterDirection.Input).Value = src_offset + 1;
 				cmd.ExecuteNonQuery();
 
