@@ -1280,7 +1280,7 @@ namespace Brisania.DataAccess.Types
         		Debug.logMethod(MethodInfo.GetCurrentMethod().DeclaringType.Name,
         						MethodInfo.GetCurrentMethod().Name);
         	}
-			return new BrisaniaTimeStampTZ(this.value.ToUniversalTime());
+			return new BrisaniaTimeStampTZ(this.value.ToUniversalTime(), TimeSpan.Zero.ToString());
 		}
 
 		// This method is reserved and should not be used.
