@@ -14,11 +14,11 @@ using System.Xml.Serialization;
 	[ XmlSchemaProvider("GetXsdType"), Serializable() ]
 	public partial struct BrisaniaBoolean : IComparable, INullable, IXmlSerializable
 	{
-		public static readonly BrisaniaBoolean False  ;
+		public static readonly BrisaniaBoolean False = new BrisaniaBoolean(false);
 		public static readonly BrisaniaBoolean Null  ;
-		public static readonly BrisaniaBoolean One  ;
-		public static readonly BrisaniaBoolean True  ;
-		public static readonly BrisaniaBoolean Zero  ;
+		public static readonly BrisaniaBoolean One = new BrisaniaBoolean(1);
+		public static readonly BrisaniaBoolean True = new BrisaniaBoolean(true);
+		public static readonly BrisaniaBoolean Zero = new BrisaniaBoolean(0);
 		//true, false, null
 		private byte byteValue;
 		private bool isFalse;
