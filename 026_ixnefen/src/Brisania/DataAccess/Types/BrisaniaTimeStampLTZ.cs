@@ -22,17 +22,24 @@ namespace Brisania.DataAccess.Types
 		/// <summary>
 		/// BrisaniaTimeStampLTZ.MaxValue
 		/// </summary>
-		public static readonly BrisaniaTimeStampLTZ MaxValue;
+		public static readonly BrisaniaTimeStampLTZ MaxValue = new BrisaniaTimeStampLTZ(DateTime.MaxValue);
 
 		/// <summary>
 		/// BrisaniaTimeStampLTZ.MinValue
 		/// </summary>
-		public static readonly BrisaniaTimeStampLTZ MinValue;
+		public static readonly BrisaniaTimeStampLTZ MinValue = new BrisaniaTimeStampLTZ(DateTime.MinValue);
 
 		/// <summary>
 		/// BrisaniaTimeStampLTZ.Null
 		/// </summary>
-		public static readonly BrisaniaTimeStampLTZ Null;
+		public static readonly BrisaniaTimeStampLTZ Null = CreateNull();
+
+		private static BrisaniaTimeStampLTZ CreateNull()
+		{
+			BrisaniaTimeStampLTZ ts = new BrisaniaTimeStampLTZ();
+			ts.isNull = true;
+			return ts;
+		}
 
 		#endregion
 
