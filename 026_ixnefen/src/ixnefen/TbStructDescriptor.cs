@@ -106,12 +106,15 @@ namespace ixnefen
                 throw TbError.newSQLException(TbError.MU_INVALID_PARAMETER, "OID(hex)[" + hexEncodedOID + "]");
 
             var sql = "SELECT CLIENT_INTERNAL.GETUDTMETA(:1) UDT_META FROM DUAL";
-            var cmd = new BrisaniaCommand(sql, conn);
-            cmd.Parameters.Add("1", (object)hexEncodedOID.ToUpper());
+            using (var cmd = new BrisaniaCommand(sql, conn))
+            {
+                cmd.Parameters.Add("1", (object)hexEncodedOID.ToUpper());
 
-            var reader = cmd.ExecuteReader();
-
-            return lookupUdtMetaInternal(reader, conn);
+                using (var reader = cmd.ExecuteReader())
+                {
+                    return lookupUdtMetaInternal(reader, conn);
+                }
+            }
         }
 
         public static TbStructDescriptor lookupUdtMeta(string schemaName, string typeName, BrisaniaConnection conn)
@@ -130,12 +133,16 @@ namespace ixnefen
                 throw TbError.newSQLException(TbError.MU_INVALID_PARAMETER, "typeName[" + typeName + "]");
 
             var sql = "SELECT CLIENT_INTERNAL.GETUDTMETABYNAME(:1, :2) UDT_META FROM DUAL";
-            var cmd = new BrisaniaCommand(sql, conn);
-            cmd.Parameters.Add("1", (object)schemaName.ToUpper());
-            cmd.Parameters.Add("2", (object)typeName.ToUpper());
+            using (var cmd = new BrisaniaCommand(sql, conn))
+            {
+                cmd.Parameters.Add("1", (object)schemaName.ToUpper());
+                cmd.Parameters.Add("2", (object)typeName.ToUpper());
 
-            var reader = cmd.ExecuteReader();
-            return lookupUdtMetaInternal(reader, conn);
+                using (var reader = cmd.ExecuteReader())
+                {
+                    return lookupUdtMetaInternal(reader, conn);
+                }
+            }
         }
 
         private static TbStructDescriptor lookupUdtMetaInternal(BrisaniaDataReader reader, BrisaniaConnection conn)
