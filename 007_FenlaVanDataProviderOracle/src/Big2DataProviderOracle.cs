@@ -606,7 +606,8 @@ namespace FenlaVan.Data.Provider.Oracle
                 {
                     foreach (DataColumn col in tableArgument.Columns)
                     {
-                        da.SelectCommand.Parameters[col.ColumnName].Value = row[col.ColumnName];
+                        if (da.SelectCommand.Parameters.Contains(col.ColumnName))
+                            da.SelectCommand.Parameters[col.ColumnName].Value = row[col.ColumnName];
                     }
                     da.Fill(dt);
                 }
@@ -725,7 +726,8 @@ namespace FenlaVan.Data.Provider.Oracle
                 DataRow row = tableArgument.Rows[0];
                 foreach (DataColumn col in tableArgument.Columns)
                 {
-                    sql.Parameters[col.ColumnName].Value = row[col.ColumnName];
+                    if (sql.Parameters.Contains(col.ColumnName))
+                        sql.Parameters[col.ColumnName].Value = row[col.ColumnName];
                 }
                 return sql.ExecuteNonQuery();
             }
@@ -756,7 +758,8 @@ namespace FenlaVan.Data.Provider.Oracle
                 DataRow row = tableArgument.Rows[0];
                 foreach (DataColumn col in tableArgument.Columns)
                 {
-                    sql.Parameters[col.ColumnName].Value = row[col.ColumnName];
+                    if (sql.Parameters.Contains(col.ColumnName))
+                        sql.Parameters[col.ColumnName].Value = row[col.ColumnName];
                 }
                 return sql.ExecuteScalar();
             }
