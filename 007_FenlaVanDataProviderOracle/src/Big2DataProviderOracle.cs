@@ -290,7 +290,7 @@ namespace FenlaVan.Data.Provider.Oracle
             foreach (DataColumn c in tableArgument.Columns)
             {
                 int idxFirst = sqlCommand.IndexOf(":" + c.ColumnName);
-                if (idxFirst >= 0)
+                while (idxFirst >= 0)
                 {
                     int idxEndName = idxFirst + 1;
                     for (; idxEndName < sqlCommand.Length; idxEndName++)
@@ -317,7 +317,9 @@ namespace FenlaVan.Data.Provider.Oracle
                         OracleParameter p = new OracleParameter(c.ColumnName, type, 0, c.ColumnName);
                         p.SourceVersion = DataRowVersion.Default;
                         sql.Parameters.Add(p);
+                        break;
                     }
+                    idxFirst = sqlCommand.IndexOf(":" + c.ColumnName, idxEndName);
                 }
             }
         }
