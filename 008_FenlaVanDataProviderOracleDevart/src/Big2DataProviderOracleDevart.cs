@@ -438,8 +438,8 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 							da.SelectCommand.Parameters[dataColumn.ColumnName].Value = drArg[dataColumn.ColumnName];
 					}
 				    da.Fill(dt);
-				    da.SelectCommand.Dispose();
 				}
+				da.SelectCommand.Dispose();
 			}
 			else
 			{
