@@ -141,6 +141,7 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 			int pos = 0;
             while ((pos = cmd.IndexOf(":", pos)) >= 0)
             {
+                if (IsInsideLiteral(cmd, pos)) { pos++; continue; }
                 int sp = pos + 1;
                 for (; sp < cmd.Length; sp++)
                 {
@@ -157,6 +158,14 @@ namespace FenlaVan.Data.Provider.OracleDevart {
             
             return ret;
         }
+
+		private static bool IsInsideLiteral(string cmd, int index)
+		{
+			int quoteCount = 0;
+			for (int i = 0; i < index; i++)
+				if (cmd[i] == '\'') quoteCount++;
+			return quoteCount % 2 == 1;
+		}
         
 		private void InsertAppendParameter(OracleCommand sql, Big2DBCommandObject commandObject)
         {
