@@ -465,7 +465,8 @@ namespace FenlaVan.Data.Provider.Brisania
 				{
 					foreach (DataColumn tableArgumentColumn in tableArgument.Columns)
 					{
-						dbCmd.SelectCommand.Parameters[tableArgumentColumn.ColumnName].Value = tableArgumentRow[tableArgumentColumn.ColumnName];
+						if (dbCmd.SelectCommand.Parameters.Contains(tableArgumentColumn.ColumnName))
+							dbCmd.SelectCommand.Parameters[tableArgumentColumn.ColumnName].Value = tableArgumentRow[tableArgumentColumn.ColumnName];
 					}
 					dbCmd.Fill(dt);
 					dbCmd.SelectCommand.Dispose();
@@ -589,7 +590,8 @@ namespace FenlaVan.Data.Provider.Brisania
 				DataRow row = tableArgument.Rows[0];
 				foreach (DataColumn column in tableArgument.Columns)
 				{
-					sql.Parameters[column.ColumnName].Value = row[column.ColumnName];
+					if (sql.Parameters.Contains(column.ColumnName))
+						sql.Parameters[column.ColumnName].Value = row[column.ColumnName];
 				}
 				return sql.ExecuteNonQuery();
 			}
@@ -611,7 +613,8 @@ namespace FenlaVan.Data.Provider.Brisania
 				DataRow row = tableArgument.Rows[0];
 				foreach (DataColumn column in tableArgument.Columns)
 				{
-					sql.Parameters[column.ColumnName].Value = row[column.ColumnName];
+					if (sql.Parameters.Contains(column.ColumnName))
+						sql.Parameters[column.ColumnName].Value = row[column.ColumnName];
 				}
 				return sql.ExecuteScalar();
 			}
