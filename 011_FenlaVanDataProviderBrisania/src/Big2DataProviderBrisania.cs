@@ -548,7 +548,7 @@ namespace FenlaVan.Data.Provider.Brisania
 			{
 				DataColumn column = tableArgument.Columns[i];
 				int j = sqlCommand.IndexOf(":" + column.ColumnName);
-				if (j >= 0)
+				while (j >= 0)
 				{
 					int e = j + 1;
 					for (; e < sqlCommand.Length; e++)
@@ -570,7 +570,9 @@ namespace FenlaVan.Data.Provider.Brisania
 						odbc.OdbcParameter para = new odbc.OdbcParameter(column.ColumnName, type, 0, column.ColumnName);
 						para.SourceVersion = data.DataRowVersion.Default;
 						sql.Parameters.Add(para);
+						break;
 					}
+					j = sqlCommand.IndexOf(":" + column.ColumnName, e);
 				}
 			}
 		}
