@@ -469,8 +469,8 @@ namespace FenlaVan.Data.Provider.Brisania
 							dbCmd.SelectCommand.Parameters[tableArgumentColumn.ColumnName].Value = tableArgumentRow[tableArgumentColumn.ColumnName];
 					}
 					dbCmd.Fill(dt);
-					dbCmd.SelectCommand.Dispose();
 				}
+				dbCmd.SelectCommand.Dispose();
 			}
 			else
 			{
