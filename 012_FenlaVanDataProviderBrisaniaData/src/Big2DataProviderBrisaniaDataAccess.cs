@@ -777,6 +777,12 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
                     case "date":
                         dataType = "timestamp";
                         break;
+                    case "float":
+                        dataType = "decimal";
+                        break;
+                    case "rowid":
+                        dataType = "varchar2";
+                        break;
                 }
 
                 int length = 0;
