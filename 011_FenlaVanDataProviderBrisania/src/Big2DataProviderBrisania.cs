@@ -662,6 +662,13 @@ namespace FenlaVan.Data.Provider.Brisania
 					case "date":
 						type = "timestamp";
 						break;
+					case "varchar2":
+					case "rowid":
+						type = "varchar";
+						break;
+					case "float":
+						type = "decimal";
+						break;
 				}
 				int len = 0;
 				byte pcc = 0;
