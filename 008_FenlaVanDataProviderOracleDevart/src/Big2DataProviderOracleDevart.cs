@@ -638,6 +638,7 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 				{
 					case "number" : strType = "decimal" ; break;
 					case "date" : strType = "timestamp" ; break;
+					case "rowid" : strType = "varchar" ; break;
 				}
 				
 				int len = 0; Byte scale = 0; Byte precision = 0;
