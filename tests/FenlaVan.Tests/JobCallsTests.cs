@@ -59,13 +59,13 @@ namespace FenlaVan.Tests
 				doc.Header.Result = null;
 				doc.Header.ProcType = EnumBig2ProcType.Exec;
 				Big2TransactionManager.Execute(doc, dbObject);
-				if (!Big2Utility.IsOK(doc)) return doc;
-				dbObject.Commit();
+				if (Big2Utility.IsOK(doc)) dbObject.Commit();
 			}
 			finally
 			{
 				dbObject.Close();
 			}
+			// logged whatever the Exec's result, as PerformPreExec and PerformExec do
 			Big2LogManager.AddLog(doc, startTime);
 			return doc;
 		}
@@ -130,6 +130,9 @@ namespace FenlaVan.Tests
 			string prefix = "Demo/Calls.Log/Admin/" + EnumBig2ProcType.Exec + "/Channel/SUC/";
 			Assert.StartsWith(prefix, rows[0]);
 			Assert.Equal(decimal.Parse(rows[0].Substring(prefix.Length)) + 1, decimal.Parse(rows[1].Substring(prefix.Length)));
+			// a Tx that fails is logged too, with its error
+			Big2Document failed = Run("Grp.Fail", "Admin", itemId);
+			Assert.Equal("Demo/Grp.Fail/ERR/Demo-Fail", Scalar("SELECT CONCAT(JOBID, '/', TXID, '/', RESULTSTATUSCD, '/', ERRCD) FROM SYSOPERLOG WHERE ORIGNDOCGUID = '" + failed.Header.DocGuid + "'"));
 
 			// EventLevelCD of CO is Warning: the Error event is written (twice, once per run), the Caution one is not
 			Assert.Equal("Error:2", Scalar("SELECT CONCAT(GROUP_CONCAT(DISTINCT EVENTLEVELCD), ':', COUNT(*)) FROM SYSOPEREVENTLOG WHERE KEYWORDSTR = '" + itemId + "'"));
