@@ -66,6 +66,8 @@ namespace FenlaVan.Job.Demo.Tx.Calls.Server
 					Put("NOUSER_NAME", Big2UserManager.GetUserName(coId, "NoSuchUser", DBIO));
 					Put("NOUSER_TABLE", Big2UserManager.GetUserDataTable(coId, "NoSuchUser", DBIO) == null ? "null" : "table");
 					Put("NOUSER_LANG", Big2UserManager.GetUserLangKindCd(coId, "NoSuchUser", DBIO));
+					Put("NOUSER_DEPTIDS", string.Join(",", Big2UserManager.GetUserDeptIds(coId, "NoSuchUser", DBIO)));
+					Put("NOUSER_CONST", Big2UserManager.GetJobConstValue(coId, "NoSuchUser", Control.JobId, "MaxAmt", DBIO));
 					Put("COLANG", Big2LangManager.GetCoLangKindCd(coId, DBIO));
 					Put("USERJOBLANG", Big2LangManager.GetUserJobLangKindCd(this));
 					Put("COLNAME", Big2LangManager.GetJobTableColName(Control.JobId, "DEMOITEM", "ITEMNAME", Document.Header.LangKindCd, DBIO));

@@ -155,8 +155,8 @@ namespace FenlaVan.Tests
 			Dictionary<string, string> r = Results(Run("Calls.Info", "DemoUser", itemId, langKindCd: "KO-KR"));
 			Assert.Equal(new[] { "Demo User", "DEMO-D", "Demo dept", "Demo position", "DEMO-D,DEMO-D2" },
 				new[] { r["USERNAME"], r["DEPTID"], r["DEPTNAME"], r["CLASSPOSINAME"], r["DEPTIDS"] });
-			// a user that does not exist: no name, no table, the company's language
-			Assert.Equal(new[] { "", "null", "US-EN" }, new[] { r["NOUSER_NAME"], r["NOUSER_TABLE"], r["NOUSER_LANG"] });
+			// a user that does not exist: no name, no table, the company's language, no departments, the job's constant
+			Assert.Equal(new[] { "", "null", "US-EN", "", "100" }, new[] { r["NOUSER_NAME"], r["NOUSER_TABLE"], r["NOUSER_LANG"], r["NOUSER_DEPTIDS"], r["NOUSER_CONST"] });
 			Assert.Equal(new[] { "US-EN", "KO-KR", "ITEMNAME in KO-KR", "US-EN", "Demo job", "Item " + itemId + " failed", "Add item" },
 				new[] { r["COLANG"], r["USERJOBLANG"], r["COLNAME"], r["JOBLANG"], r["JOBNAME"], r["JOBMSG"], r["TXNAME"] });
 			Assert.Equal(new[] { "5", "7", "9", "" }, new[] { r["OPT_SYS"], r["OPT_JOB"], r["OPT_OBJ"], r["OPT_NONE"] });
