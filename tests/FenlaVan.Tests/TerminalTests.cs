@@ -54,13 +54,17 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void NoLoginTerminal_HandsOverItsKey_AndRunsAnInquiryAsItsUser()
+		public void NoLoginTerminal_HandsOverItsKey_RunsAnInquiryAsItsUser_AndRefusesALogoff()
 		{
 			TerminalClient terminal = new TerminalClient(_Host.BaseUrl, "TermNoLogin", "T01", "Guest");
 			Assert.Equal("CommonComponent", terminal.Handshake().Tables[0].TableName);
 			// NOLOGIN and TRMLOGIN inquiries go to Big2TerminalSession.Prepare, which does not call Big2Channel.CheckLicense
 			string itemId = NewItemId();
 			AssertPrepared(terminal.Inquiry(itemId), itemId);
+
+			// a document other than Simple (Big2TerminalSession.Check lets Logoff through) is answered with the terminal's error
+			Big2Document logoff = terminal.Logoff();
+			Assert.Equal(new[] { "Sys-Terminal", "DocType[Logoff] is Error" }, new[] { logoff.Header.Result.Code, logoff.Header.Result.Arguments });
 		}
 
 		[Fact]
