@@ -37,6 +37,14 @@ namespace FenlaVan.Tests
 				dbio.UpdateTable("DEMOITEM", t);
 				dbObject.Commit();
 
+				// a direct query whose argument row has a column the SQL does not name
+				DataTable args = new DataTable();
+				args.Columns.Add("ITEMID", typeof(string));
+				args.Columns.Add("ITEMNAME", typeof(string));
+				args.Rows.Add(itemId, "unused");
+				t = dbio.ExecuteDirectQuery("SELECT ITEMNAME FROM DEMOITEM WHERE ITEMID = @ITEMID", args);
+				Assert.Equal("maria", ((DataRow)Assert.Single(t.Rows))["ITEMNAME"]);
+
 				Dictionary<string, object> key = new Dictionary<string, object> { { "ITEMID", itemId } };
 				dbObject.BeginTransaction();
 				t = dbio.ExecuteQuery("DEMOITEM", "SelectKey1", key);
