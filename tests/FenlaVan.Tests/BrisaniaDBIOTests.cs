@@ -32,7 +32,7 @@ namespace FenlaVan.Tests
 				new[] { "SelectKey0", "Common", "SELECT " + cols + " FROM " + T },
 				new[] { "SelectFrom", "Common", "SELECT " + cols + " FROM " + T + " WHERE ID >= @ID ORDER BY ID" },
 				new[] { "AdapterInsert", "Common", "INSERT INTO " + T + " (" + cols + ") VALUES (@ID, @AMT, @NAME, @CREATED)" },
-				new[] { "AdapterUpdate", "Common", "UPDATE " + T + " SET AMT = @AMT, NAME = @NAME, CREATED = @CREATED WHERE ID = @Original_ID" },
+				new[] { "AdapterUpdate", "Common", "UPDATE " + T + " SET ID = @ID, AMT = @AMT, NAME = @NAME, CREATED = @CREATED WHERE ID = @Original_ID" },
 				new[] { "AdapterDelete", "Common", "DELETE FROM " + T + " WHERE ID = @Original_ID" },
 				new[] { "DoubleAmt", "Common", "UPDATE " + T + " SET AMT = AMT * 2 WHERE AMT IS NOT NULL AND ID >= @ID" },
 				new[] { "SumAmt", "Common", "SELECT -1 FROM DUAL" },
@@ -72,7 +72,10 @@ namespace FenlaVan.Tests
 				t.Rows.Add(2, DBNull.Value, DBNull.Value, DBNull.Value);
 				t.Rows.Add(3, 1.5m, "three", created);
 				dbio.UpdateTable(T, t);
+				// the same table again: its rows were written, none is sent twice
+				dbio.UpdateTable(T, t);
 				dbObject.Commit();
+				Assert.Equal(3L, Convert.ToInt64(DemoJob.Scalar("SELECT COUNT(*) FROM " + T)));
 
 				// 2: the named read gives the values back as written; AdapterUpdate, AdapterDelete, ExecuteNonQuery, ExecuteScalar, committed
 				dbObject.BeginTransaction();
@@ -110,6 +113,13 @@ namespace FenlaVan.Tests
 				BrisaniaException e = Assert.Throws<BrisaniaException>(() => dbio.ExecuteQuery(T, "Bad"));
 				Assert.Contains("NOSUCHCOLUMN", e.Message, StringComparison.OrdinalIgnoreCase);
 				Assert.Equal(3m, Convert.ToDecimal(dbio.ExecuteScalar(T, "SumAmt", Id(3))));
+
+				// a changed key: AdapterUpdate finds the row by the ID it was read with
+				dbObject.BeginTransaction();
+				t.Rows[1]["ID"] = 5;
+				dbio.UpdateTable(T, t);
+				dbObject.Commit();
+				Assert.Equal(5L, Convert.ToInt64(DemoJob.Scalar("SELECT MAX(ID) FROM " + T)));
 			}
 			finally
 			{
