@@ -186,6 +186,12 @@ namespace FenlaVan.Tests
 				Assert.Equal("JOBOPTIONID", dt.Columns[1].ColumnName);
 				Assert.Equal("SitePortNo", ((DataRow)Assert.Single(dt.Rows))["JOBOPTIONID"]);
 				Assert.Equal("5080", dt.Rows[0]["JOBOPTIONBASICVALUE"]);
+
+				// a Boolean argument of a direct scalar is bound as a boolean
+				DataTable args = new DataTable();
+				args.Columns.Add("FLAG", typeof(bool));
+				args.Rows.Add(true);
+				Assert.Equal(1, Convert.ToInt32(provider.DbioExecuteDirectScalar("SELECT CASE WHEN @FLAG THEN 1 ELSE 0 END", args, cmd)));
 			}
 		}
 	}
