@@ -102,6 +102,13 @@ namespace FenlaVan.Tests
 			a.Recv();
 			Assert.Equal(new[] { "RSM", "NeverLoggedIn" }, new[] { a.MsngerHeader.MessageType, a.MsngerHeader.TargetId });
 			Assert.NotEqual("", a.MsngerHeader.RsCode);
+
+			// non-ASCII ids: each takes 50 bytes of the 250-byte header, in the client's frames and in the service's answer
+			Big2MsngerClient k = Login("가나다");
+			Assert.Equal(new[] { "MSG", "가나다", "가나다" }, new[] { k.MsngerHeader.MessageType, k.MsngerHeader.SourceId, k.MsngerHeader.TargetId });
+			k.SendMessage("SVR", Upper, "라마바", "x");
+			k.Recv();
+			Assert.Equal(new[] { "RSM", "가나다", "라마바", "NOTARGET" }, new[] { k.MsngerHeader.MessageType, k.MsngerHeader.SourceId, k.MsngerHeader.TargetId, k.MsngerHeader.RsCode });
 		}
 
 		[Fact]
