@@ -104,6 +104,23 @@ namespace FenlaVan.Tests
 			Assert.Equal("OK", InnerProc("Queue", keyValue));
 			Assert.Equal("FIN", Status("SYSOPERQUEUE", QueueRow(keyValue)));
 			Assert.Equal(1, ItemCount(itemId));
+
+			// a web host on a site under a path (site values SiteUrl "/fv/", SitePortNo 5196), as the services call it
+			DemoJob.Scalar("INSERT INTO SYSCFGOPTIONVALUE (JOBID, JOBOPTIONID, ID, OPTIONVALUE) VALUES ('Sys', 'SiteUrl', UUID(), '/fv/'), ('Sys', 'SitePortNo', UUID(), '5196')");
+			Process fv = Process.Start(new ProcessStartInfo("dotnet", "FenlaVanWebApi.dll") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
+			try
+			{
+				fv.BeginOutputReadLine();
+				Assert.True(ProgramFolder.Listens(fv, 5196, 20));
+				Assert.Equal("OK", Big2InnerProcManager.HttpRequest("Queue", site.Host, 5196, "/fv/", keyValue));
+				Assert.Equal("OK", Big2InnerProcManager.HttpRequest("Queue", site.Host, 5196, "fv", keyValue));
+			}
+			finally
+			{
+				DemoJob.Scalar("DELETE FROM SYSCFGOPTIONVALUE WHERE JOBID = 'Sys' AND JOBOPTIONID IN ('SiteUrl', 'SitePortNo')");
+				fv.Kill();
+				fv.WaitForExit();
+			}
 		}
 
 		[Fact]
