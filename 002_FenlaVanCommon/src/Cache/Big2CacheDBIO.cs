@@ -122,9 +122,9 @@ namespace FenlaVan.Common.Cache
             if (cacheTable != null)
             {
                 bool isClusterMode = Big2DBIOManager.GetSetupOption("IsServerCluster") == "True";
-                DataTable professitTbl = null;
+                DataTable editHisTbl = null;
                 if (isClusterMode)
-                    professitTbl = obj.SysDBIO.GetEmptyTable("SYSOPERCACHETABLEEDITHIS");
+                    editHisTbl = obj.SysDBIO.GetEmptyTable("SYSOPERCACHETABLEEDITHIS");
 
                 DateTime dtSysDateTime = Big2CommonUtility.GetSystemDateTime();
 
@@ -162,20 +162,20 @@ namespace FenlaVan.Common.Cache
 
                     if (isClusterMode && editKindCd.Length > 0)
                     {
-                        DataRow professitRow = professitTbl.NewRow();
-                        professitRow["TXDATE"] = dtSysDateTime.ToString("yyyyMMdd");
-                        professitRow["HHMMSS"] = dtSysDateTime.ToString("HHmmss");
-                        professitRow["ID"] = Guid.NewGuid().ToString();
-                        professitRow["TABLEID"] = tableId;
-                        professitRow["KEYSTR"] = sbKeyStr.ToString();
-                        professitRow["EDITKINDCD"] = editKindCd;
-                        professitRow["LASTUPDATEDATETIME"] = dtSysDateTime;
+                        DataRow editHisRow = editHisTbl.NewRow();
+                        editHisRow["TXDATE"] = dtSysDateTime.ToString("yyyyMMdd");
+                        editHisRow["HHMMSS"] = dtSysDateTime.ToString("HHmmss");
+                        editHisRow["ID"] = Guid.NewGuid().ToString();
+                        editHisRow["TABLEID"] = tableId;
+                        editHisRow["KEYSTR"] = sbKeyStr.ToString();
+                        editHisRow["EDITKINDCD"] = editKindCd;
+                        editHisRow["LASTUPDATEDATETIME"] = dtSysDateTime;
                         // クラスタの場合は、反映を遅らせることもありえるので、ここで生成しておいて
                         // 後からこの値では更新されないようにしておく。
                         // 生成する方法はなんでもいいハッシュにさえなればいいので、ある値で固定とする
-                        professitRow["MODIFYPROTECTHASH"] = "hash";
+                        editHisRow["MODIFYPROTECTHASH"] = "hash";
 
-                        professitTbl.Rows.Add(professitRow);
+                        editHisTbl.Rows.Add(editHisRow);
                     }
                 }
                 if (isClusterMode)
@@ -190,7 +190,7 @@ namespace FenlaVan.Common.Cache
                     // Delete文
                     string commDeleteForCache = GetSQLCommand("Sys", "SYSOPERCACHETABLEEDITHIS", "AdapterDelete", cmdObj.DataProvider.DataProviderName, null, null, obj);
 
-                    cmdObjForUpdateCache.DataProvider.DbioUpdateTable(commInsertForCache, commUpdateForCache, commDeleteForCache, professitTbl, cmdObjForUpdateCache);
+                    cmdObjForUpdateCache.DataProvider.DbioUpdateTable(commInsertForCache, commUpdateForCache, commDeleteForCache, editHisTbl, cmdObjForUpdateCache);
 
                     cmdObjForUpdateCache.EndProc();
                 }
