@@ -35,9 +35,9 @@ namespace FenlaVan.Main.Windows.WebJson
             // 初始起動情報の読込・設定
             try
             {
-                var q1 = this.GetQueryStringParameters();
-                string id = q1.Get("id");
-                string token = q1.Get("token");
+                var queryParameters = this.GetQueryStringParameters();
+                string id = queryParameters.Get("id");
+                string token = queryParameters.Get("token");
 
                 Uri uri = null;
                 try
