@@ -11,7 +11,7 @@ using Xunit;
 namespace FenlaVan.Tests
 {
 	/// <summary>
-	/// Issue 12 through the program's path: the repository on MariaDB (DbFixture), a job's DBIO pointed at the Brisania
+	/// The Brisania provider (012) through the program's path: the repository on MariaDB (DbFixture), a job's DBIO pointed at the Brisania
 	/// stand-in with Big2DBIO.SetDBCustom, the job's named SQL read from SYSJOBTABLESQLCMD and run by 012 over 026.
 	/// </summary>
 	[Collection("Db")]
