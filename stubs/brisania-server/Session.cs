@@ -9,6 +9,8 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using ixnefen.data;
+using ixnefen.data.charset;
+using ixnefen.dbconst;
 using ixnefen.msg;
 using ixnefen.util;
 using MySql.Data.MySqlClient;
@@ -17,16 +19,6 @@ namespace BrisaniaServerStandIn
 {
     internal sealed class Session : IDisposable
     {
-        /* request types (see TbMsgSend) */
-        private const int AUTH_REQ_WITH_VER = 137;
-        private const int EXECDIR = 6;
-        private const int PREPARE_EXECUTE = 7;
-        private const int FETCH = 18;
-        private const int CLOSE_CSR = 22;
-        private const int COMMIT = 23;
-        private const int ROLLBACK = 24;
-        private const int PING = 129;
-
         private const int CHUNK_BYTES = 64 * 1024;
 
         /* the dictionary view USER_TAB_COLUMNS (012 reads the column types from it) over MariaDB's, with the Brisania type names */
@@ -75,17 +67,17 @@ namespace BrisaniaServerStandIn
                 {
                     switch (req.Item1)
                     {
-                        case AUTH_REQ_WITH_VER:
+                        case DBConst.TBMSG_AUTH_REQ_WITH_VER:
                             Logon(r);
                             break;
-                        case EXECDIR:
+                        case DBConst.TBMSG_EXECDIR:
                         {
                             int commitMode = r.ReadInt();
                             int prefetch = r.ReadInt();
                             Execute(r.ReadPadString(), commitMode, prefetch, new List<object>());
                             break;
                         }
-                        case PREPARE_EXECUTE:
+                        case DBConst.TBMSG_PREPARE_EXECUTE:
                         {
                             string sql = r.ReadPadString();
                             int commitMode = r.ReadInt();
@@ -100,29 +92,29 @@ namespace BrisaniaServerStandIn
                             Execute(sql, commitMode, prefetch, values);
                             break;
                         }
-                        case FETCH:
+                        case DBConst.TBMSG_FETCH:
                         {
                             int csrId = r.ReadInt();
                             int rows = r.ReadInt();
                             Fetch(csrId, rows);
                             break;
                         }
-                        case CLOSE_CSR:
+                        case DBConst.TBMSG_CLOSE_CSR:
                             cursors.Remove(r.ReadInt());
                             SendOk();
                             break;
-                        case COMMIT:
+                        case DBConst.TBMSG_COMMIT:
                             RunSql("COMMIT");
                             SendOk();
                             break;
-                        case ROLLBACK:
+                        case DBConst.TBMSG_ROLLBACK:
                         {
                             string savepoint = r.ReadPadString();
                             RunSql(savepoint.Length > 0 ? "ROLLBACK TO SAVEPOINT " + savepoint : "ROLLBACK");
                             SendOk();
                             break;
                         }
-                        case PING:
+                        case DBConst.TBMSG_TB_PING:
                             RunSql("SELECT 1");
                             SendOk();
                             break;
@@ -141,15 +133,15 @@ namespace BrisaniaServerStandIn
         private void SendConnectReply()
         {
             BodyWriter w = new BodyWriter()
-                .Int(2).Int(8)                 // protocol major, minor
-                .Int(3)                        // charset UTF-8
+                .Int(DBConst.PROTOCOL_MAJOR).Int(DBConst.PROTOCOL_MINOR)
+                .Int(Charset.UTF_8)
                 .Int(1).Int(1)                 // big endian, nanosecond timestamps
                 .Int(6).Int(0)                 // server major, minor
                 .PadString("Brisania (stand-in on MariaDB)")
                 .PadString("6.0")
                 .Int(Process.GetCurrentProcess().Id)
                 .Int(0)                        // cps
-                .Int(3)                        // ncharset UTF-8
+                .Int(Charset.UTF_8)            // ncharset
                 .Int(0);                       // flags
             Frame.Write(stream, TbMsgType.TbMsgConnect_reply, w.ToArray());
         }
@@ -307,13 +299,13 @@ namespace BrisaniaServerStandIn
                 for (int i = 0; i < row.Length; i++)
                 {
                     byte[] data = row[i] == null || row[i] is DBNull ? new byte[0] : Values.Encode(c.Columns[i].DataType, row[i]);
-                    if (data.Length <= 250)
+                    if (data.Length <= DataTypeConverter.RPCOL_INFO_TINYLEN)
                     {
                         ms.WriteByte((byte)data.Length);
                     }
                     else
                     {
-                        ms.WriteByte(254);
+                        ms.WriteByte(DBConst.RPCOL_LARGE);
                         ms.WriteByte((byte)(data.Length >> 8));
                         ms.WriteByte((byte)data.Length);
                     }
@@ -333,7 +325,7 @@ namespace BrisaniaServerStandIn
         /// <summary>EREPLY: a flag, then an error stack of one error in the layout the driver reads.</summary>
         private void SendError(int code, string message)
         {
-            byte[] msg = new byte[712];
+            byte[] msg = new byte[DBConst.TB_ERR_MAX_DESC_TOTAL_LEN];
             byte[] text = Encoding.UTF8.GetBytes(message ?? "");
             Array.Copy(text, msg, Math.Min(text.Length, msg.Length - 1));
 
@@ -343,7 +335,7 @@ namespace BrisaniaServerStandIn
                 .Int(1).Int(0)                    // depth, buflen
                 .Zeros(8).Zeros(4).Int(code).Zeros(4).Zeros(4).Zeros(1)
                 .Bytes(Encoding.ASCII.GetBytes("HY000\0"))
-                .Bytes(msg).Zeros(1).Int(Math.Min(text.Length, 711))
+                .Bytes(msg).Zeros(1).Int(Math.Min(text.Length, msg.Length - 1))
                 .Int(0).Int(0)                    // source, position
                 .Zeros(4).Zeros(12).Zeros(80).Zeros(4).Zeros(80);
             Frame.Write(stream, TbMsgType.TbMsgEreply, w.ToArray());

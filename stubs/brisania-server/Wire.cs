@@ -4,6 +4,8 @@
 using System;
 using System.IO;
 using System.Text;
+using ixnefen.dbconst;
+using ixnefen.msg;
 using ixnefen.util;
 
 namespace BrisaniaServerStandIn
@@ -39,7 +41,7 @@ namespace BrisaniaServerStandIn
         {
             int len = body[pos];
             int head = 1;
-            if (len == 254)
+            if (len == DBConst.RPCOL_LARGE)
             {
                 len = (body[pos + 1] << 8) | body[pos + 2];
                 head = 3;
@@ -98,7 +100,7 @@ namespace BrisaniaServerStandIn
 
     internal static class Frame
     {
-        public const int HeaderSize = 16;
+        public const int HeaderSize = TbMsgHeader.HDR_SIZE;
 
         /// <summary>The next request (type and body); null at the end of the stream.</summary>
         public static Tuple<int, byte[]> Read(Stream s)
