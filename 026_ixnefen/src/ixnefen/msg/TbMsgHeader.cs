@@ -1,3 +1,5 @@
+using ixnefen.dbconst;
+
 namespace ixnefen.msg
 {
 	/// <summary>
@@ -6,7 +8,7 @@ namespace ixnefen.msg
 	/// </summary>
 	public class TbMsgHeader
 	{
-		public const int HDR_SIZE = 16;
+		public const int HDR_SIZE = DBConst.TBMSG_HDR_SIZE;
 		public const int HDR_MSG_TYPE_OFFSET = 0;
 		public const int HDR_DATA_SIZE_OFFSET = 4;
 		public const int HDR_DATA_SIZE_SIZE = 4;

@@ -1,3 +1,5 @@
+using ixnefen.dbconst;
+
 namespace ixnefen.msg
 {
 	/// <summary>
@@ -7,12 +9,12 @@ namespace ixnefen.msg
 	/// </summary>
 	public class TbOraDialect
 	{
-		public const int TB_TX_EXEC_PPID = 5;           // EXECUTE
-		public const int TB_TX_EXEC_SQL = 7;            // PREPARE_EXECUTE
-		public const int MTYPE_PUT_DATA = 54;           // PUT_DATA
-		public const int MTYPE_DPL_LOAD_STREAM = 57;    // DPL_LOAD_STREAM
-		public const int TB_TX_EXEC_PROC_UDT_SQL = 184; // PREPARE_EXECUTE_UDT
-		public const int TB_TX_EXEC_PROC_UDT = 185;     // EXECUTE_UDT
+		public const int TB_TX_EXEC_PPID = DBConst.TBMSG_EXECUTE;
+		public const int TB_TX_EXEC_SQL = DBConst.TBMSG_PREPARE_EXECUTE;
+		public const int MTYPE_PUT_DATA = DBConst.TBMSG_PUT_DATA;
+		public const int MTYPE_DPL_LOAD_STREAM = DBConst.TBMSG_DPL_LOAD_STREAM;
+		public const int TB_TX_EXEC_PROC_UDT_SQL = DBConst.TBMSG_PREPARE_EXECUTE_UDT;
+		public const int TB_TX_EXEC_PROC_UDT = DBConst.TBMSG_EXECUTE_UDT;
 
 		/* XA request: prepare (see TbMsgXARequest) */
 		public const int TX_PREPARE = TbMsgXARequest.PREPARE;
