@@ -5,9 +5,9 @@ namespace FenlaVan.Core
 	// 업무/시스템 오류 : Code 는 메시지 코드, Arguments 는 '^' 로 이은 메시지 인자
 	public class Big2Exception : Exception
 	{
-		public Big2Exception(string code) : this(code, (string)null, (string)null) { }
+		public Big2Exception(string code) : this(code, null, null) { }
 
-		public Big2Exception(string code, string arguments) : this(code, arguments, (string)null) { }
+		public Big2Exception(string code, string arguments) : this(code, arguments, null) { }
 
 		public Big2Exception(string code, string arguments, string addInfo)
 			: base(arguments == null ? code : code + " : " + arguments)
@@ -17,7 +17,7 @@ namespace FenlaVan.Core
 			AddInfo = addInfo;
 		}
 
-		public Big2Exception(string code, params string[] arguments) : this(code, arguments == null ? null : string.Join("^", arguments), (string)null) { }
+		public Big2Exception(string code, params string[] arguments) : this(code, arguments == null ? null : string.Join("^", arguments), null) { }
 
 		public string Code { get; private set; }
 		public string Arguments { get; private set; }
