@@ -14,6 +14,7 @@ using ixnefen.util;
 using ixnefen.rset;
 using ixnefen.tx;
 using ixnefen.dpl;
+using ixnefen.dbconst;
 
 namespace ixnefen.comm
 {
@@ -277,7 +278,7 @@ namespace ixnefen.comm
                 TbMsgSend.AUTH_REQ_WITH_VER(
                     stream,
                     TbMsgAuthRequest.PHASE_ONE,
-                    8,
+                    DBConst.PROTOCOL_MINOR,
                     nlsParamCnt,
                     username,
                     dbname,
@@ -291,7 +292,7 @@ namespace ixnefen.comm
                 TbMsgSend.AUTH_REQ_WITH_VER(
                     stream,
                     TbMsgAuthRequest.PHASE_ONE,
-                    8,
+                    DBConst.PROTOCOL_MINOR,
                     nlsParamCnt,
                     username,
                     service,

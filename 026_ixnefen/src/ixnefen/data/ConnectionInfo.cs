@@ -649,10 +649,10 @@ namespace ixnefen.data
 			string database, NameValueCollection connInfos)
 		{
 			InitBlock();
-			this.host = TbCommon.getEmptyString(host,"localhost");
+			this.host = TbCommon.getEmptyString(host,DriverConstants.DEFAULT_SERVER);
 			if (port <= 0)
 			{
-				port = 8629;
+				port = DriverConstants.DEFAULT_PORT;
 			}
 			this.port = port.ToString();
 

@@ -534,7 +534,7 @@ namespace Brisania.DataAccess.Types
       Object[] retObjArr = (Object[])((IBrisaniaArrayTypeFactory)factory).CreateArray(array.length());
       object retObj =((IBrisaniaCustomTypeFactory)factory).CreateObject();
       
-      if (desc.getElementType() != 32)
+      if (desc.getElementType() != TbMessageType.TB_TYPECODE_OBJECT)
       {
         retObjArr = array.elements;
         BrisaniaUdt temp = new BrisaniaUdt();

@@ -1,6 +1,7 @@
 namespace ixnefen.data.binder
 {
-    using System;
+    using ixnefen.dbconst;
+using System;
     using System.Collections.Generic;
     using Brisania.DataAccess.Client;
     using Brisania.DataAccess.Types;
@@ -217,7 +218,7 @@ namespace ixnefen.data.binder
                 sbyte[] binaryData3 = writer.StreamBuf.RawBytes;
                 Array.Copy(binaryData3, startRpLen+1, binaryData3, startRpLen+3, contentLen);
                 writer.moveOffset(/* UDT_ATTR_LENVALINFO_UB2 */2);
-                writer.reWriteInt(startRpLen, /*RPCOL_DATASIZE_INFO_CODE_UB2*/254, 1);
+                writer.reWriteInt(startRpLen, DBConst.RPCOL_LARGE, 1);
                 writer.reWriteInt(startRpLen+1, contentLen, 2);
 			}
 			else {
@@ -245,7 +246,7 @@ namespace ixnefen.data.binder
                 sbyte[] binaryData5 = writer.StreamBuf.RawBytes;
 				Array.Copy(binaryData5, bodyLenPos+1, binaryData5, bodyLenPos+3, endRpLen);
 				writer.moveOffset(/* UDT_ATTR_LENVALINFO_UB2 */2);
-                writer.reWriteInt(bodyLenPos, /*RPCOL_DATASIZE_INFO_CODE_UB2*/254, 1);
+                writer.reWriteInt(bodyLenPos, DBConst.RPCOL_LARGE, 1);
                 writer.reWriteInt(bodyLenPos+1, endRpLen, 2);
 			}
 			else {
@@ -268,7 +269,7 @@ namespace ixnefen.data.binder
                     sbyte[] binaryData7 = writer.StreamBuf.RawBytes;
                     Array.Copy(binaryData7, start + 1, binaryData7, start + 3, headerLength);
                     writer.moveOffset(/*UDT_ATTR_LENVALINFO_UB2*/2);
-                    writer.reWriteInt(start, /*RPCOL_DATASIZE_INFO_CODE_UB2*/254, 1);
+                    writer.reWriteInt(start, DBConst.RPCOL_LARGE, 1);
                     writer.reWriteInt(start + 1, headerLength, 2);
 				}
 				else {

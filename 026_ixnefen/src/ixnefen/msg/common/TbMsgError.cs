@@ -54,7 +54,7 @@ namespace ixnefen.msg.common
 						break;
 					}
 				}
-				errMsg = reader.readDBDecodedString(712).Trim();
+				errMsg = reader.readDBDecodedString(DBConst.TB_ERR_MAX_DESC_TOTAL_LEN).Trim();
 				if (errMsg != null)
 				{
 					int index = errMsg.IndexOf('\0');
