@@ -184,6 +184,17 @@ namespace FenlaVan.Data
 			return dp;
 		}
 
+		// index 앞의 작은따옴표가 홀수개이면 문자열 리터럴 안
+		protected static bool IsInsideLiteral(string cmd, int index)
+		{
+			int quoteCount = 0;
+			for (int i = 0; i < index; i++)
+			{
+				if (cmd[i] == '\'') quoteCount++;
+			}
+			return quoteCount % 2 == 1;
+		}
+
 		// Odbc 연결 DB를 사용하는 경우 Odbc 연결 정보 Setting
 		public virtual void SetOdbcInfo(string strDbmsTypeCd, string strParameterPrefix, string strDriverName)
 		{

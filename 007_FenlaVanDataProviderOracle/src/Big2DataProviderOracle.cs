@@ -196,16 +196,6 @@ namespace FenlaVan.Data.Provider.Oracle
             return parameterItems;
         }
 
-        private static bool IsInsideLiteral(string cmd, int index)
-        {
-            int quoteCount = 0;
-            for (int i = 0; i < index; i++)
-            {
-                if (cmd[i] == '\'') quoteCount++;
-            }
-            return quoteCount % 2 == 1;
-        }
-
 
         private void InsertAppendParameter(OracleCommand sql, Big2DBCommandObject commandObject)
         {

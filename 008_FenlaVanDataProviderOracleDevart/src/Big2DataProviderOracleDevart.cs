@@ -158,14 +158,6 @@ namespace FenlaVan.Data.Provider.OracleDevart {
             
             return ret;
         }
-
-		private static bool IsInsideLiteral(string cmd, int index)
-		{
-			int quoteCount = 0;
-			for (int i = 0; i < index; i++)
-				if (cmd[i] == '\'') quoteCount++;
-			return quoteCount % 2 == 1;
-		}
         
 		private void InsertAppendParameter(OracleCommand sql, Big2DBCommandObject commandObject)
         {
