@@ -9,7 +9,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
     public class Big2ExecProgQueueRemover
     {
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
 
         internal Big2ExecProgQueueDistributor Distributor { get; private set; }
 
@@ -50,7 +50,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
             CurrentThread = Thread.CurrentThread;
 
-            while (true)
+            while (Status != EnumQueueTaskStatus.Closed)
             {
                 LastProcDateTime = DateTime.Now;
 
@@ -102,8 +102,6 @@ namespace FenlaVan.Service.ExecProgQueue
 
         public void Stop()
         {
-            if (Status == EnumQueueTaskStatus.Doing && CurrentThread != null && CurrentThread.IsAlive)
-                CurrentThread.Abort();
             Status = EnumQueueTaskStatus.Closed;
         }
 

@@ -4,11 +4,14 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using FenlaVan.Channel;
 using FenlaVan.Common;
 using FenlaVan.Common.Manager;
 using FenlaVan.Core;
 using FenlaVan.Core.Document;
+using FenlaVan.Service.ExecProgQueue;
+using FenlaVan.Service.Queue;
 using Xunit;
 
 namespace FenlaVan.Tests
@@ -132,6 +135,23 @@ namespace FenlaVan.Tests
 			Assert.Equal("Demo-Fail", Assert.Throws<Big2Exception>(() => InnerProc("Queue", keyValue)).Code);
 			Assert.Equal("ERR", Status("SYSOPERQUEUE", QueueRow(keyValue)));
 			Assert.Equal(0, ItemCount(itemId));
+		}
+
+		[Fact]
+		public void QueueAndExecProgQueueRemovers_EndTheirLoopOnStop()
+		{
+			Big2QueueRemover queue = new Big2QueueRemover(new Big2QueueDistributor());
+			Big2ExecProgQueueRemover execProg = new Big2ExecProgQueueRemover(new Big2ExecProgQueueDistributor());
+			Thread queueThread = new Thread(() => queue.Start(false));
+			Thread execProgThread = new Thread(() => execProg.Start(false));
+			queueThread.Start();
+			execProgThread.Start();
+			Thread.Sleep(500);
+
+			queue.Stop();
+			execProg.Stop();
+			Assert.True(queueThread.Join(5000));
+			Assert.True(execProgThread.Join(5000));
 		}
 
 		[Fact]
