@@ -10,7 +10,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
     public class Big2ExecProgQueueAppender : IBig2Object
     {
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
 
         Big2DBObject dbObject = null;
 
@@ -69,7 +69,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
             int delay = 1000;
 
-            while (true)
+            while (Status != EnumQueueTaskStatus.Closed)
             {
                 try
                 {
@@ -118,13 +118,13 @@ namespace FenlaVan.Service.ExecProgQueue
                         }
                     }
 
-                    while (true)
+                    while (Status != EnumQueueTaskStatus.Closed)
                     {
                         LastProcDateTime = DateTime.Now;
 
                         var lastTxDateTime  = DateTime.Now;
 
-                        while (Distributor.Items.Count >= 100)
+                        while (Distributor.Items.Count >= 100 && Status != EnumQueueTaskStatus.Closed)
                         {
                             Distributor.AutoResetEventRemover.WaitOne(1000);
                         }
@@ -365,8 +365,6 @@ namespace FenlaVan.Service.ExecProgQueue
 
         public void Stop()
         {
-            if (Status == EnumQueueTaskStatus.Doing && CurrentThread != null && CurrentThread.IsAlive)
-                CurrentThread.Abort();
             Status = EnumQueueTaskStatus.Closed;
         }
 

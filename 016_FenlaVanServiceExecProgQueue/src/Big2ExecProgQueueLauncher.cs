@@ -9,7 +9,7 @@ namespace FenlaVan.Service.ExecProgQueue
     public class Big2ExecProgQueueLauncher
     {
 
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
 
         internal Thread CurrentThread { get; set; }
 
@@ -51,7 +51,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
             CurrentThread = Thread.CurrentThread;
 
-            while (true)
+            while (Status != EnumQueueTaskStatus.Closed)
             {
                 LastProcDateTime = DateTime.Now;
                 try
@@ -131,8 +131,6 @@ namespace FenlaVan.Service.ExecProgQueue
 
         public void Stop()
         {
-            if (Status == EnumQueueTaskStatus.Doing && CurrentThread != null && CurrentThread.IsAlive)
-                CurrentThread.Abort();
             Status = EnumQueueTaskStatus.Closed;
         }
     }
