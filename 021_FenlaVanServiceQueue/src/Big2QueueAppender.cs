@@ -21,7 +21,7 @@ namespace FenlaVan.Service.Queue
         internal DateTime LastProcDateTime { get; private set; }
         internal DateTime LastStatusTime { get; private set; }
 
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
         internal EnumQueueTaskStatus Status
         {
             get
@@ -66,7 +66,7 @@ namespace FenlaVan.Service.Queue
 
             DateTime updateDateTime = System.DateTime.Now;
             int sleepTime = 1000; //miliseconds
-            while (true)
+            while (Status != EnumQueueTaskStatus.Closed)
             {
                 try
                 {
@@ -107,14 +107,14 @@ namespace FenlaVan.Service.Queue
                     }
 
                     int batchSize = 10;
-                    while (true)
+                    while (Status != EnumQueueTaskStatus.Closed)
                     {
                         LastProcDateTime = System.DateTime.Now;
 
                         System.DateTime dteQueue = System.DateTime.Now;
 
 
-                        while (Distributor.Items.Count >= 100)
+                        while (Distributor.Items.Count >= 100 && Status != EnumQueueTaskStatus.Closed)
                         {
                             Distributor.AutoResetEventRemover.WaitOne(1000, false);
                         }
@@ -307,8 +307,6 @@ namespace FenlaVan.Service.Queue
 
         public void Stop()
         {
-            if (Status == EnumQueueTaskStatus.Doing && CurrentThread != null && CurrentThread.IsAlive) CurrentThread.Abort();
-
             this.Status = EnumQueueTaskStatus.Closed;
         }
 

@@ -13,7 +13,7 @@ namespace FenlaVan.Service.Queue
         internal DateTime LastProcDateTime { get; private set; }
         internal DateTime LastStatusTime { get; private set; }
         
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
         internal EnumQueueTaskStatus Status
         {
             get
@@ -52,7 +52,7 @@ namespace FenlaVan.Service.Queue
             this.Status = EnumQueueTaskStatus.Doing;
             this.CurrentThread = System.Threading.Thread.CurrentThread;
 
-            while (true)
+            while (Status != EnumQueueTaskStatus.Closed)
             {
                 this.LastProcDateTime = DateTime.Now;
                 try
@@ -132,8 +132,6 @@ namespace FenlaVan.Service.Queue
 
         public void Stop()
         {
-            if (Status == EnumQueueTaskStatus.Doing && this.CurrentThread != null && this.CurrentThread.IsAlive) this.CurrentThread.Abort();
-
             this.Status = EnumQueueTaskStatus.Closed;
         }
     }

@@ -18,7 +18,7 @@ namespace FenlaVan.Service.Queue
         internal DateTime LastProcDateTime { get; private set; }
         internal DateTime LastStatusTime { get; private set; }
 
-        private EnumQueueTaskStatus _Status;
+        private volatile EnumQueueTaskStatus _Status;
         internal EnumQueueTaskStatus Status
         {
             get
@@ -51,7 +51,7 @@ namespace FenlaVan.Service.Queue
             this.Status = EnumQueueTaskStatus.Doing;
             CurrentThread = System.Threading.Thread.CurrentThread;
 
-            while (true)
+            while (Status != EnumQueueTaskStatus.Closed)
             {
                 this.LastProcDateTime = System.DateTime.Now;
 
@@ -102,8 +102,6 @@ namespace FenlaVan.Service.Queue
 
         public void Stop()
         {
-            if (Status == EnumQueueTaskStatus.Doing && CurrentThread != null && CurrentThread.IsAlive) CurrentThread.Abort();
-
             Status = EnumQueueTaskStatus.Closed;
         }
     }
