@@ -117,7 +117,7 @@ public class Big2ReserveAppender : FenlaVan.Common.IBig2Object
                                         {
                                             break;
                                         }
-                                        this.Distributor.Items.AddLast(queueLinkedItem);
+                                        lock (this.Distributor.thisLock) this.Distributor.Items.AddLast(queueLinkedItem);
                                         Console.Write("+[" + queueLinkedItem.Seqno + "]");
                                     }
                                 }

@@ -5,7 +5,7 @@ namespace FenlaVan.Service.Reserve
 
     public class Big2ReserveDistributor
     {
-        private object thisLock = new object();
+        internal object thisLock = new object();
 
         public Big2ReserveDistributor()
         {

@@ -55,26 +55,32 @@ namespace FenlaVan.Service.Reserve
                 try
                 {
                     int cnt = 0, totalRunCnt = 0;
-                    for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First; linkedItemNode != null; linkedItemNode = linkedItemNode.Next)
-                    {
-                        if (linkedItemNode.Value.LauncherItem != null && linkedItemNode.Value.LauncherItem.Status == EnumQueueItemStatus.Ready) totalRunCnt++;
-                    }
-                    if (totalRunCnt < this.Distributor.QueueInfo.ThreadMaxCnt)
+                    lock (this.Distributor.thisLock)
                     {
                         for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First; linkedItemNode != null; linkedItemNode = linkedItemNode.Next)
                         {
-                            if (linkedItemNode.Value.Status == EnumQueueItemStatus.Added)
+                            if (linkedItemNode.Value.LauncherItem != null && linkedItemNode.Value.LauncherItem.Status == EnumQueueItemStatus.Ready) totalRunCnt++;
+                        }
+                    }
+                    if (totalRunCnt < this.Distributor.QueueInfo.ThreadMaxCnt)
+                    {
+                        lock (this.Distributor.thisLock)
+                        {
+                            for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First; linkedItemNode != null; linkedItemNode = linkedItemNode.Next)
                             {
-                                Big2ReserveLauncherItem Big2ReserveLauncherItem = new Big2ReserveLauncherItem(this.Distributor.AutoResetEventRemover, linkedItemNode.Value);
-                                Big2ReserveLauncherItem.Start(true);
-                                System.Console.Write("^[" + linkedItemNode.Value.Seqno.ToString() + "]");
-                                cnt++;
-                                totalRunCnt++;
-                                if (totalRunCnt >= this.Distributor.QueueInfo.ThreadMaxCnt)
+                                if (linkedItemNode.Value.Status == EnumQueueItemStatus.Added)
                                 {
-                                    break;
+                                    Big2ReserveLauncherItem Big2ReserveLauncherItem = new Big2ReserveLauncherItem(this.Distributor.AutoResetEventRemover, linkedItemNode.Value);
+                                    Big2ReserveLauncherItem.Start(true);
+                                    System.Console.Write("^[" + linkedItemNode.Value.Seqno.ToString() + "]");
+                                    cnt++;
+                                    totalRunCnt++;
+                                    if (totalRunCnt >= this.Distributor.QueueInfo.ThreadMaxCnt)
+                                    {
+                                        break;
+                                    }
+                                    if (this.Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond > 0) System.Threading.Thread.Sleep(this.Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond);
                                 }
-                                if (this.Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond > 0) System.Threading.Thread.Sleep(this.Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond);
                             }
                         }
                         if (cnt > 0)
@@ -82,13 +88,16 @@ namespace FenlaVan.Service.Reserve
                             this.Distributor.AutoResetEventRemover.Set();
                         }
                     }
-                    for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First; linkedItemNode != null; linkedItemNode = linkedItemNode.Next)
+                    lock (this.Distributor.thisLock)
                     {
-                        if (linkedItemNode.Value.LauncherItem != null && linkedItemNode.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
+                        for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First; linkedItemNode != null; linkedItemNode = linkedItemNode.Next)
                         {
-                            if (linkedItemNode.Value.LauncherItem.LastStatusTime.AddMinutes(3) < DateTime.Now)
+                            if (linkedItemNode.Value.LauncherItem != null && linkedItemNode.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
                             {
-                                linkedItemNode.Value.LauncherItem.Stop();
+                                if (linkedItemNode.Value.LauncherItem.LastStatusTime.AddMinutes(3) < DateTime.Now)
+                                {
+                                    linkedItemNode.Value.LauncherItem.Stop();
+                                }
                             }
                         }
                     }

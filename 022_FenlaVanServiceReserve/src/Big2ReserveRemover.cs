@@ -53,29 +53,32 @@ namespace FenlaVan.Service.Reserve
             {
                 this.LastProcDateTime = DateTime.Now;
                 int cnt = 0, totalRunCnt = 0;
-                for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First, nextNode = linkedItemNode?.Next; linkedItemNode != null; linkedItemNode = nextNode, nextNode = linkedItemNode?.Next)
+                lock (this.Distributor.thisLock)
                 {
-                    switch (linkedItemNode.Value.Status)
+                    for (LinkedListNode<Big2ReserveLinkedItem>? linkedItemNode = this.Distributor.Items.First, nextNode = linkedItemNode?.Next; linkedItemNode != null; linkedItemNode = nextNode, nextNode = linkedItemNode?.Next)
                     {
-                        case EnumQueueItemStatus.Ready:
-                        case EnumQueueItemStatus.Added:
-                            totalRunCnt++;
-                            break;
-                        case EnumQueueItemStatus.Launched:
-                            if (linkedItemNode.Value.LastStatusTime.AddMilliseconds(60000) < DateTime.Now)
-                            {
-                                this.Distributor.Items.Remove(linkedItemNode);
-                                Console.Write("-");
-                                cnt++;
-                            }
-                            else
+                        switch (linkedItemNode.Value.Status)
+                        {
+                            case EnumQueueItemStatus.Ready:
+                            case EnumQueueItemStatus.Added:
                                 totalRunCnt++;
-                            break;
-                        default:
-                            this.Distributor.Items.Remove(linkedItemNode);
-                            System.Console.Write("-");
-                            cnt++;
-                            break;
+                                break;
+                            case EnumQueueItemStatus.Launched:
+                                if (linkedItemNode.Value.LastStatusTime.AddMilliseconds(60000) < DateTime.Now)
+                                {
+                                    this.Distributor.Items.Remove(linkedItemNode);
+                                    Console.Write("-");
+                                    cnt++;
+                                }
+                                else
+                                    totalRunCnt++;
+                                break;
+                            default:
+                                this.Distributor.Items.Remove(linkedItemNode);
+                                System.Console.Write("-");
+                                cnt++;
+                                break;
+                        }
                     }
                 }
                 if (cnt > 0)
