@@ -156,7 +156,7 @@ namespace FenlaVan.Service.Queue
                                     {
                                         item = this.MakelinkedItem(row);
                                         ++fillCnt;
-                                        Distributor.Items.AddLast(item);
+                                        lock (Distributor.thisLock) Distributor.Items.AddLast(item);
                                         System.Console.Write("+[" + item.Seqno.ToString() + "]");
                                     }
                                 }
@@ -220,7 +220,7 @@ namespace FenlaVan.Service.Queue
                                         {
                                             item = this.MakelinkedItem(row);
                                             ++fillCnt;
-                                            Distributor.Items.AddLast(item);
+                                            lock (Distributor.thisLock) Distributor.Items.AddLast(item);
                                             System.Console.Write("+[" + item.Seqno.ToString() + "]");
                                         }
                                     }
@@ -268,7 +268,7 @@ namespace FenlaVan.Service.Queue
                                 if (row["PROCESSID"].ToString() == processID && row["OPERSTATUSCD"].ToString() == "RDY")
                                 {
                                     item = this.MakelinkedItem(row);
-                                    Distributor.Items.AddLast(item);
+                                    lock (Distributor.thisLock) Distributor.Items.AddLast(item);
                                     System.Console.Write("+[" + item.Seqno.ToString() + "]");
                                 }
                                 else

@@ -5,7 +5,7 @@ namespace FenlaVan.Service.Queue
 {
     public class Big2QueueDistributor
     {
-        private object thisLock = new object();
+        internal object thisLock = new object();
 
         public Big2QueueDistributor()
         {

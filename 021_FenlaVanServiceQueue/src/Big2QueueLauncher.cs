@@ -60,36 +60,43 @@ namespace FenlaVan.Service.Queue
                     int cntStart = 0;
                     int cntUinished = 0; //대기 & 실행중
 
-                    LinkedListNode<Big2QueueLinkedItem> node = Distributor.Items.First;
-                    while (node != null)
-                    {
-                        if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
-                        {
-                            cntUinished++;
-                        }
-                        node = node.Next;
-                    }
-
-                    if (cntUinished < Distributor.QueueInfo.ThreadMaxCnt)
+                    LinkedListNode<Big2QueueLinkedItem> node;
+                    lock (Distributor.thisLock)
                     {
                         node = Distributor.Items.First;
                         while (node != null)
                         {
-                            if (node.Value.Status == EnumQueueItemStatus.Added)
+                            if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
                             {
-                                Big2QueueLauncherItem item = new Big2QueueLauncherItem(Distributor.AutoResetEventRemover, node.Value);
-                                item.Start(true);
-                                System.Console.Write("^[" + node.Value.Seqno.ToString() + "]");
-                                cntStart++;
                                 cntUinished++;
-
-                                if (cntUinished >= Distributor.QueueInfo.ThreadMaxCnt)
-                                {
-                                    break;
-                                }
-                                if (Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond > 0) System.Threading.Thread.Sleep(Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond);
                             }
                             node = node.Next;
+                        }
+                    }
+
+                    if (cntUinished < Distributor.QueueInfo.ThreadMaxCnt)
+                    {
+                        lock (Distributor.thisLock)
+                        {
+                            node = Distributor.Items.First;
+                            while (node != null)
+                            {
+                                if (node.Value.Status == EnumQueueItemStatus.Added)
+                                {
+                                    Big2QueueLauncherItem item = new Big2QueueLauncherItem(Distributor.AutoResetEventRemover, node.Value);
+                                    item.Start(true);
+                                    System.Console.Write("^[" + node.Value.Seqno.ToString() + "]");
+                                    cntStart++;
+                                    cntUinished++;
+
+                                    if (cntUinished >= Distributor.QueueInfo.ThreadMaxCnt)
+                                    {
+                                        break;
+                                    }
+                                    if (Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond > 0) System.Threading.Thread.Sleep(Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond);
+                                }
+                                node = node.Next;
+                            }
                         }
 
                         if (cntStart > 0)
@@ -99,18 +106,21 @@ namespace FenlaVan.Service.Queue
                     }
 
 
-                    node = this.Distributor.Items.First;
-                    while (node != null)
+                    lock (Distributor.thisLock)
                     {
-                        if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
+                        node = this.Distributor.Items.First;
+                        while (node != null)
                         {
-                            if (node.Value.LauncherItem.LastStatusTime.AddMinutes(3) < System.DateTime.Now)
+                            if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
                             {
-                                node.Value.LauncherItem.Stop();
+                                if (node.Value.LauncherItem.LastStatusTime.AddMinutes(3) < System.DateTime.Now)
+                                {
+                                    node.Value.LauncherItem.Stop();
+                                }
                             }
-                        }
                         
-                        node = node.Next;
+                            node = node.Next;
+                        }
                     }
 
                     if (cntUinished < 1)

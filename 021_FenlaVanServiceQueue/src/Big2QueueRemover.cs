@@ -58,35 +58,38 @@ namespace FenlaVan.Service.Queue
                 int cntRemoved = 0;
                 int cntRunning = 0;
 
-                LinkedListNode<Big2QueueLinkedItem> node = Distributor.Items.First;
-                while (node != null)
+                lock (Distributor.thisLock)
                 {
-                    LinkedListNode<Big2QueueLinkedItem> next = node.Next;
-                    switch (node.Value.Status)
+                    LinkedListNode<Big2QueueLinkedItem> node = Distributor.Items.First;
+                    while (node != null)
                     {
-                        //-->status가 Added 이거나 Ready면 현재 토월 큐니깐 실행중입니다.
-                        case EnumQueueItemStatus.Ready:
-                        case EnumQueueItemStatus.Added:
-                            cntRunning++;
-                            break;
-                        case EnumQueueItemStatus.Launched:
-                            if (node.Value.LastStatusTime.AddMilliseconds(60000) < System.DateTime.Now)
-                            {
+                        LinkedListNode<Big2QueueLinkedItem> next = node.Next;
+                        switch (node.Value.Status)
+                        {
+                            //-->status가 Added 이거나 Ready면 현재 토월 큐니깐 실행중입니다.
+                            case EnumQueueItemStatus.Ready:
+                            case EnumQueueItemStatus.Added:
+                                cntRunning++;
+                                break;
+                            case EnumQueueItemStatus.Launched:
+                                if (node.Value.LastStatusTime.AddMilliseconds(60000) < System.DateTime.Now)
+                                {
+                                    Distributor.Items.Remove(node);
+                                    cntRemoved++;
+                                }
+                                else cntRunning++;
+                                break;
+                            case EnumQueueItemStatus.Finished:
+                            case EnumQueueItemStatus.TimeOut:
+                            case EnumQueueItemStatus.Exception:
+                            default:
                                 Distributor.Items.Remove(node);
                                 cntRemoved++;
-                            }
-                            else cntRunning++;
-                            break;
-                        case EnumQueueItemStatus.Finished:
-                        case EnumQueueItemStatus.TimeOut:
-                        case EnumQueueItemStatus.Exception:
-                        default:
-                            Distributor.Items.Remove(node);
-                            cntRemoved++;
-                            break;
-                    }
+                                break;
+                        }
 
-                    node = next;
+                        node = next;
+                    }
                 }
 
                 if (cntRemoved > 0)
