@@ -184,7 +184,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
                                         cntAdded++;
 
-                                        Distributor.Items.AddLast(item);
+                                        lock (Distributor.thisLock) Distributor.Items.AddLast(item);
 
 
                                     }
@@ -266,7 +266,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
                                             cntAdded++;
 
-                                            Distributor.Items.AddLast(item);
+                                            lock (Distributor.thisLock) Distributor.Items.AddLast(item);
 
 
                                         }
@@ -323,7 +323,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
                                         item = MakelinkedItem(row);
 
-                                        Distributor.Items.AddLast(item);
+                                        lock (Distributor.thisLock) Distributor.Items.AddLast(item);
 
 
                                     }

@@ -9,7 +9,7 @@ namespace FenlaVan.Service.ExecProgQueue
 
     public class Big2ExecProgQueueDistributor
     {
-        private Object thisLock = new Object();
+        internal Object thisLock = new Object();
 
         internal LinkedList<Big2ExecProgQueueLinkedItem> Items { get; private set; }
 

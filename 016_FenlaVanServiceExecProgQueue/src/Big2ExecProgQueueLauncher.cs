@@ -59,36 +59,42 @@ namespace FenlaVan.Service.ExecProgQueue
                     int cntAdded = 0;
 
                     int cntDoing = 0;
-                    for (var node = Distributor.Items.First; node != null; node = node.Next)
+                    lock (Distributor.thisLock)
                     {
-                        if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready) cntDoing++;
+                        for (var node = Distributor.Items.First; node != null; node = node.Next)
+                        {
+                            if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready) cntDoing++;
+                        }
                     }
 
                     if (cntDoing < Distributor.QueueInfo.ThreadMaxCnt)
                     {
 
-                        for (var node = Distributor.Items.First; node != null; node = node.Next)
+                        lock (Distributor.thisLock)
                         {
-                            if (node.Value.Status == EnumQueueItemStatus.Added)
+                            for (var node = Distributor.Items.First; node != null; node = node.Next)
                             {
-
-                                Big2ExecProgQueueLauncherItem item = new Big2ExecProgQueueLauncherItem(Distributor.AutoResetEventRemover, node.Value);
-
-                                item.Start(true);
-
-                                Console.Write("^[" + node.Value.Seqno.ToString() + "]");
-
-                                cntAdded++;
-
-                                cntDoing++;
-
-                                if (cntDoing >= Distributor.QueueInfo.ThreadMaxCnt)
+                                if (node.Value.Status == EnumQueueItemStatus.Added)
                                 {
-                                    break;
-                                }
 
-                                if (Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond > 0)
-                                    Thread.Sleep(Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond);
+                                    Big2ExecProgQueueLauncherItem item = new Big2ExecProgQueueLauncherItem(Distributor.AutoResetEventRemover, node.Value);
+
+                                    item.Start(true);
+
+                                    Console.Write("^[" + node.Value.Seqno.ToString() + "]");
+
+                                    cntAdded++;
+
+                                    cntDoing++;
+
+                                    if (cntDoing >= Distributor.QueueInfo.ThreadMaxCnt)
+                                    {
+                                        break;
+                                    }
+
+                                    if (Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond > 0)
+                                        Thread.Sleep(Distributor.QueueInfo.ServiceThreadInterDelayMiliSecond);
+                                }
                             }
                         }
 
@@ -97,15 +103,18 @@ namespace FenlaVan.Service.ExecProgQueue
                     }
 
 
-                    for (var node = Distributor.Items.First; node != null; node = node.Next)
+                    lock (Distributor.thisLock)
                     {
-                        if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
+                        for (var node = Distributor.Items.First; node != null; node = node.Next)
                         {
-                            if (node.Value.LauncherItem.LastStatusTime.AddMinutes(3) < DateTime.Now)
+                            if (node.Value.LauncherItem != null && node.Value.LauncherItem.Status == EnumQueueItemStatus.Ready)
                             {
-                                node.Value.LauncherItem.Stop();
-                            }
+                                if (node.Value.LauncherItem.LastStatusTime.AddMinutes(3) < DateTime.Now)
+                                {
+                                    node.Value.LauncherItem.Stop();
+                                }
 
+                            }
                         }
                     }
                     if (cntDoing < 1)

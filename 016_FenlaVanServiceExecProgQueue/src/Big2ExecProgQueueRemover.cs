@@ -57,33 +57,36 @@ namespace FenlaVan.Service.ExecProgQueue
                 int removeCnt = 0;
                 int remainCnt = 0;
 
-                for (var node = Distributor.Items.First; node != null; )
+                lock (Distributor.thisLock)
                 {
-                    var next = node.Next;
-                    switch (node.Value.Status)
+                    for (var node = Distributor.Items.First; node != null; )
                     {
-                        case EnumQueueItemStatus.Ready:
-                        case EnumQueueItemStatus.Added:
-                            remainCnt++;
-                            break;
+                        var next = node.Next;
+                        switch (node.Value.Status)
+                        {
+                            case EnumQueueItemStatus.Ready:
+                            case EnumQueueItemStatus.Added:
+                                remainCnt++;
+                                break;
 
-                        case EnumQueueItemStatus.Launched:
-                            //timeout 
-                            if (node.Value.LastStatusTime.AddMilliseconds(60000.0) < DateTime.Now)
-                            {
+                            case EnumQueueItemStatus.Launched:
+                                //timeout 
+                                if (node.Value.LastStatusTime.AddMilliseconds(60000.0) < DateTime.Now)
+                                {
+                                    Distributor.Items.Remove(node);
+                                    removeCnt++;
+                                }
+                                else remainCnt++;
+                                break;
+
+                            default:
+
                                 Distributor.Items.Remove(node);
                                 removeCnt++;
-                            }
-                            else remainCnt++;
-                            break;
-
-                        default:
-
-                            Distributor.Items.Remove(node);
-                            removeCnt++;
-                            break;
+                                break;
+                        }
+                        node = next;
                     }
-                    node = next;
                 }
 
                 if (removeCnt > 0)
