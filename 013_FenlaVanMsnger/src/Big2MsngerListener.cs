@@ -156,6 +156,10 @@ namespace FenlaVan.Msnger
                 else
                 {
                     this.AcceptSock = sock;
+                    Big2MsngerEndPoint endPoint = node.GetMsngerEndPoint(node.EndPointType);
+                    endPoint.Socket = sock;
+                    endPoint.Start();
+                    node.AsyncAcceptStart(node);
                 }
             }
             catch (System.Exception)

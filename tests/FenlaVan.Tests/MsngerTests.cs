@@ -4,8 +4,10 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using FenlaVan.Common.Manager;
 using FenlaVan.Msnger;
+using FenlaVan.Service.Msnger;
 using Xunit;
 
 namespace FenlaVan.Tests
@@ -143,6 +145,29 @@ namespace FenlaVan.Tests
 				Assert.Equal(body(i), Encoding.UTF8.GetString(b.BodyBuff));
 			}
 			Assert.True(ta.Join(10000));
+		}
+
+		[Fact]
+		public void Listener_AcceptingAsynchronously_ServesEachClient()
+		{
+			Big2MsngerServiceListener listener = new Big2MsngerServiceListener(new Big2Msnger(null), new IPEndPoint(IPAddress.Loopback, 0), EnumEndPointType.SVR);
+			listener.Listen();
+			listener.AsyncAcceptStart(listener);
+			Task<string> relayed = Task.Run(() =>
+			{
+				Big2MsngerClient a = new Big2MsngerClient("SVR", Upper, "A5", "127.0.0.1", listener.ListenPortNo);
+				Big2MsngerClient b = new Big2MsngerClient("SVR", Upper, "B5", "127.0.0.1", listener.ListenPortNo);
+				a.ConnectAndLogin();
+				b.ConnectAndLogin();
+				b.SendMessage("SVR", Upper, "B5", "");
+				b.Recv();
+				a.SendMessage("SVR", Upper, "B5", "x");
+				b.Recv();
+				return Encoding.UTF8.GetString(b.BodyBuff);
+			});
+			Assert.True(relayed.Wait(10000));
+			Assert.Equal("x", relayed.Result);
+			listener.Stop();
 		}
 
 		[Fact]
