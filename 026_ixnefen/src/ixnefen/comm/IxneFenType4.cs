@@ -2121,14 +2121,14 @@ namespace ixnefen.comm
     public override long position(TbClobBase clob, char[] searchStr, long start)
     {
         return lobPosition(clob, new string(searchStr), start)
-             * typeConverter.UCS2MaxBytesPerChar;
+             / typeConverter.UCS2MaxBytesPerChar;
     }
     public override long position(TbLob lob, TbLob searchLob, long start)
     {
         long result = lobPosition(lob, searchLob, start);
 
         if (!(lob is TbBlob))
-            result *= typeConverter.UCS2MaxBytesPerChar;
+            result /= typeConverter.UCS2MaxBytesPerChar;
 
         return result;
     }
