@@ -325,10 +325,10 @@ namespace ixnefen
 					switch (basetype)
 					{
 						case (int)TbMessageType.TB_TYPECODE_NUMERIC:
-							int[] i = new int[attributes.Length];
+							decimal[] i = new decimal[attributes.Length];
 							for (int j = 0; j < attributes.Length; j++)
 							{
-								i[j] = Convert.ToInt32(attributes[j]);
+								i[j] = Convert.ToDecimal(attributes[j]);
 							}
 							retVal = i;
 							break;
