@@ -181,6 +181,10 @@ namespace ixnefen.data.binder
 					pstmt2.Parameters.Add(aBindvalue[i]);
 					new StructInBinder().bind(conn, pstmt2, writer, -1, i, false);
 					break;
+				default:
+					pstmt2.Parameters.Add(aBindvalue[i]);
+					new StaticBinder().setBinder(desc.getElementType(), aBindvalue[i].BrisaniaDbTypefromValue).bind(conn, pstmt2, writer, -1, i, false);
+					break;
 				}
 				i++;
 			}
