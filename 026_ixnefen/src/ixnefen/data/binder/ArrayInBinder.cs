@@ -155,7 +155,7 @@ namespace ixnefen.data.binder
 			for(int j = 0; j < arrayElemCnt; j++)
 			{
 				aBindvalue[j] = new BrisaniaParameter();
-                var ii = ((Object[])pstmt.Parameters[paramIndex].getArrayValue().getArray())[j];
+                var ii = pstmt.Parameters[paramIndex].getArrayValue().elements[j];
 				aBindvalue[j].Value = ii;
 			}
 			pstmt2 = new BrisaniaCommand();
