@@ -315,9 +315,9 @@ namespace ixnefen
 					.Append("] ");
 			}
 			buffer.Append(msg);
-			FileInfo info = new FileInfo(logFileName);
+			FileInfo info = (logFileName != null) ? new FileInfo(logFileName) : null;
 
-			if ((info.Length + buffer.Length) > MAX_LOG_FILE_LENGTH)
+			if (info != null && (info.Length + buffer.Length) > MAX_LOG_FILE_LENGTH)
 			{
 				try
 				{
