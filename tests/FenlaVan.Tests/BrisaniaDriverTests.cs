@@ -1,5 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using BrisaniaServerStandIn;
 using FenlaVan.Data.Provider.BrisaniaDataAccess;
 using Xunit;
@@ -56,6 +60,43 @@ namespace FenlaVan.Tests
 			using (IDbConnection conn = Connect())
 				Execute(conn, "DROP TABLE IF EXISTS " + Table);
 			Server.Dispose();
+		}
+	}
+
+	/// <summary>The driver (026) on the stand-in, with its trace on (TDPNET_LOG_LVL=TRACE): the Db collection, as the trace is the process's.</summary>
+	[Collection("Db")]
+	public class BrisaniaDriverTests : IClassFixture<BrisaniaStandInFixture>
+	{
+		private readonly BrisaniaStandInFixture _Bris;
+
+		public BrisaniaDriverTests(BrisaniaStandInFixture bris)
+		{
+			_Bris = bris;
+		}
+
+		[Fact]
+		public void Trace_ToTheCallersWriter_WithoutALogPath_LogsConnectionsSideBySide()
+		{
+			MemoryStream log = new MemoryStream();
+			ixnefen.Debug.LogWriter = new StreamWriter(log);
+			ixnefen.Debug.TRACE = true;
+			try
+			{
+				Parallel.For(0, 8, i =>
+				{
+					using (IDbConnection conn = _Bris.Connect())
+						for (int j = 0; j < 100; j++)
+							BrisaniaStandInFixture.Execute(conn, "SELECT * FROM " + _Bris.Table);
+				});
+			}
+			finally
+			{
+				ixnefen.Debug.TRACE = false;
+				ixnefen.Debug.LogWriter = null;
+			}
+			string text = Encoding.UTF8.GetString(log.ToArray());
+			Assert.Equal(8, Regex.Matches(text, @"\] IxneFen\.createStream \(CONNECTED TO 127\.0\.0\.1:").Count);
+			Assert.Equal(8 * 100, Regex.Matches(text, @"\] TbResultSetFactory\.buildResultSet\(\) returns ").Count);
 		}
 	}
 }

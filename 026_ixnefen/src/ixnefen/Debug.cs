@@ -205,7 +205,10 @@ namespace ixnefen
 
 		public static void log(string msg)
 		{
-			print(CAT_MSG, msg + "\n");
+			lock (LOCK)
+			{
+				print(CAT_MSG, msg + "\n");
+			}
 		}
 
 		public static void logMethod(string type, string method, params object[] args)
@@ -273,7 +276,10 @@ namespace ixnefen
 
 		public static void logReturn(string methodName, object returnValue)
 		{
-			print(CAT_RETURN, methodName + "() returns " + ((returnValue != null) ? returnValue.ToString() : null) + "\n");
+			lock (LOCK)
+			{
+				print(CAT_RETURN, methodName + "() returns " + ((returnValue != null) ? returnValue.ToString() : null) + "\n");
+			}
 		}
 
 		public static void logThrowable(System.Exception t)
@@ -282,7 +288,10 @@ namespace ixnefen
 				return;
 
 			string s = getPrintStackTraceString(t);
-			print(CAT_MSG, s + "\n");
+			lock (LOCK)
+			{
+				print(CAT_MSG, s + "\n");
+			}
 		}
 
 		public static string getPrintStackTraceString(System.Exception t)
