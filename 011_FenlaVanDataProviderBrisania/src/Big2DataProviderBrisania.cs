@@ -157,6 +157,9 @@ namespace FenlaVan.Data.Provider.Brisania
 			InsertAppendParameter(dbCmd.InsertCommand, commandObject);
 			UpdateAppendParameter(dbCmd.UpdateCommand, commandObject);
 			DeleteAppendParameter(dbCmd.DeleteCommand, commandObject);
+			dbCmd.InsertCommand.CommandText = GetOdbcCommandString(dbCmd.InsertCommand.CommandText);
+			dbCmd.UpdateCommand.CommandText = GetOdbcCommandString(dbCmd.UpdateCommand.CommandText);
+			dbCmd.DeleteCommand.CommandText = GetOdbcCommandString(dbCmd.DeleteCommand.CommandText);
 			dbCmd.Update(dt);
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Odbc;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -61,7 +62,8 @@ namespace FenlaVan.Tests
 
 	/// <summary>
 	/// The ODBC provider (033) for a DataProvider Odbc.For&lt;X&gt;: made as 003 makes it (GetDBDataProviderForOdbc), and a
-	/// service started on MariaDB through it, as a user configures one, reading its options.
+	/// service started on MariaDB through it, as a user configures one, reading its options; and the Brisania provider
+	/// (011), an ODBC one too, on the same driver.
 	/// </summary>
 	public class OdbcTests : IClassFixture<OdbcFixture>
 	{
@@ -92,6 +94,28 @@ namespace FenlaVan.Tests
 				Assert.Equal("SitePortNo", ((DataRow)Assert.Single(dt.Rows))["JOBOPTIONID"]);
 				Assert.Equal("5080", dt.Rows[0]["JOBOPTIONBASICVALUE"]);
 				Assert.Equal("a@b", dt.Rows[0]["AT"]);
+			}
+		}
+
+		// the Brisania provider (011), made as 003 makes it, over the same driver: its ':' parameters go as ODBC's '?';
+		// the column types it reads from user_tab_columns, here a view on MariaDB's own catalog
+		[Fact]
+		public void BrisaniaProvider_BindsItsColonParametersAsOdbcs()
+		{
+			Big2DBDataProvider provider = Big2DBDataProvider.GetDBDataProvider("Brisania");
+			using (OdbcConnection conn = new OdbcConnection("Driver={" + OdbcFixture.Driver + "};Server=127.0.0.1;Port=" + OdbcFixture.Port + ";Database=" + OdbcFixture.Name + ";Uid=fenlavan;Pwd=fenlavan"))
+			{
+				conn.Open();
+				new OdbcCommand("CREATE TABLE BRISODBC (ID INT, NAME VARCHAR(20))", conn).ExecuteNonQuery();
+				new OdbcCommand("CREATE VIEW user_tab_columns AS SELECT TABLE_NAME, COLUMN_NAME, DATA_TYPE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()", conn).ExecuteNonQuery();
+				Big2DBCommandObject cmd = new Big2DBCommandObject(provider, conn, new Big2DBColInfoJob("Brisania").GetColInfoTable("BRISODBC"));
+
+				DataTable t = new DataTable();
+				t.Columns.Add("ID", typeof(int));
+				t.Columns.Add("NAME", typeof(string));
+				t.Rows.Add(1, "one");
+				provider.DbioUpdateTable("INSERT INTO BRISODBC (ID, NAME) VALUES (:ID, :NAME)", "UPDATE BRISODBC SET NAME = :NAME WHERE ID = :Original_ID", "DELETE FROM BRISODBC WHERE ID = :Original_ID", t, cmd);
+				Assert.Equal("one", provider.DbioExecuteScalar("SELECT NAME FROM BRISODBC WHERE ID = :ID", new Dictionary<string, object> { { "ID", 1 } }, cmd));
 			}
 		}
 
