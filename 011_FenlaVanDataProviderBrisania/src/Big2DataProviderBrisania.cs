@@ -167,6 +167,7 @@ namespace FenlaVan.Data.Provider.Brisania
 		{
 			int idx = 0;
 			List<string> items = new List<string>();
+			if (cmd == null) return items;
 			while ((idx = cmd.IndexOf(":", idx)) >= 0)
 			{
 				int e = idx + 1;
