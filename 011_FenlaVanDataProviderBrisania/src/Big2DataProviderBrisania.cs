@@ -271,6 +271,7 @@ namespace FenlaVan.Data.Provider.Brisania
 			sql.Transaction = (odbc.OdbcTransaction)commandObject.DbTransaction;
 			sql.CommandTimeout = commandObject.CommandTimeOut;
 			AppendParameter(columnValues, sql, commandObject);
+			sql.CommandText = GetOdbcCommandString(sql.CommandText);
 			return sql.ExecuteReader();
 		}
 

@@ -119,6 +119,11 @@ namespace FenlaVan.Tests
 				// the simple update with only the command its rows need
 				t.Rows.Add(2, "two");
 				provider.DbioUpdateTableDirectSimple("INSERT INTO BRISODBC (ID, NAME) VALUES (@ID, @NAME)", null, null, new List<string> { "ID" }, t, cmd);
+				using (IDataReader reader = provider.DbioExecuteReader("SELECT NAME FROM BRISODBC WHERE ID = :ID", new Dictionary<string, object> { { "ID", 2 } }, cmd))
+				{
+					Assert.True(reader.Read());
+					Assert.Equal("two", reader.GetString(0));
+				}
 			}
 		}
 
