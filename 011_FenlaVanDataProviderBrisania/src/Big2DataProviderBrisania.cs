@@ -468,10 +468,9 @@ namespace FenlaVan.Data.Provider.Brisania
 				dbCmd.SelectCommand.CommandText = GetOdbcCommandString(dbCmd.SelectCommand.CommandText);
 				foreach (DataRow tableArgumentRow in tableArgument.Rows)
 				{
-					foreach (DataColumn tableArgumentColumn in tableArgument.Columns)
+					foreach (odbc.OdbcParameter para in dbCmd.SelectCommand.Parameters)
 					{
-						if (dbCmd.SelectCommand.Parameters.Contains(tableArgumentColumn.ColumnName))
-							dbCmd.SelectCommand.Parameters[tableArgumentColumn.ColumnName].Value = tableArgumentRow[tableArgumentColumn.ColumnName];
+						para.Value = tableArgumentRow[para.SourceColumn];
 					}
 					dbCmd.Fill(dt);
 				}
@@ -549,20 +548,20 @@ namespace FenlaVan.Data.Provider.Brisania
 
 		private void DirectAppendParameter(odbc.OdbcCommand sql, string sqlCommand, DataTable tableArgument)
 		{
-			for (int i = 0; i < tableArgument.Columns.Count; i++)
+			int j = sqlCommand.IndexOf(":");
+			while (j >= 0)
 			{
-				DataColumn column = tableArgument.Columns[i];
-				int j = sqlCommand.IndexOf(":" + column.ColumnName);
-				while (j >= 0)
+				int e = j + 1;
+				for (; e < sqlCommand.Length; e++)
 				{
-					int e = j + 1;
-					for (; e < sqlCommand.Length; e++)
-					{
-						if (Char.IsWhiteSpace(sqlCommand[e]) || sqlCommand[e] == ')'
-							|| sqlCommand[e] == '\'' || sqlCommand[e] == ']' || sqlCommand[e] == '}' || sqlCommand[e] == ',')
-							break;
-					}
-					string s = sqlCommand.Substring(j + 1, e - j - 1);
+					if (Char.IsWhiteSpace(sqlCommand[e]) || sqlCommand[e] == ')'
+						|| sqlCommand[e] == '\'' || sqlCommand[e] == ']' || sqlCommand[e] == '}' || sqlCommand[e] == ',')
+						break;
+				}
+				string s = sqlCommand.Substring(j + 1, e - j - 1);
+				for (int i = 0; i < tableArgument.Columns.Count; i++)
+				{
+					DataColumn column = tableArgument.Columns[i];
 					if (column.ColumnName.ToUpper() == s.ToUpper())
 					{
 						odbc.OdbcType type = odbc.OdbcType.VarChar;
@@ -577,8 +576,8 @@ namespace FenlaVan.Data.Provider.Brisania
 						sql.Parameters.Add(para);
 						break;
 					}
-					j = sqlCommand.IndexOf(":" + column.ColumnName, e);
 				}
+				j = sqlCommand.IndexOf(":", e);
 			}
 		}
 
@@ -595,10 +594,9 @@ namespace FenlaVan.Data.Provider.Brisania
 				DirectAppendParameter(sql, sqlCommand, tableArgument);
 				sql.CommandText = GetOdbcCommandString(sql.CommandText);
 				DataRow row = tableArgument.Rows[0];
-				foreach (DataColumn column in tableArgument.Columns)
+				foreach (odbc.OdbcParameter para in sql.Parameters)
 				{
-					if (sql.Parameters.Contains(column.ColumnName))
-						sql.Parameters[column.ColumnName].Value = row[column.ColumnName];
+					para.Value = row[para.SourceColumn];
 				}
 				return sql.ExecuteNonQuery();
 			}
@@ -618,10 +616,9 @@ namespace FenlaVan.Data.Provider.Brisania
 				DirectAppendParameter(sql, sqlCommand, tableArgument);
 				sql.CommandText = GetOdbcCommandString(sql.CommandText);
 				DataRow row = tableArgument.Rows[0];
-				foreach (DataColumn column in tableArgument.Columns)
+				foreach (odbc.OdbcParameter para in sql.Parameters)
 				{
-					if (sql.Parameters.Contains(column.ColumnName))
-						sql.Parameters[column.ColumnName].Value = row[column.ColumnName];
+					para.Value = row[para.SourceColumn];
 				}
 				return sql.ExecuteScalar();
 			}

@@ -124,6 +124,19 @@ namespace FenlaVan.Tests
 					Assert.True(reader.Read());
 					Assert.Equal("two", reader.GetString(0));
 				}
+
+				// a table argument whose columns are not in the order of the SQL's parameters, one of them used twice
+				DataTable arg = new DataTable();
+				arg.Columns.Add("ID", typeof(int));
+				arg.Columns.Add("NAME", typeof(string));
+				arg.Rows.Add(1, "one");
+				Assert.Equal(1L, Convert.ToInt64(provider.DbioExecuteDirectScalar("SELECT COUNT(*) FROM BRISODBC WHERE NAME = @NAME AND ID = @ID AND ID <= @ID", arg, cmd)));
+				arg.Rows.Add(2, "two");
+				DataTable rows = new DataTable();
+				provider.DbioExecuteDirectQuery(rows, "SELECT ID FROM BRISODBC WHERE NAME = @NAME AND ID = @ID AND ID <= @ID", arg, cmd);
+				Assert.Equal(new[] { 1, 2 }, rows.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["ID"])));
+				arg.Rows.RemoveAt(1);
+				Assert.Equal(1, provider.DbioExecuteDirectNonQuery("DELETE FROM BRISODBC WHERE NAME = @NAME AND ID = @ID AND ID <= @ID", arg, cmd));
 			}
 		}
 
