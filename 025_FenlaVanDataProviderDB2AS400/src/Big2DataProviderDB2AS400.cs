@@ -647,7 +647,11 @@ namespace FenlaVan.Data.Provider.DB2AS400
                     coltype = "decimal";
                 int length = 0;
                 byte prec = 0; byte scale = 0;
-                typeDic.Add((string)workdr["COLUMN_NAME"], new Big2DBColInfoType(Enum.Parse(typeof(DB2Type), coltype, true), length, prec, scale));
+                DB2Type parsedType;
+                object colType = Enum.TryParse(coltype, true, out parsedType)
+                    ? (object)parsedType
+                    : GetTypeByLogicalDataType(coltype, null, null).Type;
+                typeDic.Add((string)workdr["COLUMN_NAME"], new Big2DBColInfoType(colType, length, prec, scale));
             }
 
             return typeDic;
