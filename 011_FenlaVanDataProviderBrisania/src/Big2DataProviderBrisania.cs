@@ -675,7 +675,11 @@ namespace FenlaVan.Data.Provider.Brisania
 				int len = 0;
 				byte pcc = 0;
 				byte scale = 0;
-				dic.Add((string)dr["COLUMN_NAME"], new Big2DBColInfoType(Enum.Parse(typeof(odbc.OdbcType), type, true),
+				odbc.OdbcType parsedType;
+				object colType = Enum.TryParse(type, true, out parsedType)
+					? (object)parsedType
+					: GetTypeByLogicalDataType(type, null, null).Type;
+				dic.Add((string)dr["COLUMN_NAME"], new Big2DBColInfoType(colType,
 					len, pcc, scale));
 			}
 			return dic;

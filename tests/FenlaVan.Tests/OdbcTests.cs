@@ -98,7 +98,7 @@ namespace FenlaVan.Tests
 		}
 
 		// the Brisania provider (011), made as 003 makes it, over the same driver: its ':' parameters go as ODBC's '?';
-		// the column types it reads from user_tab_columns, here a view on MariaDB's own catalog
+		// the column types it reads from user_tab_columns, here a view on MariaDB's own catalog (LONGTEXT no OdbcType's name)
 		[Fact]
 		public void BrisaniaProvider_BindsItsColonParametersAsOdbcs()
 		{
@@ -106,7 +106,7 @@ namespace FenlaVan.Tests
 			using (OdbcConnection conn = new OdbcConnection("Driver={" + OdbcFixture.Driver + "};Server=127.0.0.1;Port=" + OdbcFixture.Port + ";Database=" + OdbcFixture.Name + ";Uid=fenlavan;Pwd=fenlavan"))
 			{
 				conn.Open();
-				new OdbcCommand("CREATE TABLE BRISODBC (ID INT, NAME VARCHAR(20))", conn).ExecuteNonQuery();
+				new OdbcCommand("CREATE TABLE BRISODBC (ID INT, NAME VARCHAR(20), NOTE LONGTEXT)", conn).ExecuteNonQuery();
 				new OdbcCommand("CREATE VIEW user_tab_columns AS SELECT TABLE_NAME, COLUMN_NAME, DATA_TYPE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()", conn).ExecuteNonQuery();
 				Big2DBCommandObject cmd = new Big2DBCommandObject(provider, conn, new Big2DBColInfoJob("Brisania").GetColInfoTable("BRISODBC"));
 
