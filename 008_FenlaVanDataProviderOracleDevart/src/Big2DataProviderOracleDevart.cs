@@ -137,6 +137,7 @@ namespace FenlaVan.Data.Provider.OracleDevart {
 		private List<string> GetParameterItems(string cmd)
 		{
 			List<string> ret = new List<string>();
+			if (cmd == null) return ret;
 			
 			int pos = 0;
             while ((pos = cmd.IndexOf(":", pos)) >= 0)
