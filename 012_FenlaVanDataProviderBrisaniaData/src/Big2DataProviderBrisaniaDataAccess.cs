@@ -131,6 +131,10 @@ namespace FenlaVan.Data.Provider.BrisaniaDataAccess
         {
             int pos = 0;
             List<string> list = new List<string>();
+            if (cmd == null)
+            {
+                return list;
+            }
 
             while ((pos = cmd.IndexOf(ParameterPrefix, pos)) >= 0)
             {

@@ -5,6 +5,7 @@ using System.Linq;
 using Brisania.DataAccess.Client;
 using FenlaVan.Common;
 using FenlaVan.Common.Manager;
+using FenlaVan.Data;
 using FenlaVan.Data.Provider.BrisaniaDataAccess;
 using Xunit;
 
@@ -120,6 +121,17 @@ namespace FenlaVan.Tests
 				dbio.UpdateTable(T, t);
 				dbObject.Commit();
 				Assert.Equal(5L, Convert.ToInt64(DemoJob.Scalar("SELECT MAX(ID) FROM " + T)));
+
+				// the provider's simple update with only the command its rows need
+				Big2DataProviderBrisaniaDataAccess provider = new Big2DataProviderBrisaniaDataAccess();
+				using (IDbConnection conn = provider.DbioConnection(_Bris.ConnectionString))
+				{
+					conn.Open();
+					DataTable added = t.Clone();
+					added.Rows.Add(6, 6m, "six", created);
+					provider.DbioUpdateTableDirectSimple("INSERT INTO " + T + " (ID, AMT, NAME, CREATED) VALUES (@ID, @AMT, @NAME, @CREATED)", null, null, new List<string> { "ID", "AMT" }, added, new Big2DBCommandObject(provider, conn));
+				}
+				Assert.Equal("six", DemoJob.Scalar("SELECT NAME FROM " + T + " WHERE ID = 6"));
 			}
 			finally
 			{
