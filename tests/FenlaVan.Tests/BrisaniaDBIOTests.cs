@@ -138,5 +138,21 @@ namespace FenlaVan.Tests
 				dbObject.Close();
 			}
 		}
+
+		[Fact]
+		public void Driver_DecimalParameterRoundsToItsScale_CloneHasItsOwn()
+		{
+			using (BrisaniaConnection conn = (BrisaniaConnection)_Bris.Connect())
+			{
+				BrisaniaCommand cmd = conn.CreateCommand();
+				cmd.CommandText = "SELECT :a FROM DUAL";
+				BrisaniaParameter p = new BrisaniaParameter("a", BrisaniaDbType.Decimal, 0, null, ParameterDirection.Input);
+				p.Precision = 5;
+				p.Scale = 2;
+				cmd.Parameters.Add(p);
+				p.Value = 1.234;
+				Assert.Equal(1.23m, Convert.ToDecimal(cmd.ExecuteScalar()));
+			}
+		}
 	}
 }

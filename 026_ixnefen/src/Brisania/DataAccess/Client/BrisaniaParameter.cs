@@ -151,9 +151,9 @@ namespace Brisania.DataAccess.Client
 			this.oracleDbType	= type;
 			this.size			= size;
 			this.direction		= dir;
+			this.isBrisaniaDbTypeExplicitSet	= true;
 			this.Value			= objValue;
 			this.dbType			= DataType.getDbType(oracleDbType);
-			this.isBrisaniaDbTypeExplicitSet	= true;
 		}		
 
 		public BrisaniaParameter(string parameterName, BrisaniaDbType type, object objValue, ParameterDirection dir)
@@ -165,9 +165,9 @@ namespace Brisania.DataAccess.Client
 			this.paramName		= parameterName;
 			this.oracleDbType	= type;
 			this.direction		= dir;
+			this.isBrisaniaDbTypeExplicitSet	= true;
 			this.Value			= objValue;
 			this.dbType			= DataType.getDbType(oracleDbType);
-			this.isBrisaniaDbTypeExplicitSet	= true;
 		}
 
 		public BrisaniaParameter(string parameterName, BrisaniaDbType type, int size, ParameterDirection dir, bool isNullable, byte precision, byte scale, string srcColumn, DataRowVersion srcVersion, object obj)
