@@ -150,7 +150,9 @@ namespace FenlaVan.Tests
 				p.Precision = 5;
 				p.Scale = 2;
 				cmd.Parameters.Add(p);
+				BrisaniaCommand clone = (BrisaniaCommand)((ICloneable)cmd).Clone();
 				p.Value = 1.234;
+				clone.Parameters[0].Value = 5.678;
 				Assert.Equal(1.23m, Convert.ToDecimal(cmd.ExecuteScalar()));
 			}
 		}

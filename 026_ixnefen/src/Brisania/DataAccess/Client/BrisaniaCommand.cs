@@ -862,7 +862,8 @@ namespace Brisania.DataAccess.Client
 			if (ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(this.GetType().Name, MethodBase.GetCurrentMethod().Name);
 
 			BrisaniaCommand c = new BrisaniaCommand(CommandText);
-			c.parameters	= parameters;
+			foreach (BrisaniaParameter p in parameters)
+				c.parameters.Add((BrisaniaParameter)p.Clone());
 			c.commandType	= commandType;
 			c.conn			= this.conn;
 			c.commandTimeout = commandTimeout;
