@@ -154,6 +154,7 @@ namespace FenlaVan.Tests
 				p.Value = 1.234;
 				clone.Parameters[0].Value = 5.678;
 				Assert.Equal(1.23m, Convert.ToDecimal(cmd.ExecuteScalar()));
+				Assert.Equal(5.68m, Convert.ToDecimal(clone.ExecuteScalar()));
 			}
 		}
 	}

@@ -182,9 +182,9 @@ namespace Brisania.DataAccess.Client
 			this.scale				= scale;
 			this.sourceColumn		= srcColumn;	
 			this.sourceVersion		= srcVersion;
+			this.isBrisaniaDbTypeExplicitSet	= true;
 			this.Value				= obj;
 			this.dbType				= DataType.getDbType(oracleDbType);
-			this.isBrisaniaDbTypeExplicitSet	= true;
 		}
 
 		[
