@@ -866,6 +866,7 @@ namespace Brisania.DataAccess.Client
 				c.parameters.Add((BrisaniaParameter)p.Clone());
 			c.commandType	= commandType;
 			c.conn			= this.conn;
+			c.typeConverter	= typeConverter;
 			c.commandTimeout = commandTimeout;
 			return c;
 		}
