@@ -1194,14 +1194,16 @@ namespace Brisania.DataAccess.Client
 		{
 			if (ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(this.GetType().Name, MethodBase.GetCurrentMethod().Name);
 			
-            BrisaniaDataReader dr = ExecuteReader();
-            if (dr != null && dr.Read())
+            using (BrisaniaDataReader dr = ExecuteReader())
             {
-                return dr.GetValue(0);
-            }
-            else  // no records found
-            {
-                return null;
+                if (dr != null && dr.Read())
+                {
+                    return dr.GetValue(0);
+                }
+                else  // no records found
+                {
+                    return null;
+                }
             }
         }
 
