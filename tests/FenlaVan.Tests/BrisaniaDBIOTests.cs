@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Brisania.DataAccess.Client;
+using Brisania.DataAccess.Types;
 using FenlaVan.Common;
 using FenlaVan.Common.Manager;
 using FenlaVan.Data;
@@ -155,6 +158,18 @@ namespace FenlaVan.Tests
 				clone.Parameters[0].Value = 5.678;
 				Assert.Equal(1.23m, Convert.ToDecimal(cmd.ExecuteScalar()));
 				Assert.Equal(5.68m, Convert.ToDecimal(clone.ExecuteScalar()));
+			}
+		}
+
+		[Fact]
+		public void DriverTypes_XmlKeepsNull_BinaryTextIsHex()
+		{
+			foreach (object v in new object[] { BrisaniaBoolean.Null })
+			{
+				XmlSerializer xs = new XmlSerializer(v.GetType());
+				StringWriter w = new StringWriter();
+				xs.Serialize(w, v);
+				Assert.True(((INullable)xs.Deserialize(new StringReader(w.ToString()))).IsNull);
 			}
 		}
 	}

@@ -453,13 +453,23 @@ using System.Xml.Serialization;
 		// Read XML
 		public void ReadXml(XmlReader reader)
 		{
-			this = new BrisaniaBoolean(XmlConvert.ToBoolean(reader.ReadElementContentAsString()));
+			string nil = reader.GetAttribute("nil", XmlSchema.InstanceNamespace);
+			if (nil != null && XmlConvert.ToBoolean(nil))
+			{
+				reader.ReadElementContentAsString();
+				this = Null;
+			}
+			else
+				this = new BrisaniaBoolean(XmlConvert.ToBoolean(reader.ReadElementContentAsString()));
 		}
 
 		// Write XML
 		public void WriteXml(XmlWriter writer)
 		{
-			writer.WriteString(XmlConvert.ToString(value));
+			if (IsNull)
+				writer.WriteAttributeString("xsi", "nil", XmlSchema.InstanceNamespace, "true");
+			else
+				writer.WriteString(XmlConvert.ToString(value));
 		}
 
 		#endregion Methods
