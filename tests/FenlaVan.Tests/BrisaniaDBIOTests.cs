@@ -164,7 +164,7 @@ namespace FenlaVan.Tests
 		[Fact]
 		public void DriverTypes_XmlKeepsNull_BinaryTextIsHex()
 		{
-			foreach (object v in new object[] { BrisaniaBoolean.Null })
+			foreach (object v in new object[] { BrisaniaBoolean.Null, BrisaniaDecimal.Null })
 			{
 				XmlSerializer xs = new XmlSerializer(v.GetType());
 				StringWriter w = new StringWriter();

@@ -1466,6 +1466,13 @@ namespace Brisania.DataAccess.Types
         // Read XML
         public void ReadXml(XmlReader reader)
         {
+            string nil = reader.GetAttribute("nil", XmlSchema.InstanceNamespace);
+            if (nil != null && XmlConvert.ToBoolean(nil))
+            {
+                reader.ReadElementContentAsString();
+                this = Null;
+                return;
+            }
             value = XmlConvert.ToDecimal(reader.ReadElementContentAsString());
             SeperateVal(value);
         }
@@ -1473,7 +1480,10 @@ namespace Brisania.DataAccess.Types
         // Write XML
         public void WriteXml(XmlWriter writer)
         {
-            writer.WriteString(XmlConvert.ToString(value));
+            if (IsNull)
+                writer.WriteAttributeString("xsi", "nil", XmlSchema.InstanceNamespace, "true");
+            else
+                writer.WriteString(XmlConvert.ToString(value));
         }
     }
 }
