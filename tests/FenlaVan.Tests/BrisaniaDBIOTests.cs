@@ -171,6 +171,8 @@ namespace FenlaVan.Tests
 				xs.Serialize(w, v);
 				Assert.True(((INullable)xs.Deserialize(new StringReader(w.ToString()))).IsNull);
 			}
+			Assert.Equal("01FF", new BrisaniaBinary(new byte[] { 1, 255 }).ToString());
+			Assert.Null(BrisaniaBinary.Null.ToString());
 		}
 	}
 }

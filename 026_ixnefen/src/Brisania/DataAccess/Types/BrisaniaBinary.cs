@@ -314,7 +314,7 @@ namespace Brisania.DataAccess.Types
         public override string ToString()
         {
             if (Debug.TRACE) Debug.logMethod(GetType().Name, System.Reflection.MethodInfo.GetCurrentMethod().Name);
-            return value.ToString();
+            return IsNull ? null : Convert.ToHexString(value);
         }
 
         public XmlSchema GetSchema()
