@@ -276,9 +276,10 @@ namespace Brisania.DataAccess.Types
 			{
 				 IBrisaniaCustomType obj = (IBrisaniaCustomType)x.Value;
 				 TbSQLOutput sqlOut = 
-                                   TbStructDescriptor.createDescriptor(x.UdtTypeName, conn).toSQLOutput();
+                                   TbArrayDescriptor.createDescriptor(x.UdtTypeName, conn).toSQLOutput();
 				 conn.sqlOutput = sqlOut;
 				 obj.FromCustomObject(conn, IntPtr.Zero);									 
+				 array = new TbArray(TbArrayDescriptor.createDescriptor(x.UdtTypeName, conn), conn, (object[])sqlOut.getAttributes()[0]);
 			}
 			else
 			{
