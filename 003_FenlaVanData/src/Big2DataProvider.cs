@@ -195,6 +195,15 @@ namespace FenlaVan.Data
 			return quoteCount % 2 == 1;
 		}
 
+		// 카탈로그의 타입명이 provider 타입(T)에 없으면 논리 데이터 타입으로 처리
+		protected object ParseCatalogType<T>(string typeName) where T : struct
+		{
+			T parsedType;
+			return Enum.TryParse(typeName, true, out parsedType)
+				? (object)parsedType
+				: GetTypeByLogicalDataType(typeName, null, null).Type;
+		}
+
 		// Odbc 연결 DB를 사용하는 경우 Odbc 연결 정보 Setting
 		public virtual void SetOdbcInfo(string strDbmsTypeCd, string strParameterPrefix, string strDriverName)
 		{

@@ -796,11 +796,7 @@ ORDER BY  b.colid ",
                 int Length = 0;
                 byte Precision = (byte) 0;
                 byte Scale = (byte) 0;
-                AseDbType parsedType;
-                object colType = Enum.TryParse(DataType, true, out parsedType)
-                            ? (object) parsedType
-                            : this.GetTypeByLogicalDataType(DataType, null, null).Type;
-                dicColumInfo.Add((String) row["COLNAME"], new Big2DBColInfoType(colType,
+                dicColumInfo.Add((String) row["COLNAME"], new Big2DBColInfoType(this.ParseCatalogType<AseDbType>(DataType),
                             Length, Precision, Scale));
             }
             return dicColumInfo;

@@ -675,11 +675,7 @@ namespace FenlaVan.Data.Provider.Brisania
 				int len = 0;
 				byte pcc = 0;
 				byte scale = 0;
-				odbc.OdbcType parsedType;
-				object colType = Enum.TryParse(type, true, out parsedType)
-					? (object)parsedType
-					: GetTypeByLogicalDataType(type, null, null).Type;
-				dic.Add((string)dr["COLUMN_NAME"], new Big2DBColInfoType(colType,
+				dic.Add((string)dr["COLUMN_NAME"], new Big2DBColInfoType(ParseCatalogType<odbc.OdbcType>(type),
 					len, pcc, scale));
 			}
 			return dic;

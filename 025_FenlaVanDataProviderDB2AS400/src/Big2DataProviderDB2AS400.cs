@@ -647,11 +647,7 @@ namespace FenlaVan.Data.Provider.DB2AS400
                     coltype = "decimal";
                 int length = 0;
                 byte prec = 0; byte scale = 0;
-                DB2Type parsedType;
-                object colType = Enum.TryParse(coltype, true, out parsedType)
-                    ? (object)parsedType
-                    : GetTypeByLogicalDataType(coltype, null, null).Type;
-                typeDic.Add((string)workdr["COLUMN_NAME"], new Big2DBColInfoType(colType, length, prec, scale));
+                typeDic.Add((string)workdr["COLUMN_NAME"], new Big2DBColInfoType(ParseCatalogType<DB2Type>(coltype), length, prec, scale));
             }
 
             return typeDic;
