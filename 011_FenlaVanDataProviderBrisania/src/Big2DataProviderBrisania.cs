@@ -548,17 +548,8 @@ namespace FenlaVan.Data.Provider.Brisania
 
 		private void DirectAppendParameter(odbc.OdbcCommand sql, string sqlCommand, DataTable tableArgument)
 		{
-			int j = sqlCommand.IndexOf(":");
-			while (j >= 0)
+			foreach (string s in GetParameterItems(sqlCommand))
 			{
-				int e = j + 1;
-				for (; e < sqlCommand.Length; e++)
-				{
-					if (Char.IsWhiteSpace(sqlCommand[e]) || sqlCommand[e] == ')'
-						|| sqlCommand[e] == '\'' || sqlCommand[e] == ']' || sqlCommand[e] == '}' || sqlCommand[e] == ',')
-						break;
-				}
-				string s = sqlCommand.Substring(j + 1, e - j - 1);
 				for (int i = 0; i < tableArgument.Columns.Count; i++)
 				{
 					DataColumn column = tableArgument.Columns[i];
@@ -577,7 +568,6 @@ namespace FenlaVan.Data.Provider.Brisania
 						break;
 					}
 				}
-				j = sqlCommand.IndexOf(":", e);
 			}
 		}
 
