@@ -274,12 +274,7 @@ namespace Brisania.DataAccess.Types
 			}
 			else if(x.Value is IBrisaniaCustomType)
 			{
-				 IBrisaniaCustomType obj = (IBrisaniaCustomType)x.Value;
-				 TbSQLOutput sqlOut = 
-                                   TbArrayDescriptor.createDescriptor(x.UdtTypeName, conn).toSQLOutput();
-				 conn.sqlOutput = sqlOut;
-				 obj.FromCustomObject(conn, IntPtr.Zero);									 
-				 array = new TbArray(TbArrayDescriptor.createDescriptor(x.UdtTypeName, conn), conn, (object[])sqlOut.getAttributes()[0]);
+				 array = new TbArray(TbArrayDescriptor.createDescriptor(x.UdtTypeName, conn), conn, x.Value);
 			}
 			else
 			{
