@@ -170,6 +170,11 @@ namespace FenlaVan.Data.Provider.Brisania
 			if (cmd == null) return items;
 			while ((idx = cmd.IndexOf(":", idx)) >= 0)
 			{
+				if (IsInsideLiteral(cmd, idx))
+				{
+					idx++;
+					continue;
+				}
 				int e = idx + 1;
 				for (; e < cmd.Length; e++)
 				{
@@ -764,6 +769,12 @@ namespace FenlaVan.Data.Provider.Brisania
 				}
 
 				sb.Append(cmd.Substring(idx, a - idx));
+				if (IsInsideLiteral(cmd, a))
+				{
+					sb.Append(ParameterPrefix);
+					idx = a + 1;
+					continue;
+				}
 				int b = a + 1;
 				for (; b < cmd.Length; b++)
 				{

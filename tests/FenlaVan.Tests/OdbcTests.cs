@@ -116,6 +116,8 @@ namespace FenlaVan.Tests
 				t.Rows.Add(1, "one");
 				provider.DbioUpdateTable("INSERT INTO BRISODBC (ID, NAME) VALUES (:ID, :NAME)", "UPDATE BRISODBC SET NAME = :NAME WHERE ID = :Original_ID", "DELETE FROM BRISODBC WHERE ID = :Original_ID", t, cmd);
 				Assert.Equal("one", provider.DbioExecuteScalar("SELECT NAME FROM BRISODBC WHERE ID = :ID", new Dictionary<string, object> { { "ID", 1 } }, cmd));
+				// a ':' in a literal is no parameter
+				Assert.Equal("one 12:30", provider.DbioExecuteScalar("SELECT CONCAT(NAME, ' 12:30') FROM BRISODBC WHERE ID = :ID", new Dictionary<string, object> { { "ID", 1 } }, cmd));
 				// the simple update with only the command its rows need
 				t.Rows.Add(2, "two");
 				provider.DbioUpdateTableDirectSimple("INSERT INTO BRISODBC (ID, NAME) VALUES (@ID, @NAME)", null, null, new List<string> { "ID" }, t, cmd);
