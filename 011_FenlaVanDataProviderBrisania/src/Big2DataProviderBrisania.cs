@@ -39,6 +39,8 @@ namespace FenlaVan.Data.Provider.Brisania
 		}
 
 		static string _DriverVerNo = "6";
+		// 연결 객체를 만드는 것만으로는 드라이버를 찾지 않으므로 버전 6 은 처음 한 번 열어서 드라이버를 확인
+		static bool _DriverVerChecked = false;
 		private static string DriverVerNo
 		{
 			get
@@ -110,7 +112,23 @@ namespace FenlaVan.Data.Provider.Brisania
 							}
 						}
 					}
-					return new odbc.OdbcConnection(sb.ToString());
+					odbc.OdbcConnection conn = new odbc.OdbcConnection(sb.ToString());
+					if (DriverVerNo != "5" && !_DriverVerChecked)
+					{
+						try
+						{
+							conn.Open();
+							conn.Close();
+							_DriverVerChecked = true;
+						}
+						catch (odbc.OdbcException oe)
+						{
+							// 드라이버가 없으면 (IM002, unixODBC 는 01000) 버전 5 로 : 그 밖의 오류는 호출한 쪽의 Open 에서
+							if (oe.Errors[0].SQLState == "IM002" || oe.Errors[0].SQLState == "01000")
+								throw;
+						}
+					}
+					return conn;
 				}
 				catch (odbc.OdbcException oe)
 				{
