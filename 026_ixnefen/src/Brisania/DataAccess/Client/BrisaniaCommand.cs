@@ -2030,10 +2030,9 @@ namespace Brisania.DataAccess.Client
 		{
 			if (ixnefen.Debug.TRACE) ixnefen.Debug.logMethod(this.GetType().Name, MethodBase.GetCurrentMethod().Name, bindParamCnt, parameters);
 
-			int j = 0;
-
 			while (this.dataReader.Read())
 			{
+				int j = 0;
 				for (int i = 0; i < bindParamCnt; i++)
 				{
 					if (parameters[i].IsReturning)
