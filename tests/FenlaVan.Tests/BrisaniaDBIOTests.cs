@@ -162,8 +162,12 @@ namespace FenlaVan.Tests
 		}
 
 		[Fact]
-		public void DriverTypes_XmlKeepsNull_BinaryTextIsHex()
+		public void DriverTypes_NullIsNull_XmlKeepsNull_BinaryTextIsHex()
 		{
+			Assert.True(BrisaniaIntervalYM.Null.IsNull);
+			Assert.True(BrisaniaIntervalDS.Null.IsNull);
+			Assert.True(BrisaniaXmlType.Null.IsNull);
+			Assert.Equal(new[] { 999999999, -11 }, new[] { BrisaniaIntervalYM.MaxValue.Years, BrisaniaIntervalYM.MinValue.Months });
 			foreach (object v in new object[] { BrisaniaBoolean.Null, BrisaniaDecimal.Null })
 			{
 				XmlSerializer xs = new XmlSerializer(v.GetType());

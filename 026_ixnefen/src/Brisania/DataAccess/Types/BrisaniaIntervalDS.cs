@@ -15,7 +15,7 @@ namespace Brisania.DataAccess.Types
 		public static readonly BrisaniaIntervalDS MaxValue = new BrisaniaIntervalDS(999999999, 23, 59, 59, 999999999);
 		public static readonly BrisaniaIntervalDS MinValue = new BrisaniaIntervalDS(-999999999, -23, -59, -59, -999999999);
 
-		public static readonly BrisaniaIntervalDS Null;
+		public static readonly BrisaniaIntervalDS Null = CreateNull();
 		public static readonly BrisaniaIntervalDS Zero;
 
 		private byte[] binData;
@@ -28,6 +28,13 @@ namespace Brisania.DataAccess.Types
 		private int seconds;
 		private double totalDays;
 		private TimeSpan value;
+
+		private static BrisaniaIntervalDS CreateNull()
+		{
+			BrisaniaIntervalDS interval = new BrisaniaIntervalDS();
+			interval.isNull = true;
+			return interval;
+		}
 
 		public BrisaniaIntervalDS(byte[] binData)
 		{
@@ -281,9 +288,9 @@ namespace Brisania.DataAccess.Types
 			get
 			{
 				if (Debug.TRACE)
-					Debug.logMethod(this.GetType().Name, MethodBase.GetCurrentMethod().Name, this.isNull, "Not implemented");
+					Debug.logMethod(this.GetType().Name, MethodBase.GetCurrentMethod().Name, this.isNull);
 
-				return false;
+				return this.isNull;
 			}
 		}
 

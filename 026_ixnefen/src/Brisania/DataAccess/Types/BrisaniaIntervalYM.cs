@@ -13,9 +13,9 @@ namespace Brisania.DataAccess.Types
     [XmlSchemaProvider("GetXsdType")]
     public struct BrisaniaIntervalYM : IComparable, INullable, IXmlSerializable
     {
-        public static readonly BrisaniaIntervalYM MaxValue;
-        public static readonly BrisaniaIntervalYM MinValue;
-        public static readonly BrisaniaIntervalYM Null;
+        public static readonly BrisaniaIntervalYM MaxValue = new BrisaniaIntervalYM(999999999, 11);
+        public static readonly BrisaniaIntervalYM MinValue = new BrisaniaIntervalYM(-999999999, -11);
+        public static readonly BrisaniaIntervalYM Null = CreateNull();
         public static readonly BrisaniaIntervalYM Zero;
 
         private byte[] binData;
@@ -24,6 +24,13 @@ namespace Brisania.DataAccess.Types
         private double totalYears;
         private long value;
         private int years;
+
+        private static BrisaniaIntervalYM CreateNull()
+        {
+            BrisaniaIntervalYM interval = new BrisaniaIntervalYM();
+            interval.isNull = true;
+            return interval;
+        }
 
         public BrisaniaIntervalYM(byte[] binData)
         {
@@ -244,9 +251,9 @@ namespace Brisania.DataAccess.Types
             {
                 if (Debug.TRACE)
                 {
-                    Debug.logMethod(this.GetType().Name, MethodInfo.GetCurrentMethod().Name, isNull, "Not implemented");
+                    Debug.logMethod(this.GetType().Name, MethodInfo.GetCurrentMethod().Name, isNull);
                 }
-                return false;
+                return isNull;
             }
         }
 

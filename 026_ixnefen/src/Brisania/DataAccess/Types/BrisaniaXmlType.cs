@@ -9,7 +9,7 @@ namespace Brisania.DataAccess.Types
 {
 	public sealed class BrisaniaXmlType : System.IDisposable, INullable
 	{
-		public static readonly BrisaniaXmlType Null;
+		public static readonly BrisaniaXmlType Null = new BrisaniaXmlType();
 
 		BrisaniaConnection conn;
 		bool isEmpty;
@@ -20,6 +20,12 @@ namespace Brisania.DataAccess.Types
 		BrisaniaXmlType schema;
 		string schemaUrl;
 		string value;
+
+		private BrisaniaXmlType()
+		{
+			isNull = true;
+		}
+
 		public BrisaniaXmlType(BrisaniaClob clob)
 		{
 			if (Debug.TRACE)
