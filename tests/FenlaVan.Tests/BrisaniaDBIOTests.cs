@@ -142,6 +142,32 @@ namespace FenlaVan.Tests
 			}
 		}
 
+		// a job's serializable transaction keeps what it read from other writers; a level the server has not is refused
+		[Fact]
+		public void SerializableTransaction_KeepsWhatItReadFromOtherWriters()
+		{
+			Big2DBObject dbObject = DBObjectHolder.Create(null);
+			try
+			{
+				Big2DBIO dbio = new Big2DBIO(Job, dbObject);
+				dbio.SetDBCustom(new Big2DBCustom { ID = "Brisania", DataProviderPhysicalName = "BrisaniaDataAccess", ConnectionString = _Bris.ConnectionString });
+				dbObject.BeginTransaction(IsolationLevel.Serializable);
+				dbio.ExecuteQuery(T, "SelectFrom", Id(1));
+				Exception e = Assert.ThrowsAny<Exception>(() => DemoJob.Scalar("SET SESSION innodb_lock_wait_timeout = 1; INSERT INTO " + T + " (ID) VALUES (99)"));
+				Assert.Contains("Lock wait timeout", e.Message);
+				dbObject.Rollback();
+			}
+			finally
+			{
+				dbObject.Close();
+			}
+			using (BrisaniaConnection conn = (BrisaniaConnection)_Bris.Connect())
+			{
+				Assert.ThrowsAny<Exception>(() => conn.BeginTransaction(IsolationLevel.RepeatableRead));
+				Assert.Equal(IsolationLevel.Serializable, conn.BeginTransaction(IsolationLevel.Serializable).IsolationLevel);
+			}
+		}
+
 		[Fact]
 		public void Driver_DecimalParameterRoundsToItsScale_CloneHasItsOwn()
 		{

@@ -392,6 +392,7 @@ namespace Brisania.DataAccess.Client
 		private BrisaniaTransaction BeginTransactionInternal(System.Data.IsolationLevel isolationLevel)
 		{
 			if (Debug.TRACE) Debug.logMethod(GetType().Name, MethodBase.GetCurrentMethod().Name, isolationLevel);
+			bool serializable = isSerializable(isolationLevel);
             if (Transaction.Current != null) {
 				throw new InvalidOperationException("The connection is already part of a local or a distributed transaction");
 			}
@@ -401,10 +402,12 @@ namespace Brisania.DataAccess.Client
                 throw new InvalidOperationException("The connection is already part of a local or distributed transaction");
             }
               // initiate a new transaction
-		    m_oraTransaction =  new BrisaniaTransaction(this);
+		    m_oraTransaction =  new BrisaniaTransaction(this, isolationLevel);
             /* Set auto commit false  */
             autoCommit = false;
             ixneFen.isLocalTX = true;
+            if (serializable)
+                setSerializable();
             /* return transaction object */
             return m_oraTransaction;
 		}
@@ -412,10 +415,31 @@ namespace Brisania.DataAccess.Client
 		protected override DbTransaction BeginDbTransaction(System.Data.IsolationLevel isolationLevel)
 		{
 			if (Debug.TRACE) Debug.logMethod(GetType().Name, MethodBase.GetCurrentMethod().Name, isolationLevel);
+			bool serializable = isSerializable(isolationLevel);
             autoCommit = false;
             ixneFen.isLocalTX = true;
-            m_oraTransaction = new BrisaniaTransaction(this);
+            m_oraTransaction = new BrisaniaTransaction(this, isolationLevel);
+            if (serializable)
+                setSerializable();
             return m_oraTransaction;
+		}
+
+		// 서버의 격리 수준은 READ COMMITTED (기본) 와 SERIALIZABLE
+		private static bool isSerializable(System.Data.IsolationLevel isolationLevel)
+		{
+			if (isolationLevel == System.Data.IsolationLevel.Serializable)
+				return true;
+			if (isolationLevel != System.Data.IsolationLevel.ReadCommitted && isolationLevel != System.Data.IsolationLevel.Unspecified)
+				throw TbError.newSQLException(TbError.INTERNAL_UNSUPPORTED_OPERATION_TX_ISOLATION_LVL);
+			return false;
+		}
+
+		// 트랜잭션의 첫 문장으로
+		private void setSerializable()
+		{
+			BrisaniaCommand cmd = new BrisaniaCommand("SET TRANSACTION ISOLATION LEVEL SERIALIZABLE", this);
+			cmd.ExecuteNonQuery();
+			cmd.Dispose();
 		}
 
         internal BrisaniaTransaction getTransaction()
